@@ -1,0 +1,105 @@
+namespace Genea.AncestryCharts.Actions
+{
+    using System;
+
+    /// <summary>
+    /// Adds a birth event linking a child to this action's person, saves both, and can be undone.
+    /// </summary>
+    public class AddChildAction : Action
+    {
+        private Creation.Person child;
+        private Creation.Person oldParent;
+
+        public AddChildAction(Creation.Person Person, Individual Child, Creation.FamilyTree FamilyTree)
+            : base(Person, FamilyTree)          
+        {
+            // The child's tree person is created at construction, so Execute and Undo both work on
+            // the same instance.
+            this.child = FamilyTree.StammbaumPersonErstellen(Child, Person, RelationTypes.Child, Person.ElementOptions.RestrictSearch);
+        }
+
+        public override void Execute()
+        {
+            fireBeforeExecutedEvent();
+            base.Execute();
+
+            Birth birth = new Birth();
+            birth.Child = child.Individual;
+
+            // The birth records the person as father or mother by gender; with no gender set,
+            // guessGender uses the roles seen in existing children.
+            if (Individual.Gender == Gender.Male)
+            {
+                birth.Father = Individual;
+            }
+            else if (Individual.Gender == Gender.Female)
+            {
+                birth.Mother = Individual;
+            }
+            else
+                guessGender(birth);
+
+            // The same birth event is stored on both parent and child under one Id.
+            Individual.Events.Add(birth.Id, birth);
+            child.Individual.Events.Add(birth.Id, birth);
+
+            ImExport.ImExportManager.Manager.SaveIndividual(child.Individual);
+            ImExport.ImExportManager.Manager.SaveIndividual(Individual);
+            this.familyTree.PersonFinden(this.child, new RelatedPerson(this.Person, RelationTypes.Child));
+            fireAfterExecutedEvent();
+        }
+
+        void guessGender(Birth birth)
+        {
+            foreach (Individual child in Individual.Children)
+            {
+                if (child.Father.Equals(Individual))
+                {
+                    birth.Father = Individual;
+                    return;
+                }
+                else if (child.Mother.Equals(Individual))
+                {
+                    birth.Mother = Individual;
+                    return;
+                }
+            }
+
+            // Thrown when the person has no children to read a parental role from.
+            throw new InvalidOperationException(LibMessages.UnknownSex);
+        }
+
+        public override void Undo()
+        {
+            fireBeforeUndoEvent();
+            base.Undo();
+            this.familyTree.PersonEntfernen(this.child);
+            // Anything not male, including an unknown gender, is reset on the mother side;
+            // oldParent is never set here, so the parent becomes UnknownIndividual.
+            if (this.Individual.Gender == Gender.Male)
+            {
+                child.Individual.Father = oldParent == null ? Individual.UnknownIndividual : oldParent.Individual;
+                
+            }
+            else
+            {
+                child.Individual.Mother = oldParent == null ? Individual.UnknownIndividual : oldParent.Individual;
+            }
+            ImExport.ImExportManager.Manager.SaveIndividual(child.Individual);
+            fireAfterUndoEvent();
+        }
+
+        public Creation.Person Child
+        {
+            get { return child; }
+        }
+
+        public override string Text
+        {
+            get
+            {
+                return string.Format(LibMessages.AddedChild, Child.Individual, Individual);
+            }
+        }
+    }
+}
