@@ -40,7 +40,7 @@ namespace DatabaseMigrator
                 Settings = new Settings(settingsFile==null?Filenames.SettingsFile.FullName:settingsFile);
                 // Keeps at most the configured number of log files, or 10 if the setting is
                 // absent.
-                LoggingUtil.DeleteOldLogFiles(Settings.GetSetting(SettingPaths.LogfileCount, 10));
+                LoggingUtil.DeleteOldLogFiles(Settings.GetSetting(SettingsPaths.LogfileCount, 10));
 
                 //Show the main GUI
                  Application.EnableVisualStyles();

@@ -322,14 +322,14 @@ namespace Genea
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AdoptionDataDialog));
-            this.personAuswahlControlAdoptedPerson = new Genea.SelectPersonControl();
+            this.personAuswahlControlAdoptedPerson = new Genea.Input.SelectPersonControl();
             this.groupBoxData = new System.Windows.Forms.GroupBox();
-            this.individualnameControl = new Genea.IndividualnameControl();
-            this.addressControl = new Genea.AddressControl();
+            this.individualnameControl = new Genea.Input.IndividualnameControl();
+            this.addressControl = new Genea.Input.AddressControl();
             this.textBoxCause = new System.Windows.Forms.TextBox();
-            this.datumControl = new Genea.DateControl();
-            this.personAuswahlControlMother = new Genea.SelectPersonControl();
-            this.personAuswahlControlFather = new Genea.SelectPersonControl();
+            this.datumControl = new Genea.Input.DateControl();
+            this.personAuswahlControlMother = new Genea.Input.SelectPersonControl();
+            this.personAuswahlControlFather = new Genea.Input.SelectPersonControl();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.labelCause = new System.Windows.Forms.Label();

@@ -832,7 +832,7 @@ namespace Genea
             this.stammbaumDarstellungsControl.ZoomFactorMax = 2F;
             this.stammbaumDarstellungsControl.ZoomFactorMin = 0.1F;
             this.stammbaumDarstellungsControl.FamilyTreeChanged += new System.EventHandler(this.stammbaumDarstellungsControl_FamilyTreeChanged);
-            this.stammbaumDarstellungsControl.ZoomFactorChanged += new Genea.Tools.SimpleEventHandler<Genea.AncestryCharts.Display.FamilyTreeDisplayControl, System.EventArgs>(this.stammbaumDarstellungsControl_ZoomFactorChanged);
+            this.stammbaumDarstellungsControl.ZoomFactorChanged += new Genea.SimpleEventHandler<Genea.AncestryCharts.Display.FamilyTreeDisplayControl, System.EventArgs>(this.stammbaumDarstellungsControl_ZoomFactorChanged);
             // 
             // MainForm
             // 
@@ -1813,7 +1813,7 @@ namespace Genea
         /// <param name="e">nichts interessantes</param>
         private void menuItemStammbaumSpeichernBild_Click(object sender, EventArgs e)
         {
-            Trace.WriteLine(string.Format(LogMessages.FamilyTreeSaveAsImage, stammbaumDarstellungsControl.FamilyTree), ClientTraceCategories.GraphicalFamilyTree);
+            Trace.WriteLine(string.Format(LogMessages.FamilyTreeSaveAsImage, this.stammbaumDarstellungsControl.FamilyTree), ClientTraceCategories.GraphicalFamilyTree);
 
             // The stored format is an extension including the dot. A tree named "Family" with the
             // default gives "Family.png".
@@ -1844,7 +1844,7 @@ namespace Genea
                 imageWriter.WriteImage(dialog.FileName, stammbaumDarstellungsControl.FamilyTree, format);
                 // The folder and extension the user chose are remembered. Saving "C:\x\tree.jpg"
                 // makes ".jpg" the default next time.
-                EntryPoint.Settings.PutSetting(SettingPaths.FamilyTreeImageLocation, Directory.GetParent(dialog.FileName).FullName);
+                EntryPoint.Settings.PutSetting(SettingsPaths.FamilyTreeImageLocation, Directory.GetParent(dialog.FileName).FullName);
                 EntryPoint.Settings.PutSetting(SettingsPaths.FamilyTreeImageFormat, Path.GetExtension(dialog.FileName));
                 Trace.WriteLine(string.Format(LogMessages.FamilyTreeSaveAsImageSuccess, stammbaumDarstellungsControl.FamilyTree, dialog.FileName), ClientTraceCategories.GraphicalFamilyTree);
             }

@@ -187,7 +187,9 @@ namespace Genea_Backup
                     {
                         XmlSerializationEvent serEvt = ser.Deserialize(reader) as XmlSerializationEvent;
                         IndividualEvent evt = serEvt.IndividualEvent;
-                        Trace.WriteLine(string.Format(LogMessages.ReadIndividualEvent, evt));
+                        // Only the id: formatting the event would load its participants by the
+                        // backup's ids, which the database doesn't know (yet).
+                        Trace.WriteLine(string.Format(LogMessages.ReadIndividualEvent, evt.Id));
                         base.fireReadIndividualEventEvent(evt);
                         //read more ( == !end)
                     } while (reader.NodeType != XmlNodeType.EndElement || 

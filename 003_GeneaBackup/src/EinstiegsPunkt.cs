@@ -67,7 +67,7 @@ namespace Genea_Backup
 
 					// Keeps 10 log files when the setting is absent. This needs the settings
 					// loaded, so it cannot move above them.
-					LoggingUtil.DeleteOldLogFiles(settings.GetSetting(SettingPaths.LogfileCount, 10));
+					LoggingUtil.DeleteOldLogFiles(settings.GetSetting(SettingsPaths.LogfileCount, 10));
 
 					// Must run before any Messages string is read. Messages falls back to the
 					// thread's UI culture, so reading one earlier would show it in the wrong
@@ -75,14 +75,14 @@ namespace Genea_Backup
 					applyCultureSettings();
 
 					string dbTypeDefaultValue = "firebird";
-					string dbType = settings.GetSetting(SettingPaths.DatabaseType, dbTypeDefaultValue);
+					string dbType = settings.GetSetting(SettingsPaths.DatabaseType, dbTypeDefaultValue);
 					Trace.WriteLine(string.Format(LogMessages.DBType, dbType));
 
 					// Used only when no connection settings are stored.
 					DatabaseConnectionSettings dbDefaultValue =
 						new DatabaseConnectionSettings(Filenames.DefaultDatabaseFile.FullName, 0, "genea", "test", "genea");
 					DatabaseConnectionSettings dbSettings =
-						(DatabaseConnectionSettings)settings.GetSetting(SettingPaths.DatabaseConnectionSettings, (object)dbDefaultValue);
+						(DatabaseConnectionSettings)settings.GetSetting(SettingsPaths.DatabaseConnectionSettings, (object)dbDefaultValue);
 
 					Trace.WriteLine(string.Format(LogMessages.DBConnectionSettings, dbSettings));
 
@@ -176,7 +176,7 @@ namespace Genea_Backup
 		private static void applyCultureSettings()
 		{
 			string cultureDefaultValue = "Default";
-			string culture = settings.GetSetting(SettingPaths.Culture, cultureDefaultValue);
+			string culture = settings.GetSetting(SettingsPaths.Culture, cultureDefaultValue);
 			// "Default" keeps the thread's UI culture. Any other value must be a culture name
 			// CultureInfo accepts, or Main's catch turns the error into an error report.
 			if (!culture.Equals(cultureDefaultValue))

@@ -12,7 +12,6 @@ using Genea.Tools.Files;
 using Genea.Tools.Help;
 using Genea.Tools.Migration;
 using Genea.Tools.Migration.Version0;
-using Genea_Backup.Resources;
 
 namespace Genea_Backup
 {	/// <summary>
@@ -95,9 +94,9 @@ namespace Genea_Backup
 			// Backuperstellen-Tab aktualisieren
 			//
 			string backupOrdner = Filenames.BackupDirectory.FullName;
-			// The date part follows the current culture's short date pattern, and its separators
-			// become part of the file name.
-			string backupDateiname = Messages.BackupFrom + System.DateTime.Today.ToShortDateString() + "." + defaultErweiterung;
+			// The date part uses a fixed pattern, so no culture's date separator ends up in the
+			// file name.
+			string backupDateiname = Messages.BackupFrom + System.DateTime.Today.ToString("yyyy-MM-dd") + "." + defaultErweiterung;
 			string backupAbsolut = System.IO.Path.Combine(backupOrdner, backupDateiname);
 
 			this.textBoxBackupErstellenDateiname.Text = backupAbsolut;
@@ -667,7 +666,7 @@ namespace Genea_Backup
 			System.Diagnostics.Trace.WriteLine(LogMessages.FinishedRestoringBackup);
 
 			// Fortschrittsbalken zurücksetzen
-			this.progressBarBackupErstellen.Value = this.progressBarBackupErstellen.Minimum;
+			this.progressBarBackupWiederherstellen.Value = this.progressBarBackupWiederherstellen.Minimum;
 
 			// Ergebnisdialog anzeigen
 			BackupStatisticsDialog statistik = new BackupStatisticsDialog(report);

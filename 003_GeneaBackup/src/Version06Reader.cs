@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 
 using Genea;
-using Genea.DBDAO;
 
 namespace Genea_Backup
 {

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Diagnostics;
 using System.IO;
 using Genea.ImExport.Database.Switch;
-using Genea.Tools.Migration.Exceptions;
 
 namespace Genea_Backup
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using Genea.WindowsExtensions;
 using Genea.ImExport;
 using Genea.ImExport.Database;
 

@@ -56,7 +56,7 @@ namespace Genea {
 		/// While an Individual is cached, its Id wins over the stored id.
 		/// </summary>
 		[XmlElement("WifeId")]
-		[Column("mother_id","")]
+		[Column("mother_id",0L)]
 		public long WifeId {
 			get {
 				if (wife != null) { return wife.Id; }
@@ -96,7 +96,7 @@ namespace Genea {
 		}
 		
 		[XmlElement("HusbandId")]
-		[Column("father_id","")]
+		[Column("father_id",0L)]
 		public long HusbandId {
 			get {
 				if (husband != null) { return husband.Id; }

@@ -1162,6 +1162,10 @@ namespace Genea {
 			if (SortOrder == SortOrder.Ascending) { return OrderedEventsAsc; } else { return OrderedEventsDesc; }
 		}
 
+		public IEnumerable<IndividualEvent> GetOrderedEvents() {
+			return GetOrderedEvents(SortOrder.Ascending);
+		}
+
 		public IEnumerable<IndividualEvent> GetOrderedEvents(SortOrder SortOrder, bool ExcludeInactive) {
 			foreach (IndividualEvent e in GetOrderedEvents(SortOrder)) {
 				if (!ExcludeInactive || e.IsActiveParticipant(this.IndividualObject)) { yield return e; }

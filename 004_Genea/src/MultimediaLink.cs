@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using Genea.Communication.Protocol;
 using Genea.ImExport.Database;
 
 namespace Genea

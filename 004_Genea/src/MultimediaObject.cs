@@ -11,7 +11,7 @@ namespace Genea
   [Serializable()]
   [Table("multimedia_objects")]
   [XmlType("MultimediaObject")]
-  public class MultimediaObject : OwnedObject<MultimediaObject>, Genea.ImExport.IImExportable<MultimediaObject>, System.ICloneable
+  public class MultimediaObject : OwnedObject<MultimediaObject>, Genea.IImExportable<MultimediaObject>, System.ICloneable
   {
     /// <summary>
     /// Das Multimedia-Objekt, welches nicht zugeordnet werden kann.
@@ -87,7 +87,7 @@ namespace Genea
         // == on a class without an operator overload compares references.
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         id = value;
@@ -110,7 +110,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         this.binaryData = value;
@@ -134,7 +134,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         sourceType = value;
@@ -158,7 +158,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         sourceOrigin = value;
@@ -182,7 +182,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         sourceNumber = value;
@@ -206,7 +206,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         sourceIndex = value;
@@ -229,7 +229,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         this.description = value;
@@ -255,7 +255,7 @@ namespace Genea
       {
         if (this == UnknownMultimediaObject)
         {
-          throw new Genea.Gedcom.InternalException("never change the unknown MultimediaObject");
+          throw new Genea.InternalException("never change the unknown MultimediaObject");
         }
 
         if (value == null)
@@ -275,7 +275,7 @@ namespace Genea
     }
 
     [XmlIgnore()]
-    MultimediaObject Genea.ImExport.IImExportable<MultimediaObject>.UnknownValue
+    MultimediaObject Genea.IImExportable<MultimediaObject>.UnknownValue
     {
       get
       {

@@ -10,6 +10,11 @@ namespace Genea
 		Mother = 4,
 		Child = 8,
 		Spouse = 16,
-		OriginatingPerson = 32
+		OriginatingPerson = 32,
+		OtherParent = 64,
+		/// <summary>
+		/// A parent of unknown gender: father or mother.
+		/// </summary>
+		Known = Father | Mother
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Genea.ImExport;
 using Genea.ImExport.Database;
-using Genea.Gedcom;
 using System.Collections.Generic;
 
 namespace Genea

@@ -242,7 +242,7 @@ namespace Genea.AncestryCharts
             PersonBox foundPersonBox = new PersonBox(e.StammbaumPerson, PersonBoxDisplayOptions);
             foundPersonBox.Moved +=new SimpleEventHandler<PersonBox, MoveEventArgs>(PersonBox_Moved);
 
-            if (e.Bezugsperson.RelationType == RelationTypes.PersonDesBaumes)
+            if (e.Bezugsperson.RelationType == RelationTypes.None)
             {
                 foundPersonBox.IsOriginatingPerson = true;
             }
@@ -318,7 +318,7 @@ namespace Genea.AncestryCharts
             Individual foundIndividual = foundPerson.Individual;
             PersonBox foundPersonBox = personBoxes[foundIndividual.Id];
 
-            if (e.Bezugsperson.RelationType == RelationTypes.Ehepartner)
+            if (e.Bezugsperson.RelationType == RelationTypes.Spouse)
             {
                 SpouseLine spouseLine;
                 

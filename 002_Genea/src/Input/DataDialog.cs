@@ -4,10 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Security;
 using System.Windows.Forms;
-using Genea.Database;
-using Genea.Database.Exceptions;
-using Genea.Database.Queries;
-using Genea.Locations;
 using Genea.Tools;
 
 namespace Genea.Input
@@ -128,10 +124,9 @@ namespace Genea.Input
             this.tabPageGeneral.AccessibleName = null;
             resources.ApplyResources(this.tabPageGeneral, "tabPageGeneral");
             this.tabPageGeneral.BackgroundImage = null;
-            this.errorProviderDirtyIndividuals.SetError(this.tabPageGeneral, resources.GetString("tabPageGeneral.Error"));
             this.tabPageGeneral.Font = null;
-            this.errorProviderDirtyIndividuals.SetIconAlignment(this.tabPageGeneral, ((ErrorIconAlignment)(resources.GetObject("tabPageGeneral.IconAlignment"))));
-            this.errorProviderDirtyIndividuals.SetIconPadding(this.tabPageGeneral, ((int)(resources.GetObject("tabPageGeneral.IconPadding"))));
+            // No error icon for the tab pages: Mono places it beside the control in its parent, and
+            // a TabControl accepts only tab pages.
             this.tabPageGeneral.Name = "tabPageGeneral";
             this.tabPageGeneral.UseVisualStyleBackColor = true;
             // 
@@ -142,10 +137,7 @@ namespace Genea.Input
             resources.ApplyResources(this.tabPageDescription, "tabPageDescription");
             this.tabPageDescription.BackgroundImage = null;
             this.tabPageDescription.Controls.Add(this.textBoxDescription);
-            this.errorProviderDirtyIndividuals.SetError(this.tabPageDescription, resources.GetString("tabPageDescription.Error"));
             this.tabPageDescription.Font = null;
-            this.errorProviderDirtyIndividuals.SetIconAlignment(this.tabPageDescription, ((ErrorIconAlignment)(resources.GetObject("tabPageDescription.IconAlignment"))));
-            this.errorProviderDirtyIndividuals.SetIconPadding(this.tabPageDescription, ((int)(resources.GetObject("tabPageDescription.IconPadding"))));
             this.tabPageDescription.Name = "tabPageDescription";
             this.tabPageDescription.UseVisualStyleBackColor = true;
             // 

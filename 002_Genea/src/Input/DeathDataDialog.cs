@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
 using Genea;
-using Genea.Controls;
 using Genea.Tools.Help;
 
 

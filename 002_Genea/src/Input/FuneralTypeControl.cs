@@ -44,7 +44,7 @@ namespace Genea.Input
 			// Starts on Unknown so that SelectedFuneralType has a valid index from the start.
 			this.comboBox.SelectedIndex = 0;
 
-			this.types = new List<FuneralType>(new FuneralType[] { FuneralType.Unknown, FuneralType.Burial, FuneralType.Cremation, FuneralType.Other });
+			this.types = new List<FuneralType>(new FuneralType[] { FuneralType.Unknown, FuneralType.Burrial, FuneralType.Cremation, FuneralType.Other });
 		}
 
 		#endregion

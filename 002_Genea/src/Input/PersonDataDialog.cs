@@ -633,7 +633,7 @@ namespace Genea.Input
 
                 // therefore I substituted this -> this.Number with IndividualObject.Number
                 if (!this.IndividualObject.Number.Equals(this.Number))
-                    if (ImExportManager.Manager.GetSimilarIndividualCount(searchIndividual, DataStores.EventStore, this.ObjectId) > 0) 
+                    if (ImExportManager.Manager.GetSimilarIndividualCount(searchIndividual, DataStores.Individuals, this.ObjectId) > 0) 
 						return false;
 			}
 		

@@ -222,6 +222,8 @@ namespace Genea.ImExport{
             if (loadedIndividuals.ContainsValue(dsr) && individualCache.ContainsKey(loadedIndividuals[dsr])) {
                 indies = individualCache[loadedIndividuals[dsr]];
                 if (indies != null) {
+                    // a cached object saved by a migrator may still have autoloading off
+                    indies.AutoloadEvents = true;
                     return indies;
                 }
             }
@@ -269,7 +271,6 @@ namespace Genea.ImExport{
 
             DataSourceReference dsr = loadedIndividuals[GlobalId];
 
-            // DeleteObject receives the global id, not dsr.LocalId.
             getImExporterSet(dsr.ImExporterId).Individuals.Exporter.DeleteObject(GlobalId);
             // The cache entry is left in place here. removeAllIndividuals clears it separately.
             loadedIndividuals.Remove(GlobalId);
@@ -385,7 +386,7 @@ namespace Genea.ImExport{
 
             DataSourceReference dsr = loadedIndividualEvents[GlobalId];
 
-            getImExporterSet(dsr.ImExporterId).IndividualEvents.Exporter.DeleteObject(GlobalId);
+            getImExporterSet(dsr.ImExporterId).IndividualEvents.Exporter.DeleteObject(dsr.LocalId);
             loadedIndividualEvents.Remove(GlobalId);
         }
 
@@ -481,7 +482,7 @@ namespace Genea.ImExport{
 
             DataSourceReference dsr = loadedMultimediaObjects[GlobalId];
 
-            getImExporterSet(dsr.ImExporterId).MultimediaObjects.Exporter.DeleteObject(GlobalId);
+            getImExporterSet(dsr.ImExporterId).MultimediaObjects.Exporter.DeleteObject(dsr.LocalId);
             loadedMultimediaObjects.Remove(GlobalId);
         }
 
@@ -581,7 +582,7 @@ namespace Genea.ImExport{
 
             DataSourceReference dsr = loadedMultimediaLinks[GlobalId];
 
-            getImExporterSet(dsr.ImExporterId).MultimediaLinks.Exporter.DeleteObject(GlobalId);
+            getImExporterSet(dsr.ImExporterId).MultimediaLinks.Exporter.DeleteObject(dsr.LocalId);
             loadedMultimediaLinks.Remove(GlobalId);
         }
 
@@ -634,8 +635,8 @@ namespace Genea.ImExport{
             tmpEvent.Id = getImExporterSet(ImExporterId).IndividualEvents.Exporter.SaveObject(tmpEvent);
             long gId = addIndividualEvent(ImExporterId, tmpEvent.Id);
 
-            // The cache stores the clone, which now holds local ids, under the global id.
-            updateIndividualEventCache(tmpEvent, gId);
+            // The cache stores the caller's event, which holds global ids, under the global id.
+            updateIndividualEventCache(IEvent, gId);
 
             return gId;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-using Genea.EntryPoint;
+using static Genea.EntryPoint;
 
 namespace Genea.AncestryCharts.Display
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
 
-using Genea.EntryPoint;
+using static Genea.EntryPoint;
 
 namespace Genea.AncestryCharts.Display
 {

@@ -329,7 +329,7 @@ namespace Genea.AncestryCharts.Display
                 listViewEvents.Items.Clear();
 				// Items are cleared first so a new person never inherits the previous person's
 				// events; rows follow date order from GetOrderedEvents.
-				foreach (IndividualEvent ev in value.GetOrderedEvents(SortOrder.Date)) {
+				foreach (IndividualEvent ev in value.GetOrderedEvents(SortOrder.Ascending)) {
 					listViewEvents.Items.Add(individualEventToListViewItem(ev));
 				}
 			}

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Genea.EntryPoint;
+using static Genea.EntryPoint;
 
 namespace Genea.AncestryCharts.Display {
 	/// <summary>
@@ -134,8 +134,6 @@ namespace Genea.AncestryCharts.Display {
 			}
 			else
 				throw new ArgumentException( "the gender of both persons is unknown" );
-			this.FatherBox = Box1;
-			this.MotherBox = Box2;
 		}
 
 		/// <summary>	Constructor.	</summary>

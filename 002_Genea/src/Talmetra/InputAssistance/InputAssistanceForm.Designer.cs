@@ -1,4 +1,4 @@
-namespace Talmetra.InputAssistance
+namespace Genea.InputAssistance
 {
     partial class InputAssistanceForm
     {
@@ -81,7 +81,7 @@ namespace Talmetra.InputAssistance
             this.menuItemHelpItem = new System.Windows.Forms.MenuItem();
             this.menuItemBildNeuScannen = new System.Windows.Forms.MenuItem();
             this.menuItemBildHilfslinieAnzeigen = new System.Windows.Forms.MenuItem();
-            this.seitenDarstellungsControl = new Talmetra.InputAssistance.SeitenDarstellungsControl();
+            this.seitenDarstellungsControl = new Genea.InputAssistance.SeitenDarstellungsControl();
             this.groupBoxSeitenInformationen.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownSubNumber)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numericUpDownNumber)).BeginInit();

@@ -7,12 +7,9 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 
-using LibTalmetra.Plugin.ScannerSchnittstelle;
-using LibTalmetra.Plugin;
+using Genea.ImExport;
 
-using Talmetra.ImExport;
-
-namespace Talmetra.InputAssistance
+namespace Genea.InputAssistance
 {
     public partial class InputAssistanceForm : Form
     {
@@ -216,32 +213,32 @@ namespace Talmetra.InputAssistance
                 // showing a record keeps its place across hide and show.
                 if (currentId == 0)
                 {
-                    seitenDarstellungsControl.ZoomFaktor = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceZoomLevel, 1.0f);
+                    seitenDarstellungsControl.ZoomFaktor = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceZoomLevel, 1.0f);
 
                     // Events stay paused while the four place fields are restored, so the image is
                     // looked up once below instead of after every field.
                     pauseEvents = true;
-                    SourceType = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceType, "");
-                    SourceOrigin = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceOrigin, "");
+                    SourceType = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceType, "");
+                    SourceOrigin = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceOrigin, "");
                     // The number is restored before the sub-number because setting the number
                     // resets the sub-number to 1. The reverse order would lose the stored
                     // sub-number.
-                    SourceNumber = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceNumber, 1);
-                    SourceIndex = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceIndex, 1);
+                    SourceNumber = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceNumber, 1);
+                    SourceIndex = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceIndex, 1);
                     pauseEvents = false;
 
                     LoadImageFromFormData();
                 }
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSubsidiaryLinesHeight, seitenDarstellungsControl.HilfslinieZeilenhoehe);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSubsidiaryLinesHeight, seitenDarstellungsControl.HilfslinieZeilenhoehe);
 
-                Size size = (Size)EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSize, (object)Size.Empty);
+                Size size = (Size)EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSize, (object)Size.Empty);
                 // Size.Empty and Point.Empty mean nothing is stored. A window saved at location
                 // (0, 0) is therefore not restored and keeps its current location.
                 if (!size.IsEmpty)
                 {
                     this.Size = size;
                 }
-                Point point = (Point)EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceLocation, (object)Point.Empty);
+                Point point = (Point)EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceLocation, (object)Point.Empty);
                 if (!point.IsEmpty)
                 {
                     this.Location = point;
@@ -253,13 +250,13 @@ namespace Talmetra.InputAssistance
                 // because Closing only hides the form.
                 Trace.WriteLine(LogMessages.HideInputAssistance, ClientTraceCategories.InputAssistance);
 
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceZoomLevel, seitenDarstellungsControl.ZoomFaktor);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceType, SourceType);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceOrigin, SourceOrigin);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceNumber, SourceNumber);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSourceIndex, SourceIndex);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSize, (object)this.Size);
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceLocation, (object)this.Location);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceZoomLevel, seitenDarstellungsControl.ZoomFaktor);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceType, SourceType);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceOrigin, SourceOrigin);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceNumber, SourceNumber);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceIndex, SourceIndex);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSize, (object)this.Size);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceLocation, (object)this.Location);
             }
         }
 
@@ -292,10 +289,10 @@ namespace Talmetra.InputAssistance
             ScannenMoeglich = true;
             // Only a form built with a scanner reloads the image automatically when the place
             // changes. The parameterless constructor attaches no handlers to these events.
-            this.SourceOriginChanged += new EventHandler<SimpleEventArgs<Talmetra.ImExport.MultimediaObject>>(EingabehilfeForm_SourceOriginChanged);
-            this.SourceIndexChanged += new EventHandler<SimpleEventArgs<Talmetra.ImExport.MultimediaObject>>(EingabehilfeForm_SourceIndexChanged);
-            this.SourceNumberChanged += new EventHandler<SimpleEventArgs<Talmetra.ImExport.MultimediaObject>>(EingabehilfeForm_SourceNumberChanged);
-            this.SourceTypeChanged += new EventHandler<SimpleEventArgs<Talmetra.ImExport.MultimediaObject>>(EingabehilfeForm_SourceTypeChanged);
+            this.SourceOriginChanged += new EventHandler<SimpleEventArgs<Genea.MultimediaObject>>(EingabehilfeForm_SourceOriginChanged);
+            this.SourceIndexChanged += new EventHandler<SimpleEventArgs<Genea.MultimediaObject>>(EingabehilfeForm_SourceIndexChanged);
+            this.SourceNumberChanged += new EventHandler<SimpleEventArgs<Genea.MultimediaObject>>(EingabehilfeForm_SourceNumberChanged);
+            this.SourceTypeChanged += new EventHandler<SimpleEventArgs<Genea.MultimediaObject>>(EingabehilfeForm_SourceTypeChanged);
         }
 
         private void EingabehilfeForm_SourceTypeChanged(object sender, SimpleEventArgs<MultimediaObject> e)
@@ -368,7 +365,7 @@ namespace Talmetra.InputAssistance
             base.OnLoad(e);
             // The line height defaults to 20 when no setting exists, and the guide line starts one
             // line height from the top; for example, 20 gives HilfslinieOben 20.
-            seitenDarstellungsControl.HilfslinieZeilenhoehe = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceSubsidiaryLinesHeight, 20);
+            seitenDarstellungsControl.HilfslinieZeilenhoehe = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSubsidiaryLinesHeight, 20);
             seitenDarstellungsControl.HilfslinieOben = seitenDarstellungsControl.HilfslinieZeilenhoehe;
         }
 
@@ -730,7 +727,7 @@ namespace Talmetra.InputAssistance
             catch (InvalidOperationException ex)
             {
                 HyperlinkMessageBox messageBox = new HyperlinkMessageBox(Messages.NoDBConnection,
-                    Messages.NoDBConnectionTitle, Talmetra.Tools.Help.HelpPages.DatabaseNotAvailable);
+                    Messages.NoDBConnectionTitle, Genea.Tools.Help.HelpPages.DatabaseNotAvailable);
                 messageBox.ShowDialog();
                 Trace.WriteLine(string.Format(LogMessages.LoadingImageFromDBError, ex.Message), ClientTraceCategories.InputAssistance);
             }
@@ -788,7 +785,7 @@ namespace Talmetra.InputAssistance
             ImageFormat imageFormat;
             // This extension is used when the chosen name has none; for example, "page" becomes
             // "page.jpg". It starts as ".jpg" and then follows the last successful export.
-            String defaultExtension = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceImageFormat, ".jpg");
+            String defaultExtension = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceImageFormat, ".jpg");
 
             // The first filter accepts any name. The format is always taken from the file
             // extension, never from the chosen filter.
@@ -805,14 +802,14 @@ namespace Talmetra.InputAssistance
             dialog.DereferenceLinks = true;
             dialog.RestoreDirectory = true;
             dialog.ValidateNames = true;
-            dialog.InitialDirectory = EntryPoint.Settings.GetSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceImageLocation,
+            dialog.InitialDirectory = EntryPoint.Settings.GetSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceImageLocation,
                 Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
 
             dialog.ShowHelp = true;
 
             dialog.HelpRequest += delegate(object s, EventArgs args)
             {
-                Talmetra.Tools.Help.HelpLauncher.OpenPage(Talmetra.Tools.Help.HelpPages.InputAssistanceForm);
+                Genea.Tools.Help.HelpLauncher.OpenPage(Genea.Tools.Help.HelpPages.InputAssistanceForm);
             };
 
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -858,8 +855,8 @@ namespace Talmetra.InputAssistance
                 }
                 seitenDarstellungsControl.Bild.Save(dialog.FileName, imageFormat);
                 // The folder and extension are remembered only after a successful write.
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceImageLocation, Path.GetDirectoryName(dialog.FileName));
-                EntryPoint.Settings.PutSetting(Talmetra.Tools.Settings.SettingsPaths.InputAssistanceImageFormat, fileExtension);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceImageLocation, Path.GetDirectoryName(dialog.FileName));
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceImageFormat, fileExtension);
 
                 Trace.WriteLine(string.Format(LogMessages.SaveImageToFileFinished, currentId, dialog.FileName), ClientTraceCategories.InputAssistance);
             }
@@ -871,7 +868,7 @@ namespace Talmetra.InputAssistance
 
         private void launchHelp(String HelpLink)
         {
-            Talmetra.Tools.Help.HelpLauncher.OpenPage(HelpLink);
+            Genea.Tools.Help.HelpLauncher.OpenPage(HelpLink);
         }
 
         private void numericUpDown_Leave(object sender, EventArgs e)
@@ -900,7 +897,7 @@ namespace Talmetra.InputAssistance
 
         private void menuItemHelpItem_Click(object sender, EventArgs e)
         {
-            launchHelp(Talmetra.Tools.Help.HelpPages.InputAssistanceForm);
+            launchHelp(Genea.Tools.Help.HelpPages.InputAssistanceForm);
         }
 
         private void InputAssistanceForm_KeyDown(object sender, KeyEventArgs e)
@@ -909,7 +906,7 @@ namespace Talmetra.InputAssistance
             // control does.
             if (e.KeyData == Shortcuts.Parse(ShortcutKeys.Help))
             {
-                launchHelp(Talmetra.Tools.Help.HelpPages.InputAssistanceForm);
+                launchHelp(Genea.Tools.Help.HelpPages.InputAssistanceForm);
             }
         }
 

@@ -81,7 +81,7 @@ namespace Genea.Tools.Settings
 			numericUpDownPort.Maximum = int.MaxValue;
 
             // configure database server settings
-            string dbType = EntryPoint.Settings.GetSetting(SettingPaths.DatabaseType, "firebird");
+            string dbType = EntryPoint.Settings.GetSetting(SettingsPaths.DatabaseType, "firebird");
             // Only the exact string "mysql" selects MySQL; any other stored value falls back to
             // Firebird.
             if ("mysql".Equals(dbType))
@@ -95,7 +95,7 @@ namespace Genea.Tools.Settings
             // The cast throws if the stored object is not a DatabaseConnectionSettings. The
             // default uses the default database file path as host name and port 0.
             DatabaseConnectionSettings connectionSettings = (DatabaseConnectionSettings)EntryPoint.Settings.GetSetting(
-                SettingPaths.DatabaseConnectionSettings,
+                SettingsPaths.DatabaseConnectionSettings,
                 new DatabaseConnectionSettings(Tools.Files.Filenames.DefaultDatabaseFile.FullName,0,"genea","test","genea"));
 
             textBoxDatenbankServer.Text = connectionSettings.Hostname;
@@ -114,13 +114,13 @@ namespace Genea.Tools.Settings
 
 			// configure language settings
 			initLanguageComboBox();
-			Culture = (string)EntryPoint.Settings.GetSetting(SettingPaths.Culture, "Default");
+			Culture = (string)EntryPoint.Settings.GetSetting(SettingsPaths.Culture, "Default");
 
 			// configure input settings
 			CombinedInputUseDuplicateNumbers = (bool)EntryPoint.Settings.GetSetting(SettingsPaths.CombinedInputDuplicateNumbers, false);
 
             // logging settings
-            LogFileCount = EntryPoint.Settings.GetSetting(SettingPaths.LogfileCount, defaultLogFileCount);
+            LogFileCount = EntryPoint.Settings.GetSetting(SettingsPaths.LogfileCount, defaultLogFileCount);
         }
 
 		#endregion
@@ -150,7 +150,7 @@ namespace Genea.Tools.Settings
 		{
 			// write the settings
 			EntryPoint.Settings.PutSetting(
-                SettingPaths.DatabaseType,
+                SettingsPaths.DatabaseType,
 				radioButtonMySQL.Checked ? "mysql" : "firebird");
 
 			// The database name is always "genea"; any name read from the stored settings is not
@@ -159,21 +159,16 @@ namespace Genea.Tools.Settings
 				textBoxDatenbankServer.Text, (int)numericUpDownPort.Value,
 				textBoxBenutzername.Text,textBoxPasswort.Text, "genea");
 
-            EntryPoint.Settings.PutSetting(SettingPaths.DatabaseConnectionSettings, connectionSettings);
+            EntryPoint.Settings.PutSetting(SettingsPaths.DatabaseConnectionSettings, connectionSettings);
 
 			EntryPoint.Settings.PutSetting(SettingsPaths.PrintingShowAlignmentLines, checkBoxDruckerHilfslinien.Checked);
 			// The preview label holds the colour and font chosen in the dialogs.
 			EntryPoint.Settings.PutSetting(SettingsPaths.PrintingAlignmentLinesColor, (SerializableColor)(labelVorschau.ForeColor));
 			EntryPoint.Settings.PutSetting(SettingsPaths.PrintingAlignmentLinesFont, (SerializableFont)(labelVorschau.Font));
-			EntryPoint.Settings.PutSetting(SettingPaths.Culture, Culture);
+			EntryPoint.Settings.PutSetting(SettingsPaths.Culture, Culture);
 			EntryPoint.Settings.PutSetting(SettingsPaths.CombinedInputDuplicateNumbers, CombinedInputUseDuplicateNumbers);
 
-            // Written only when it differs from the default of 10; otherwise the existing entry is
-            // left as it is.
-            if (!defaultLogFileCount.Equals(LogFileCount))
-            {
-                EntryPoint.Settings.PutSetting(SettingPaths.LogfileCount, LogFileCount);
-            }
+            EntryPoint.Settings.PutSetting(SettingsPaths.LogfileCount, LogFileCount);
 		}
 
 		private void buttonDruckeinstellungen_Click(object sender, EventArgs e)

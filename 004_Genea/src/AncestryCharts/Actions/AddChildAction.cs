@@ -1,6 +1,7 @@
 namespace Genea.AncestryCharts.Actions
 {
     using System;
+    using Creation = Genea.AncestryCharts;
 
     /// <summary>
     /// Adds a birth event linking a child to this action's person, saves both, and can be undone.

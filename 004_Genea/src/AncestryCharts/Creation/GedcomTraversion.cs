@@ -63,22 +63,22 @@ namespace Genea.AncestryCharts.Creation
 
             foreach (Individual indi in ImExportManager.Manager.LoadAllIndividuals(imExporterSetIdImportFrom))
             {
-                Trace.WriteLine(String.Format(Tools.LogMessages.TraversionFoundIndividual, this, FamilyTree, indi), TraceCategories.Traversion);
+                Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividual, this, FamilyTree, indi), TraceCategories.Traversion);
                 readIndividual(indi);
             }
             foreach (IndividualEvent IEvent in ImExportManager.Manager.LoadAllIndividualEvents(imExporterSetIdImportFrom))
             {
-                Trace.WriteLine(String.Format(Tools.LogMessages.TraversionFoundIndividualEvent, this, FamilyTree, IEvent), TraceCategories.Traversion);
+                Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividualEvent, this, FamilyTree, IEvent), TraceCategories.Traversion);
                 readIndividualEvent(IEvent);
             }
             foreach (MultimediaObject MO in ImExportManager.Manager.LoadAllMultimediaObjects(imExporterSetIdImportFrom))
             {
-                Trace.WriteLine(String.Format(Tools.LogMessages.TraversionFoundMultimediaObject, this, FamilyTree, MO), TraceCategories.Traversion);
+                Trace.WriteLine(String.Format(LogMessages.TraversionFoundMultimediaObject, this, FamilyTree, MO), TraceCategories.Traversion);
                 readMultimediaObject(MO);
             }
             foreach (MultimediaLink ML in ImExportManager.Manager.LoadAllMultimediaLinks(imExporterSetIdImportFrom))
             {
-                Trace.WriteLine(String.Format(Tools.LogMessages.TraversionFoundMultimediaLink, this, FamilyTree, ML), TraceCategories.Traversion);
+                Trace.WriteLine(String.Format(LogMessages.TraversionFoundMultimediaLink, this, FamilyTree, ML), TraceCategories.Traversion);
                 readMultimediaLink(ML);
             }
 

@@ -1,11 +1,10 @@
 namespace Genea.AncestryCharts.Creation
 {
     using System;
-    using Genea.ImExport.Associates;
-    using Genea.ImExport.Importer;
     using System.Collections.Generic;
     using System.Diagnostics;
     using New = System.Collections.Generic;
+    using Creation = Genea.AncestryCharts;
 
 	/// <summary>
 	/// Walks the family tree from one start person, adding parents, spouses and children per each

@@ -39,9 +39,7 @@ namespace Genea.ImExport.Database
 			string sql = DatenbankVerbindung.Database.CreateSelectCountCommand(tableName, wheres);
 			GeneaOdbcCommand cmd = new GeneaOdbcCommand(sql, DatenbankVerbindung);
 			
-			// The cast assumes the driver returns the count as an Int32; another numeric type
-			// makes this cast throw.
-			int result = (int)cmd.ExecuteScalar();
+			long result = Convert.ToInt64(cmd.ExecuteScalar());
 			return result > 0;
 		}
 		
@@ -84,7 +82,7 @@ namespace Genea.ImExport.Database
 				
 				OdbcDataReader reader = cmd.ExecuteReader();
 				reader.Read();
-				id = reader.GetInt64(0);
+				id = Convert.ToInt64(reader.GetValue(0));
 				reader.Close();
 			}
 			

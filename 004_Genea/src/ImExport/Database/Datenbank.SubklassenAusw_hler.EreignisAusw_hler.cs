@@ -1,5 +1,4 @@
 using System;
-using Genea.Gedcom;
 
 namespace Genea.ImExport.Database
 {

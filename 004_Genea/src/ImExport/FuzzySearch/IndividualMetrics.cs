@@ -1,4 +1,3 @@
-using Genea.Soundex;
 
 namespace Genea.ImExport.FuzzySearch
 {

@@ -274,6 +274,8 @@ namespace Genea.ImExport.GEDCOM
 
 			foreach (var ievent in FamilyEvents)
 			{
+				// marriages and divorces are not saved yet, the births are
+				if (ievent.Id == 0) ievent.Id = imExporterSet.IndividualEvents.Exporter.SaveObject(ievent);
 				foreach(long parti in ievent.ParticipantIds)
 				{
 					if (imExporterSet.Individuals.Importer.ObjectAlreadySaved(parti))

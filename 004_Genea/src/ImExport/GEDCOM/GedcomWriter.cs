@@ -202,8 +202,7 @@ namespace Genea.ImExport.GEDCOM {
                 processedIndividuals.Add(individual.Id, indiRec);
             }
             // By now all individuals have been added, so convertFamily can find every child and
-            // spouse record. A family that refers to a person outside Individuals fails the lookup
-            // with KeyNotFoundException.
+            // spouse record. Persons outside Individuals are left out of the families.
             foreach (Family family in families) {
                 // An id of 0 marks an unknown parent. Families missing either parent produce no
                 // family record, and their children get no child-to-family link.
@@ -239,13 +238,13 @@ namespace Genea.ImExport.GEDCOM {
         #region private methods
 
         /// <summary>
-        /// Embeds the object's binary data as a blob under an XRef equal to its id, matching the
+        /// Embeds the object's binary data as a blob under the XRef "M" + id, matching the
         /// links written in convertIndividual. The note joins the four source fields with single
         /// spaces, in the order origin, type, number, index.
         /// </summary>
         private GeneaGedcom.MultimediaRecord convertMultimediaObject(MultimediaObject mo) {
             GeneaGedcom.MultimediaRecord newMm;
-            newMm = new MultimediaRecord(mo.Id.ToString());
+            newMm = new MultimediaRecord("M" + mo.Id);
             newMm.Blob = new MultimediaRecord.Blob_();
             newMm.Blob.BinaryData = mo.BinaryData;
             newMm.Notes = new List<NoteStructure>();
@@ -407,7 +406,7 @@ namespace Genea.ImExport.GEDCOM {
                     if (!multimediaObjects.ContainsKey(mo.Id)) {
                         multimediaObjects.Add(mo.Id, mo);
                     }
-                    link.MultimediaXRef = mo.Id.ToString();
+                    link.MultimediaXRef = "M" + mo.Id;
                     indiRec.Multimedia.Add(link);
                 }
             }
@@ -415,14 +414,14 @@ namespace Genea.ImExport.GEDCOM {
         }
 
         private FamilyRecord convertFamily(Family Family) {
-            // Post-increment: the first family written gets XRef "1", the next "2", and so on.
-            var famRec = new FamilyRecord((nextFamilyXRefId++).ToString());
+            // Post-increment: the first family written gets XRef "F1", the next "F2", and so on.
+            var famRec = new FamilyRecord("F" + nextFamilyXRefId++);
             foreach (long childId in Family.ChildIds) {
+                if (!processedIndividuals.ContainsKey(childId)) continue;
                 famRec.Children.Add(childId.ToString());
                 var childToFamilyLink = new ChildToFamilyLink();
                 childToFamilyLink.FamilyXRef = famRec.XRef;
-                // Adds a FAMC link to each child. Every child id must belong to an individual
-                // exported in this write.
+                // Adds a FAMC link to each child exported in this write.
                 processedIndividuals[childId].ChildToFamilyLinks.Add(childToFamilyLink);
             }
             foreach (FamilyRecord.FamilyEvent_ familyEvent in Family.Events) {
@@ -430,7 +429,8 @@ namespace Genea.ImExport.GEDCOM {
                 // Only a marriage event creates spouse-to-family links, so couples with only a
                 // divorce or only children get a family record without FAMS links. The same link
                 // object is added to both spouses.
-                if (familyEvent.Tag == "MARR") {
+                if (familyEvent.Tag == "MARR" && processedIndividuals.ContainsKey(Family.FatherId) &&
+                    processedIndividuals.ContainsKey(Family.MotherId)) {
                     // spouses have marrige event --> alter SpouseToFamilyLink
                     IndividualRecord husband = processedIndividuals[Family.FatherId];
                     IndividualRecord wife = processedIndividuals[Family.MotherId];
@@ -440,9 +440,9 @@ namespace Genea.ImExport.GEDCOM {
                     wife.SpouseToFamilyLinks.Add(spouseToFamilyLink);
                 }
             }
-            // Husband and wife XRefs are always set from the ids, whatever events the family has.
-            famRec.HusbandXRef = Family.FatherId.ToString();
-            famRec.WifeXRef = Family.MotherId.ToString();
+            // Husband and wife XRefs are set from the ids of exported persons, whatever events the family has.
+            famRec.HusbandXRef = processedIndividuals.ContainsKey(Family.FatherId) ? Family.FatherId.ToString() : null;
+            famRec.WifeXRef = processedIndividuals.ContainsKey(Family.MotherId) ? Family.MotherId.ToString() : null;
             return famRec;
         }
 

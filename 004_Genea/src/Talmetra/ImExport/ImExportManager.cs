@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Talmetra.ImExportInterfaces;
-using Talmetra.ImExport.FuzzySearch;
+using Genea.ImExport.FuzzySearch;
 
-namespace Talmetra.ImExport
+namespace Genea.ImExport
 {
 	/// <summary>
 	/// Verwaltet mehrere ImExportInterfaces, etwa zum Auslesen aller vorhandenen Daten einer bestimmten Kategorie.

@@ -30,7 +30,8 @@ namespace Genea.Tools.Logging
 				moveOldLogFiles();
 			}
 			
-			Stream stream = File.Create( Filenames.GetLogFile( 0 ) );
+			// Others may read the current log while it is written, e.g. to copy it for an error report.
+			Stream stream = new FileStream( Filenames.GetLogFile( 0 ), FileMode.Create, FileAccess.Write, FileShare.Read );
 			logger = new TextWriterTraceListener( stream, "General Log" );
 			Trace.Listeners.Add( logger );
 		}

@@ -170,5 +170,18 @@ namespace Genea.Tools.Settings
 			CultureInfo cultureInfo = new CultureInfo( "en-US" );
 			PutSetting( xPath, Convert.ToString( Value, cultureInfo ) );
 		}
+		
+		public T GetSetting<T>( string xPath, T DefaultValue )
+		{
+			// Takes the typed overload for int, float, bool, string and DateTime, the object
+			// overload for any other type.
+			object defaultValue = DefaultValue;
+			if( typeof( T ) == typeof( int ) ) return (T)(object)GetSetting( xPath, (int)defaultValue );
+			if( typeof( T ) == typeof( float ) ) return (T)(object)GetSetting( xPath, (float)defaultValue );
+			if( typeof( T ) == typeof( bool ) ) return (T)(object)GetSetting( xPath, (bool)defaultValue );
+			if( typeof( T ) == typeof( string ) ) return (T)(object)GetSetting( xPath, (string)defaultValue );
+			if( typeof( T ) == typeof( DateTime ) ) return (T)(object)GetSetting( xPath, (DateTime)defaultValue );
+			return (T)GetSetting( xPath, defaultValue );
+		}
 	}
 }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Genea.Controls.Curves;
 using Genea.Tools.Collections;
 using Genea.Tools;
-using Genea.Abstracts.GeneaGui;
 
 namespace Genea.AncestryCharts.Display.Relations
 {

@@ -92,6 +92,8 @@ public abstract class Database
 
     protected string escapeColumnName(string ColumnName)
     {
+        // "type" and "date" are written with Firebird's quotes; other delimiters replace them.
+        if (ColumnNameDelimiter.Length != 0) ColumnName = ColumnName.Replace("\"", "");
         return ColumnNameDelimiter + ColumnName + ColumnNameDelimiter;
     }
 
@@ -219,7 +221,7 @@ public abstract class Database
                 default:
                     throw new InternalException("unknown ComparisonType '" + descriptor.ComparisonType.ToString() + "'");
             }
-            tmp[i] = result;
+            tmp[i] = "(" + result + ")";
         }
         return string.Join(" AND ", tmp);
     }
@@ -281,9 +283,9 @@ public abstract class Database
     {
         if (v == null)
         {
-            return desc.ColumnName + " IS NULL ";
+            return escapeColumnName(desc.ColumnName) + " IS NULL ";
         }
-        return desc.ColumnName + " = " + escapeValue(vs);
+        return escapeColumnName(desc.ColumnName) + " = " + escapeValue(vs);
     }
 
     protected virtual string createConditions(IList<FieldDescriptor> Conditions)
@@ -349,7 +351,7 @@ public abstract class Database
         {
             var desc = Desc[i];
             var val = desc.Value;
-            tmp[i] = desc.ColumnName + " = " + escapeValue(val);
+            tmp[i] = escapeColumnName(desc.ColumnName) + " = " + escapeValue(desc);
         }
         return string.Join(", ", tmp);
     }

@@ -123,8 +123,8 @@ namespace Genea.ImExport.Database.Switch
         {
             // Only an unknown-column error in the program's own database signals an old schema
             // that needs migration.
-            if (dbe.DatabaseErrorType == GeneaDatabaseErrorTypes.GENEA_DB &&
-                dbe.SQLErrorType == GeneaSQLErrorTypes.UNKNOWN_COLUMN)
+            if (dbe.DatabaseErrorType == DatabaseErrorTypes.SQLError &&
+                dbe.SQLErrorType == SQLErrorTypes.UnknownColumn)
             {
                 System.Diagnostics.Trace.WriteLine(LogMessages.IncompatibleDBStructureMigrationNeeded, TraceCategories.Database);
                 throw new IncompatibleDatabaseStructureException("Incompatible Database Structure; Migration needed", dbe);

@@ -1,8 +1,6 @@
-using Talmetra.AncestryCharts.Collaboration;
-using TalmetraGedcom;
-using Talmetra.AncestryCharts.Creation;
+using Genea.AncestryCharts.Creation;
 
-namespace Talmetra.AncestryCharts.Actions
+namespace Genea.AncestryCharts.Actions
 {
 	/// <summary>
 	/// Actions that are supposed to be executed by the user (and undone later on)

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
-using SD = System.Drawing;
-using Wf = System.Windows.Forms;
-using Talmetra.TalmetraGedcom;
-using Talmetra.TalmetraGedcom.ConfigTools;
-using Talmetra.Tools.Collections;
 
-namespace Talmetra.AncestryCharts.Creation
+namespace Genea.AncestryCharts.Creation
 {
 	/// <summary>
 	/// Basisklasse für Routinen zum Stammbaum-Durchwandern

@@ -2,9 +2,9 @@ using System;
 using System.Data.Odbc;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Talmetra.ImExport.Database.Switch;
+using Genea.ImExport.Database.Switch;
 
-namespace Talmetra.ImExport.Database
+namespace Genea.ImExport.Database
 {
 	public class DatabaseConnection
 	{

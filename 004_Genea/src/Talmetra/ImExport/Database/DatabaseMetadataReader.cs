@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
 using System.Reflection;
-using Talmetra.ImExport.Database.Switch;
+using Genea.ImExport.Database.Switch;
 
-namespace Talmetra.ImExport.Database
+namespace Genea.ImExport.Database
 {
 	public static class DatabaseMetadataReader
 	{
@@ -208,7 +208,7 @@ namespace Talmetra.ImExport.Database
 		/// Column-Attribtue</param>
 		/// <param name="IncludeReodOnlyColumns">Determines wether or so include database-columns
 		/// which are marked read-only</param>
-		public static List<FieldDescriptor> BuildColumnValueDictionary<T>(T Object, bool IncludeDefaultValues, bool IncludeReodOnlyColumns, TalmetraOdbcCommand Cmd) {
+		public static List<FieldDescriptor> BuildColumnValueDictionary<T>(T Object, bool IncludeDefaultValues, bool IncludeReodOnlyColumns, GeneaOdbcCommand Cmd) {
 			List<FieldDescriptor> retVal = new List<FieldDescriptor>();
 			// All columns are read here, including read-only ones; the IncludeReodOnlyColumns
 			// filter is applied per column below.

@@ -1,4 +1,4 @@
-namespace Talmetra.ImExport.GEDCOM
+namespace Genea.ImExport.GEDCOM
 {
 	/// <summary>
 	/// As a struct, each copy is independent; setting a property on a copy returned by

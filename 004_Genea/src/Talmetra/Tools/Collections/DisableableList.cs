@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Talmetra.Tools.Collections
+namespace Genea.Tools.Collections
 {
 	/// <summary>
 	/// A list that can be disabled by setting the 'Enabled' property

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Talmetra.Tools.Collections;
 
-namespace Talmetra.Tools.Collections
+namespace Genea.Tools.Collections
 {
 	/// <summary>
 	/// Keeps two dictionaries in step so lookups run both ways; each key maps to one value and each

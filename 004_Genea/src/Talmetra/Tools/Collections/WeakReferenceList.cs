@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Talmetra.Tools.Collections
+namespace Genea.Tools.Collections
 {
 	///<summary>
 	/// Liste, die Liste, die ihre gespeicherte Objekte per System.WeakReference speichert.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Talmetra.Tools.Designer
+namespace Genea.Tools.Designer
 {
 	/// <summary>
 	/// This attribute can be used to specifically set the concrete type for

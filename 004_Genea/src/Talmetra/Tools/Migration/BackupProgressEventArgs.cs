@@ -1,6 +1,6 @@
 using System;
 
-namespace Talmetra.Tools.Migration
+namespace Genea.Tools.Migration
 {
 	/// <summary>
 	/// Event argument to be passed to the BackupProgressEvent-Handler about the

@@ -23,7 +23,7 @@ namespace Genea.Tools.Migration.Version0
         /// </summary>
         protected void fireReadPerson(Person Person)
         {
-            Trace.WriteLine(String.Format(Tools.Migration.LogMessages.Version0ReaderReadPerson, Person, Person.Id), Genea.TraceCategories.Migration);
+            Trace.WriteLine(String.Format(LogMessages.Version0ReaderReadPerson, Person, Person.Id), Genea.TraceCategories.Migration);
             // Handlers are optional; with none attached the record is only logged.
             if (ReadPerson != null)
             {
@@ -32,7 +32,7 @@ namespace Genea.Tools.Migration.Version0
         }
         protected void fireReadHeirat(Heirat Heirat)
         {
-            Trace.WriteLine(String.Format(Tools.Migration.LogMessages.Version0ReaderReadMarriage, Heirat, Heirat.Id), Genea.TraceCategories.Migration);
+            Trace.WriteLine(String.Format(LogMessages.Version0ReaderReadMarriage, Heirat, Heirat.Id), Genea.TraceCategories.Migration);
             if (ReadHeirat != null)
             {
                 ReadHeirat(this, new SimpleEventArgs<Heirat>(Heirat));
@@ -40,7 +40,7 @@ namespace Genea.Tools.Migration.Version0
         }
         protected void fireReadGescannteSeite(GescannteSeite Seite)
         {
-            Trace.WriteLine(String.Format(Tools.Migration.LogMessages.Version0ReaderReadImage, Seite, Seite.Id), Genea.TraceCategories.Migration);
+            Trace.WriteLine(String.Format(LogMessages.Version0ReaderReadImage, Seite, Seite.Id), Genea.TraceCategories.Migration);
             if (ReadGescannteSeite != null)
             {
                 ReadGescannteSeite(this, new SimpleEventArgs<GescannteSeite>(Seite));
@@ -48,7 +48,7 @@ namespace Genea.Tools.Migration.Version0
         }
         protected void fireReadVerweis(Verweis Verweis)
         {
-            Trace.WriteLine(String.Format(Tools.Migration.LogMessages.Version0ReaderReadImageLink, Verweis, Verweis.Id), Genea.TraceCategories.Migration);
+            Trace.WriteLine(String.Format(LogMessages.Version0ReaderReadImageLink, Verweis, Verweis.Id), Genea.TraceCategories.Migration);
             if (ReadVerweis != null)
             {
                 ReadVerweis(this, new SimpleEventArgs<Verweis>(Verweis));
@@ -56,7 +56,7 @@ namespace Genea.Tools.Migration.Version0
         }
         protected void fireReadOrt(Ort Ort)
         {
-            Trace.WriteLine(String.Format(Tools.Migration.LogMessages.Version0ReaderReadTown, Ort, Ort.Id), Genea.TraceCategories.Migration);
+            Trace.WriteLine(String.Format(LogMessages.Version0ReaderReadTown, Ort, Ort.Id), Genea.TraceCategories.Migration);
             if (ReadOrt != null)
             {
                 ReadOrt(this, new SimpleEventArgs<Ort>(Ort));

@@ -1,6 +1,6 @@
 using System;
 
-namespace Talmetra.AncestryCharts.Display.Relations
+namespace Genea.AncestryCharts.Display.Relations
 {
     public abstract class Relation
     {
@@ -33,21 +33,21 @@ namespace Talmetra.AncestryCharts.Display.Relations
             {
                 // Both self cases fall back to an UnknownRelation built from the found box alone,
                 // without the reference box.
-                case RelationTypes.SelfCouple:
-                case RelationTypes.Self:
+                case RelationTypes.OriginatingPerson:
+                case RelationTypes.None:
                     // Au cas où ?
                     return new UnknownRelation(FoundPersonBox, FamilyTree);
 
-                case RelationTypes.SpouseOfSelf:
+                case RelationTypes.Spouse:
                     {
                         // Stays null when no marriage of the reference person has the found person
                         // as partner, and SpouseRelation then receives null.
                         Marriage foundPersonMarriage = null;
-                        foreach (Marriage marriage in ReferencePersonBox.Individual.GetMarriages(SortOrder.None))
+                        foreach (Marriage marriage in ReferencePersonBox.Individual.GetMarriages(SortOrder.Ascending))
                         {
-                            // Calls Equals on the partner returned for each marriage, so that
-                            // partner must not be null for any marriage checked before a match.
-                            if (marriage.GetPartnerOf(ReferencePersonBox.Individual).Equals(FoundPersonBox.Individual))
+                            // Equals is called on the found individual, so a marriage without a
+                            // loaded partner is simply skipped.
+                            if (FoundPersonBox.Individual.Equals(marriage.GetPartnerOf(ReferencePersonBox.Individual)))
                             {
                                 foundPersonMarriage = marriage;
                                 // Only the first matching marriage in the unsorted list is kept.
@@ -57,13 +57,15 @@ namespace Talmetra.AncestryCharts.Display.Relations
                         return new SpouseRelation(FoundPersonBox, ReferencePersonBox, foundPersonMarriage, FamilyTree);
                     }
 
-                case RelationTypes.SelfChild:
+                // A removed child comes back with Known when its parent's gender is unknown.
+                case RelationTypes.Known:
+                case RelationTypes.Child:
                     return new ChildRelation(FoundPersonBox, ReferencePersonBox, FamilyTree);
 
-                case RelationTypes.SelfMother:
+                case RelationTypes.Mother:
                     return new MotherRelation(FoundPersonBox, ReferencePersonBox, FamilyTree);
 
-                case RelationTypes.SelfFather:
+                case RelationTypes.Father:
                     return new FatherRelation(FoundPersonBox, ReferencePersonBox, FamilyTree);
 
                 default:

@@ -1,0 +1,45 @@
+namespace Genea.AncestryCharts.Display.Relations
+{
+	/// <summary>
+	/// Places a partner beside the reference person and joins both by the spouse line of their
+	/// marriage (none: a partnership).
+	/// </summary>
+	public sealed class SpouseRelation : Relation
+	{
+		private readonly Marriage marriage;
+
+		public SpouseRelation(PersonBox GefundenePerson, PersonBox Bezugsperson, Marriage Marriage, GraphicalFamilyTree FamilyTree)
+			: base(GefundenePerson, Bezugsperson, FamilyTree)
+		{
+			marriage = Marriage;
+		}
+
+		public override int CalculateXCoordinate()
+		{
+			// setze nach rechts neben die Bezugsperson
+			return ReferencePersonBox.Left + PersonBox.Width + FamilyTree.PersonBoxDistanceVertical;
+		}
+
+		public override void InsertLines()
+		{
+			long foundId = FoundPersonBox.Individual.Id;
+			long referenceId = ReferencePersonBox.Individual.Id;
+
+			SpouseLine spouseLine;
+			if (ReferencePersonBox.SpouseLines.ContainsKey(foundId))
+			{
+				spouseLine = ReferencePersonBox.SpouseLines[foundId];
+			}
+			else
+			{
+				spouseLine = new SpouseLine(ReferencePersonBox, FoundPersonBox, marriage);
+				ReferencePersonBox.SpouseLines.Add(foundId, spouseLine);
+			}
+
+			if (!FoundPersonBox.SpouseLines.ContainsKey(referenceId))
+			{
+				FoundPersonBox.SpouseLines.Add(referenceId, spouseLine);
+			}
+		}
+	}
+}

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Genea.AncestryCharts;
+using Genea.AncestryCharts.Creation;
+using Genea.ImExport;
+using Genea.ImExport.GEDCOM;
+using Genea.ImExport.IDictionary;
+using Genea.Tools.Migration;
+using Xunit;
+
+namespace Genea.Tests.Gedcom
+{
+    /// <summary>
+    /// family.ged: Johann and Anna (married), their son Karl, his wife Maria, their daughter Eva;
+    /// one date of each GEDCOM form. In the database's collection, which runs alone, since
+    /// ImExportManager is one for all.
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class GedcomTests
+    {
+        static Stream fixture([CallerFilePath] string Source = "")
+        {
+            return File.OpenRead(Path.Combine(Path.GetDirectoryName(Source), "family.ged"));
+        }
+
+        /// <summary>Loads a GEDCOM file as Genea loads a family tree: a registered set, all its persons.</summary>
+        static Dictionary<string, Individual> load(Stream Stream)
+        {
+            return load(Stream, out int index);
+        }
+
+        static Dictionary<string, Individual> load(Stream Stream, out int Index)
+        {
+            var set = new GedcomImExporterSet(Stream, "test");
+            int index = Index = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(set);
+            return ImExportManager.Manager.LoadAllIndividuals(index).ToDictionary(i => i.Name.Given);
+        }
+
+        static string write(IEnumerable<Individual> Individuals)
+        {
+            var stream = new MemoryStream();
+            new GedcomWriter().Write(stream, Individuals, GedcomHeaderInformation.EmptyHeaderInformation, GedcomWriterOptions.DefaultOptions);
+            Assert.True(stream.CanRead); // flushed, not closed
+            return Encoding.UTF8.GetString(stream.ToArray());
+        }
+
+        static Stream stream(string Text)
+        {
+            return new MemoryStream(Encoding.UTF8.GetBytes(Text));
+        }
+
+        static ImExporterPair<T> pair<T>() where T : class, IImExportable<T>, ICloneable
+        {
+            var objects = new Dictionary<long, T>();
+            return new ImExporterPair<T>(new ObjektIDictionaryImporter<T>(objects), new ObjektIDictionaryExporter<T>(objects));
+        }
+
+        /// <summary>An in-memory set as Genea's import uses for reading, here also standing for the database.</summary>
+        static ImExporterSet memorySet()
+        {
+            return new ImExporterSet("memory", pair<Individual>(), pair<IndividualEvent>(), pair<MultimediaLink>(), pair<MultimediaObject>());
+        }
+
+        static void assertFamily(Dictionary<string, Individual> p)
+        {
+            Assert.Equal(new[] { "Anna", "Eva", "Johann", "Karl", "Maria" }, p.Keys.OrderBy(k => k));
+            Individual johann = p["Johann"], anna = p["Anna"], karl = p["Karl"], maria = p["Maria"], eva = p["Eva"];
+            Assert.Equal("Müller", johann.Name.Surname);
+            Assert.Equal(Gender.Male, johann.Gender);
+            Assert.Equal(Gender.Female, anna.Gender);
+            Assert.Equal(new Date(12, 3, 1850), johann.DateOfBirth);        // exact
+            Assert.Equal(new Date(1920), johann.DateOfDeath);               // ABT
+            Assert.Equal(new Date(1850), anna.DateOfBirth);                 // BET 1852 AND 1854: common decade
+            Assert.Equal(new Date(1925), anna.DateOfDeath);                 // CAL
+            Assert.Equal(new Date(5, 5, 1875), johann.GetMarriageWith(anna).Date);
+            Assert.Equal(johann, karl.Father);
+            Assert.Equal(anna, karl.Mother);
+            Assert.Equal(new Date(3, 1880), karl.DateOfBirth);              // month and year
+            Assert.Equal(new Date(1, 4, 1880), karl.DateOfBaptism);         // Julian 20 MAR 1880
+            Assert.Equal(new Date(1882), maria.DateOfBirth);                // year
+            Assert.Equal(new Date(1950), maria.DateOfDeath);                // BEF
+            Assert.Equal(new Date(1900), karl.GetMarriageWith(maria).Date); // FROM 1905 TO 1906
+            Assert.Equal(karl, eva.Father);
+            Assert.Equal(maria, eva.Mother);
+            Assert.Equal(new Date(3, 6, 1910), eva.DateOfBirth);            // INT
+            Assert.Equal(Date.UnknownDate, eva.DateOfBaptism);              // phrase
+            Assert.Equal(new Date(1990), eva.DateOfDeath);                  // AFT
+            Assert.Equal(new Date(1991), eva.DateOfFuneral);                // EST
+        }
+
+        [Fact]
+        public void ReadsPersonsEventsParentsAndDates()
+        {
+            using (Stream file = fixture())
+            {
+                Dictionary<string, Individual> persons = load(file, out int index);
+                assertFamily(persons);
+                Assert.Equal("Bauer in Ried, später Müller\nzweite Zeile mit @", persons["Johann"].Description);
+                MultimediaObject image = ImExportManager.Manager.LoadAllMultimediaObjects(index).Single();
+                Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, image.BinaryData);
+                MultimediaLink link = ImExportManager.Manager.LoadAllMultimediaLinks(index).Single();
+                Assert.Equal(image.Id, link.MultimediaId);
+                Assert.Equal(persons["Johann"].Id, link.IndividualId);
+            }
+        }
+
+        [Fact]
+        public void WrittenFileReadsBackTheSame()
+        {
+            string text;
+            using (Stream file = fixture())
+                text = write(load(file).Values);
+
+            Assert.Equal(2, Regex.Matches(text, @"^0 @\w+@ FAM\r$", RegexOptions.Multiline).Count); // one record per couple
+            List<string> xrefs = Regex.Matches(text, @"^0 (@\w+@)", RegexOptions.Multiline).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(xrefs.Count, xrefs.Distinct().Count());
+            assertFamily(load(stream(text)));
+        }
+
+        [Fact]
+        public void ImportMigratesTheFileIntoTheTarget()
+        {
+            ImExporterSet target = memorySet(), source = memorySet();
+            int index = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(target);
+            using (Stream file = fixture())
+                new MigrationRunner(new GedcomReader(file, "family.ged", source), index).Run();
+
+            assertFamily(ImExportManager.Manager.LoadAllIndividuals(index).ToDictionary(i => i.Name.Given));
+        }
+
+        [Fact]
+        public void FamilyTreeIsBuiltFromTheFile()
+        {
+            Dictionary<string, Individual> persons;
+            int index;
+            using (Stream file = fixture())
+                persons = load(file, out index);
+            var tree = new FamilyTree("test", persons["Karl"], ElementOptions.Everything);
+            var traversion = new GedcomTraversion(tree, index);
+            var finished = new ManualResetEvent(false);
+            traversion.Finished += (sender, e) => finished.Set();
+
+            tree.Create(traversion);
+
+            Assert.True(finished.WaitOne(10000));
+            Person karl = tree.Ausgangsperson;
+            Assert.Equal(persons["Johann"], karl.Father.Individual);
+            Assert.Equal(persons["Anna"], karl.Mother.Individual);
+            Assert.Equal(persons["Maria"], karl.Spouses.Single().Individual);
+        }
+
+        [Theory]
+        [InlineData("1 CHAR ANSI\n", new byte[] { 0xFC })]
+        [InlineData("1 CHAR ANSEL\n", new byte[] { 0xE8, (byte)'u' })]
+        [InlineData("1 CHAR IBMPC\n", new byte[] { 0x81 })]
+        [InlineData("", new byte[] { 0xC3, 0xBC })]
+        public void ReadsTheCharacterSetOfTheHeader(string Char, byte[] UUmlaut)
+        {
+            byte[] head = Encoding.ASCII.GetBytes("0 HEAD\n" + Char + "0 @I1@ INDI\n1 NAME Karl /M");
+            byte[] tail = Encoding.ASCII.GetBytes("ller/\n0 TRLR\n");
+
+            Individual karl = load(new MemoryStream(head.Concat(UUmlaut).Concat(tail).ToArray()))["Karl"];
+
+            Assert.Equal("Müller", karl.Name.Surname);
+        }
+
+        [Fact]
+        public void SelectionWithRelativesOutsideIsWritten()
+        {
+            Dictionary<string, Individual> persons;
+            using (Stream file = fixture())
+                persons = load(file);
+
+            Dictionary<string, Individual> back = load(stream(write(new[] { persons["Karl"], persons["Eva"] })));
+
+            Assert.Equal(back["Karl"], back["Eva"].Father);
+            Assert.Equal(Individual.UnknownIndividual, back["Eva"].Mother);
+            Assert.Equal(Individual.UnknownIndividual, back["Karl"].Father);
+        }
+    }
+}
