@@ -1885,7 +1885,7 @@ namespace Genea
             p.StartInfo.FileName = string.Format("{0}/{1}/", LibGuiLocalizedMessages.ReleaseWebsiteBase, version);
             // The "open" verb lets the shell open the address with the default handler.
             p.StartInfo.Verb = "open";
-            p.Start();
+            HelpLauncher.Start(p);
         }
 
         private void menuItemHilfeMailingliste_Click(object sender, EventArgs e)
@@ -1893,7 +1893,7 @@ namespace Genea
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = LibGuiLocalizedMessages.MailinglistUser;
             p.StartInfo.Verb = "open";
-            p.Start();
+            HelpLauncher.Start(p);
         }
 
         private void menuItemHilfeFehlerMelden_Click(object sender, EventArgs e)
@@ -1901,7 +1901,7 @@ namespace Genea
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = Messages.ReportBug;
             p.StartInfo.Verb = "open";
-            p.Start();
+            HelpLauncher.Start(p);
         }
 
         private void stammbaumDarstellungOptionenAuswahlControl_DarstellungsOptionenGeaendert(object sender, EventArgs e)
@@ -1921,7 +1921,7 @@ namespace Genea
             System.Diagnostics.Process p = new System.Diagnostics.Process();
             p.StartInfo.FileName = Messages.MailinglistNewsRegister;
             p.StartInfo.Verb = "open";
-            p.Start();
+            HelpLauncher.Start(p);
         }
 
         private void menuItemDataEnterPerson_Click(object sender, EventArgs e)

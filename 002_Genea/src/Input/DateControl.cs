@@ -49,6 +49,7 @@ namespace Genea.Input
 			this.maskedTextBoxDate.Name = "maskedTextBoxDate";
 			this.maskedTextBoxDate.TextMaskFormat = System.Windows.Forms.MaskFormat.IncludePromptAndLiterals;
 			this.maskedTextBoxDate.TypeValidationCompleted += new System.Windows.Forms.TypeValidationEventHandler(this.maskedTextBoxDate_TypeValidationCompleted);
+			this.maskedTextBoxDate.Validating += new System.ComponentModel.CancelEventHandler(this.maskedTextBoxDate_Validating);
 			// 
 			// errorProviderDate
 			// 
@@ -118,6 +119,27 @@ namespace Genea.Input
         private void numericTextBoxJahr_TextChanged(object sender, EventArgs e)
         {
             fireDateChangedEvent();
+        }
+
+        /// <summary>
+        /// Mono's MaskedTextBox never checks the text against ValidatingType, so the text is
+        /// parsed here as .NET does and handed to the same handler; a second pass changes nothing.
+        /// </summary>
+        private void maskedTextBoxDate_Validating(object sender, CancelEventArgs e)
+        {
+            object date = null;
+            string message = "";
+            try
+            {
+                date = Date.Parse(maskedTextBoxDate.Text);
+            }
+            catch (Exception ex)
+            {
+                // As in .NET, any failure to parse (bad format or a day the month lacks) makes
+                // the input invalid.
+                message = ex.Message;
+            }
+            maskedTextBoxDate_TypeValidationCompleted(sender, new TypeValidationEventArgs(typeof(Date), date != null, date, message));
         }
 
         private void maskedTextBoxDate_TypeValidationCompleted(Object sender, TypeValidationEventArgs e)

@@ -1153,6 +1153,7 @@ namespace Genea.Input
             this.personControlVater.Name = "personControlVater";
             this.personControlVater.ShowUnknownIndividual = true;
             this.personControlVater.PersonGeaendert += new System.EventHandler(this.personControlVater_PersonGeaendert);
+            this.personControlVater.PersonWirdAusgewaehlt += new System.EventHandler<PersonEventArgs>(this.personControlVater_PersonWirdAusgewaehlt);
             // 
             // personControlMutter
             // 
@@ -1160,6 +1161,7 @@ namespace Genea.Input
             this.personControlMutter.Name = "personControlMutter";
             this.personControlMutter.ShowUnknownIndividual = true;
             this.personControlMutter.PersonGeaendert += new System.EventHandler(this.personControlMutter_PersonGeaendert);
+            this.personControlMutter.PersonWirdAusgewaehlt += new System.EventHandler<PersonEventArgs>(this.personControlMutter_PersonWirdAusgewaehlt);
             // 
             // labelMother
             // 

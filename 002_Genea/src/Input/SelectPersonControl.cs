@@ -43,14 +43,14 @@ namespace Genea.Input
 			this.textBoxPerson.Location = new Point(0, 0);
 			this.textBoxPerson.Name = "textBoxPerson";
 			this.textBoxPerson.ReadOnly = true;
-			this.textBoxPerson.Size = new Size(170, 20);
+			this.textBoxPerson.Size = new Size(170, 21);
 			this.textBoxPerson.TabStop = false;
 			this.textBoxPerson.DoubleClick += new EventHandler(this.buttonSelect_Click);
 			// buttonSelect
 			this.buttonSelect.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.buttonSelect.Location = new Point(172, 0);
 			this.buttonSelect.Name = "buttonSelect";
-			this.buttonSelect.Size = new Size(28, 20);
+			this.buttonSelect.Size = new Size(28, 22);
 			this.buttonSelect.TabIndex = 0;
 			this.buttonSelect.Text = "...";
 			this.buttonSelect.Click += new EventHandler(this.buttonSelect_Click);
@@ -58,7 +58,7 @@ namespace Genea.Input
 			this.Controls.Add(this.buttonSelect);
 			this.Controls.Add(this.textBoxPerson);
 			this.Name = "SelectPersonControl";
-			this.Size = new Size(200, 21);
+			this.Size = new Size(200, 22);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -271,7 +271,7 @@ namespace Genea.ImExport{
 
             DataSourceReference dsr = loadedIndividuals[GlobalId];
 
-            getImExporterSet(dsr.ImExporterId).Individuals.Exporter.DeleteObject(GlobalId);
+            getImExporterSet(dsr.ImExporterId).Individuals.Exporter.DeleteObject(dsr.LocalId);
             // The cache entry is left in place here. removeAllIndividuals clears it separately.
             loadedIndividuals.Remove(GlobalId);
         }

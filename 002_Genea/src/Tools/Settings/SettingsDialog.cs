@@ -371,15 +371,14 @@ namespace Genea.Tools.Settings
 		{
 			// Starts the mailing-list entry through the shell "open" verb, which lets the system
 			// pick the handler.
-			new Process
+			HelpLauncher.Start(new Process
 			{
 				StartInfo =
 				{
 					FileName = Messages.MailinglistDevelopers,
 					Verb = "open",
 				}
-			}
-				.Start();
+			});
 		}
 	}
 }

@@ -16,11 +16,23 @@ namespace Genea.ImExport.Database
 	{
 		private DatabaseConnection dbConnection;
 		private readonly string tableName;
+		/// <summary>
+		/// The columns of T and of all its classes, which share T's table.
+		/// </summary>
+		private readonly List<string> columns = new List<string>();
 
 		public DatabaseImporter(DatabaseConnection DBConnection)
 		{
 			dbConnection = DBConnection;
 			tableName = DatabaseMetadataReader.GetTableName(typeof(T));
+			foreach (Type type in typeof(T).Assembly.GetTypes())
+			{
+				if (type.IsAbstract || !typeof(T).IsAssignableFrom(type)) continue;
+				foreach (string column in DatabaseMetadataReader.GetColumns(type, false).Keys)
+				{
+					if (!columns.Contains(column)) columns.Add(column);
+				}
+			}
 		}
 
 		protected DatabaseConnection DatenbankVerbindung
@@ -62,16 +74,6 @@ namespace Genea.ImExport.Database
 		/// </summary>
 		public override T LoadObject(long LocalId)
 		{
-			List<string> columns = new List<string>();
-			foreach (Type type in typeof(T).Assembly.GetTypes())
-			{
-				if (type.IsAbstract || !typeof(T).IsAssignableFrom(type)) continue;
-				foreach (string column in DatabaseMetadataReader.GetColumns(type, false).Keys)
-				{
-					if (!columns.Contains(column)) columns.Add(column);
-				}
-			}
-
 			List<FieldDescriptor> wheres = new List<FieldDescriptor>();
 			wheres.Add(new FieldDescriptor("id", LocalId));
 			string sql = DatenbankVerbindung.Database.CreateSelectCommand(columns.ToArray(), tableName, wheres);

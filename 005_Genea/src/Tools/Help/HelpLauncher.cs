@@ -22,12 +22,28 @@ namespace Genea.Tools.Help
 			Trace.WriteLine( String.Format( LogMessages.OpeningHelpPage, process.StartInfo.FileName ) );
 			try
 			{
-				process.Start();
+				Start( process );
 			}
 			catch( Win32Exception e )
 			{
 				// Without a browser the help is simply not shown.
 				Trace.WriteLine( e );
+			}
+		}
+
+		/// <summary>
+		/// Starts a process with the shell verb "open". Mono 6.8 hands no URL to the desktop's
+		/// opener itself, so on Unix a failed start is passed to xdg-open.
+		/// </summary>
+		public static void Start( System.Diagnostics.Process Process )
+		{
+			try
+			{
+				Process.Start();
+			}
+			catch( Win32Exception ) when( Environment.OSVersion.Platform == PlatformID.Unix )
+			{
+				System.Diagnostics.Process.Start( "xdg-open", "\"" + Process.StartInfo.FileName + "\"" );
 			}
 		}
 	}
