@@ -914,30 +914,30 @@ namespace Genea
             LoadGedcomThreadParameters parameters = Obj as LoadGedcomThreadParameters;
             MigrationStatistics statistics = new MigrationStatistics();
 
-            // Each importer and exporter pair shares one dictionary keyed by id. This in-memory
-            // set is the source the runner migrates from. One set and one statistics object serve
-            // all files, so records and counts accumulate across files.
-            Dictionary<long, Individual> individuals = new Dictionary<long, Individual>();
-            Dictionary<long, IndividualEvent> individualEvents = new Dictionary<long, IndividualEvent>();
-            Dictionary<long, MultimediaLink> multimediaLinks = new Dictionary<long, MultimediaLink>();
-            Dictionary<long, MultimediaObject> multimediaObjects = new Dictionary<long, MultimediaObject>();
-
-            ImExporterPair<Individual> individualPair = new ImExporterPair<Individual>(
-                new ObjektIDictionaryImporter<Individual>(individuals),
-                new ObjektIDictionaryExporter<Individual>(individuals));
-            ImExporterPair<IndividualEvent> individualEventPair = new ImExporterPair<IndividualEvent>(
-                new ObjektIDictionaryImporter<IndividualEvent>(individualEvents),
-                new ObjektIDictionaryExporter<IndividualEvent>(individualEvents));
-            ImExporterPair<MultimediaLink> multimediaLinkPair = new ImExporterPair<MultimediaLink>(
-                new ObjektIDictionaryImporter<MultimediaLink>(multimediaLinks),
-                new ObjektIDictionaryExporter<MultimediaLink>(multimediaLinks));
-            ImExporterPair<MultimediaObject> multimediaObjectPair = new ImExporterPair<MultimediaObject>(
-                new ObjektIDictionaryImporter<MultimediaObject>(multimediaObjects),
-                new ObjektIDictionaryExporter<MultimediaObject>(multimediaObjects));
-            ImExporterSet set = new ImExporterSet(Messages.Database, individualPair, individualEventPair, multimediaLinkPair, multimediaObjectPair);
-
             foreach (string filename in parameters.Filenames)
             {
+                // Each importer and exporter pair shares one dictionary keyed by id. This in-memory
+                // set is the source the runner migrates from. Each file gets its own set, since the
+                // files' ids overlap; the statistics accumulate across files.
+                Dictionary<long, Individual> individuals = new Dictionary<long, Individual>();
+                Dictionary<long, IndividualEvent> individualEvents = new Dictionary<long, IndividualEvent>();
+                Dictionary<long, MultimediaLink> multimediaLinks = new Dictionary<long, MultimediaLink>();
+                Dictionary<long, MultimediaObject> multimediaObjects = new Dictionary<long, MultimediaObject>();
+
+                ImExporterPair<Individual> individualPair = new ImExporterPair<Individual>(
+                    new ObjektIDictionaryImporter<Individual>(individuals),
+                    new ObjektIDictionaryExporter<Individual>(individuals));
+                ImExporterPair<IndividualEvent> individualEventPair = new ImExporterPair<IndividualEvent>(
+                    new ObjektIDictionaryImporter<IndividualEvent>(individualEvents),
+                    new ObjektIDictionaryExporter<IndividualEvent>(individualEvents));
+                ImExporterPair<MultimediaLink> multimediaLinkPair = new ImExporterPair<MultimediaLink>(
+                    new ObjektIDictionaryImporter<MultimediaLink>(multimediaLinks),
+                    new ObjektIDictionaryExporter<MultimediaLink>(multimediaLinks));
+                ImExporterPair<MultimediaObject> multimediaObjectPair = new ImExporterPair<MultimediaObject>(
+                    new ObjektIDictionaryImporter<MultimediaObject>(multimediaObjects),
+                    new ObjektIDictionaryExporter<MultimediaObject>(multimediaObjects));
+                ImExporterSet set = new ImExporterSet(Messages.Database, individualPair, individualEventPair, multimediaLinkPair, multimediaObjectPair);
+
                 Trace.WriteLine(string.Format(LogMessages.ImportDataGedcomFile, filename), ClientTraceCategories.Gedcom);
                 FileInfo file = new FileInfo(filename);
                 Stream filestream = file.OpenRead();

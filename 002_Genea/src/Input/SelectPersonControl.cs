@@ -100,12 +100,13 @@ namespace Genea.Input
 		}
 
 		/// <summary>
-		/// Gibt an, ob die gewählte Person neu und noch nicht gespeichert ist.
+		/// Gibt an, ob die gewählte Person neu und noch nicht gespeichert ist. Die Arbeitskopie
+		/// eines Personendialogs zählt nicht: sie wird mit ihrer Person gespeichert.
 		/// </summary>
 		[Browsable(false)]
 		public bool IsDirty
 		{
-			get { return person != Individual.UnknownIndividual && person.Id == 0; }
+			get { return person != Individual.UnknownIndividual && person.Id == 0 && person.IndividualObject == person; }
 		}
 
 		/// <summary>

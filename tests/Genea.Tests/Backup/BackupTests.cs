@@ -20,7 +20,7 @@ namespace Genea.Tests
     public class BackupTests
     {
         private static ImExportManager M { get { return ImExportManager.Manager; } }
-        private readonly int set = ScratchDatabase.Genea("backup");
+        private readonly int set = ScratchDatabase.Registered("backup");
         private readonly DatabaseConnection db = ScratchDatabase.Connection("backup");
 
         /// <summary>As the restore handler does before a real restore.</summary>
@@ -167,11 +167,16 @@ namespace Genea.Tests
                 file.Delete();
             }
             List<string> rows = content();
-            Assert.Contains("Birth|19200805||12345 Musterstadt|Karl|||Meier||||||Karl|||Meier|||Johann|||Meier|||Anna|||Schulz||", rows);
-            Assert.Contains("Relocation|||Hauptstr. 1, 12345 Musterstadt||||||Johann|||Meier|||", rows);
-            Assert.Contains("Marriage|19150501|||||||||||Meier||||||Meier||||Johann|||Meier|||Anna|||Schulz||", rows);
-            Assert.Contains("ChangeOccupation||||||Bauer|||Johann|||Meier|||", rows);
-            Assert.Contains("Death|19600201|||||||Anna|||Schulz|||", rows);
+            Assert.Equal(new[] {
+                "Baptism, 18900710, , , , , , , |Johann|||Meier||, , ",
+                "Birth, 18900703, , , |Johann|||Meier||, , , , |Johann|||Meier||, , ",
+                "Birth, 18920000, , , |Anna|||Schulz||, , , , |Anna|||Schulz||, , ",
+                "Birth, 19200805, , 12345 Musterstadt, |Karl|||Meier||, , , , |Karl|||Meier||, |Johann|||Meier||, |Anna|||Schulz||",
+                "ChangeOccupation, , , , , Bauer, , , |Johann|||Meier||, , ",
+                "Death, 19600201, , , , , , , |Anna|||Schulz||, , ",
+                "Marriage, 19150501, , , , , ||||Meier||, ||||Meier||, , |Johann|||Meier||, |Anna|||Schulz||",
+                "Relocation, , Hauptstr. 1, 12345 Musterstadt, , , , , , |Johann|||Meier||, , ",
+                "f", "m", "m" }, rows.GetRange(0, 11));
             Assert.EndsWith(", Marriage", rows.Find(r => r.StartsWith("KB, 3, 12, ")));
         }
 

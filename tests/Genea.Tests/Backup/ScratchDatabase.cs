@@ -36,7 +36,7 @@ namespace Genea.Tests
         /// A database with Genea's schema, created and registered once per test run, emptied
         /// through the manager by the callers as the programs do.
         /// </summary>
-        public static int Genea(string Suffix)
+        public static int Registered(string Suffix)
         {
             lock (registered)
             {
@@ -54,7 +54,7 @@ namespace Genea.Tests
 
         public static DatabaseConnection Connection(string Suffix)
         {
-            Genea(Suffix);
+            Registered(Suffix);
             return registered[Suffix].Key;
         }
 

@@ -38,7 +38,7 @@ CREATE TABLE verweise (id BIGINT, typ VARCHAR(20), datensatz_id BIGINT, gescannt
             ScratchDatabase.Execute(old, "INSERT INTO gescannte_seiten VALUES (?, ?, ?, ?, ?)", 4, "KB", "3", "12", new byte[] { 1, 2, 3 });
             ScratchDatabase.Execute(old, "INSERT INTO verweise VALUES (?, ?, ?, ?)", 9, "Heirat", 7, 4);
 
-            int set = ScratchDatabase.Genea("migrator");
+            int set = ScratchDatabase.Registered("migrator");
             DatabaseConnection db = ScratchDatabase.Connection("migrator");
             ImExportManager.Manager.DeleteAllIndividuals(set);
             ImExportManager.Manager.DeleteAllIndividualEvents(set);

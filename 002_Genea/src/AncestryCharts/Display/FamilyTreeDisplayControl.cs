@@ -413,20 +413,22 @@ namespace Genea.AncestryCharts.Display
 
         public void LetzteAktionRueckgaengig()
         {
-            // Unlike aktionRueckgaengigMachen, this has no empty check, no exception handling and
-            // no repaint. Pop throws on an empty stack.
+            // Unlike aktionRueckgaengigMachen, this has no empty check and no exception handling.
+            // Pop throws on an empty stack.
             AncestryCharts.Actions.Action Aktion = rueckgaengigStack.Pop();
             Aktion.Undo();
             wiederherstellenStack.Push(Aktion);
+            Refresh();
         }
 
         public void LetzteAktionWiederherstellen()
         {
-            // Unlike aktionWiederherstellen, this calls Redo instead of Execute, has no empty
-            // check and does not repaint.
+            // Unlike aktionWiederherstellen, this calls Redo instead of Execute and has no empty
+            // check.
             AncestryCharts.Actions.Action Aktion = wiederherstellenStack.Pop();
             Aktion.Redo();
             rueckgaengigStack.Push(Aktion);
+            Refresh();
         }
 
         #endregion

@@ -328,14 +328,14 @@ namespace Genea.AncestryCharts.Creation
             {
                 //bestimmen in welchem Teil der Ausgangsfamilie diese Person steht
                 if (StammbaumPerson.Individual.Gender == Gender.Male ||
-                    (StammbaumPerson.Equals(Ausgangsfamilie.Vater) && 
+                    (Ausgangsfamilie.Vater != null && StammbaumPerson.Equals(Ausgangsfamilie.Vater) && 
                     Ausgangsfamilie.Vater != Creation.Person.UnknownPerson))
                 {
                     //Andere Ehepartnerin heraussuchen und zurückgeben
                     return Ausgangsfamilie.Mutter;
                 }
                 else if (StammbaumPerson.Individual.Gender == Gender.Female ||
-                    (StammbaumPerson.Equals(Ausgangsfamilie.Mutter) && 
+                    (Ausgangsfamilie.Mutter != null && StammbaumPerson.Equals(Ausgangsfamilie.Mutter) && 
                     Ausgangsfamilie.Mutter != Creation.Person.UnknownPerson))
                 {
                     //Anderen Ehemann heraussuchen und zurückgeben
