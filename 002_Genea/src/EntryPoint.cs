@@ -116,6 +116,9 @@ namespace Genea
 
 					Application.EnableVisualStyles();
 					Application.SetCompatibleTextRenderingDefault(false);
+					// Mono ends the program on an exception in an event handler; like .NET, show it and go on
+					// (e.g. a data dialog whose save is refused stays open).
+					Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { new ThreadExceptionDialog(e.Exception).ShowDialog(); };
 					Application.Run(new MainForm());
 				}
 				catch (Exception ex)

@@ -85,7 +85,7 @@ namespace Genea
 			// The "open" verb passes the URL to the shell, which starts the user's default handler
 			// for it.
 			process.StartInfo.Verb = "open";
-			process.Start();
+			Genea.Tools.Help.HelpLauncher.Start(process);
 		}
 
 		private void linkLabelMailinglist_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -95,7 +95,7 @@ namespace Genea
 			// can open.
 			process.StartInfo.FileName = LibGuiMessages.MailinglistUser;
 			process.StartInfo.Verb = "open";
-			process.Start();
+			Genea.Tools.Help.HelpLauncher.Start(process);
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace Genea
 			// user has to write the report in their own mail client.
 			process.StartInfo.FileName = "mailto:developers@mailinglist.example";
 			process.StartInfo.Verb = "open";
-			process.Start();
+			Genea.Tools.Help.HelpLauncher.Start(process);
 		}
 
 		/// <summary>
