@@ -22,6 +22,7 @@ namespace Genea
     using Genea.Tools.Migration;
     using Genea.ImExport.Gedcom;
     using Genea.Tools.Help;
+    using Genea.Tools.Threading;
 
     /// <summary>
     /// Das Hauptfenster der Anwendung.
@@ -869,7 +870,7 @@ namespace Genea
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     LoadGedcomThreadParameters parameters = new LoadGedcomThreadParameters(dialog.FileNames);
-                    Thread thread = new Thread(new ParameterizedThreadStart(importData));
+                    Thread thread = new Thread(catchFailure(importData));
                     thread.Name = "Import Gedcom Data";
 
                     WaitDialog waitDialog = new WaitDialog();
@@ -894,6 +895,8 @@ namespace Genea
                         thread.Abort();
                         Trace.WriteLine(LogMessages.ImportDataGedcomCanceled, ClientTraceCategories.Gedcom);
                     }
+                    else if (parameters.Failure != null)
+                        throw parameters.Failure;
                     else
                         Trace.WriteLine(LogMessages.ImportDataGedcomFinished, ClientTraceCategories.Gedcom);
                 }
@@ -903,6 +906,27 @@ namespace Genea
                 HyperlinkMessageBox msg = new HyperlinkMessageBox(Messages.ImportDataFailed, Messages.ImportDataFailedTitle, HelpPages.GedcomImportFailed);
                 msg.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// Runs a worker on its thread. An exception that ends the work is kept in the parameters,
+        /// and the wait is finished, so that the handler on the UI thread reports the failure.
+        /// </summary>
+        private ParameterizedThreadStart catchFailure(ParameterizedThreadStart Worker)
+        {
+            return delegate(object Param)
+            {
+                try
+                {
+                    Worker(Param);
+                }
+                catch (Exception ex) when (!(ex is ThreadAbortException))
+                {
+                    ThreadNotifications parameters = Param as ThreadNotifications;
+                    parameters.Failure = ex;
+                    parameters.FireFinishedEvent();
+                }
+            };
         }
 
         /// <summary>
@@ -965,7 +989,7 @@ namespace Genea
                 {
                     Trace.WriteLine(string.Format(LogMessages.FamilyTreeLoadGedcomFile, dialog.Filename), ClientTraceCategories.Gedcom);
                     LoadFamilyTreeThreadParameters parameters = new LoadFamilyTreeThreadParameters(dialog.Filename);
-                    Thread thread = new Thread(new ParameterizedThreadStart(loadFamilyTree));
+                    Thread thread = new Thread(catchFailure(loadFamilyTree));
                     thread.Name = "Load Family Tree";
 
                     WaitDialog waitDialog = new WaitDialog();
@@ -980,6 +1004,8 @@ namespace Genea
                     {
                         thread.Abort();
                     }
+                    else if (parameters.Failure != null)
+                        throw parameters.Failure;
                     else
                     {
                         PersonListDialog personDialog = new PersonListDialog();
@@ -1055,7 +1081,7 @@ namespace Genea
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     SaveGedcomThreadParameters parameters = new SaveGedcomThreadParameters(dialog.Filename, dialog.Individuals, dialog.GedcomWriterOptions);
-                    Thread thread = new Thread(new ParameterizedThreadStart(exportData));
+                    Thread thread = new Thread(catchFailure(exportData));
                     thread.Name = "Import Gedcom Data";
 
                     WaitDialog waitDialog = new WaitDialog();
@@ -1071,6 +1097,8 @@ namespace Genea
                     waitDialog.Start();
                     if (waitDialog.ShowDialog() != DialogResult.OK)
                         thread.Abort();
+                    else if (parameters.Failure != null)
+                        throw parameters.Failure;
                 }
             }
             catch
@@ -1131,7 +1159,7 @@ namespace Genea
                 {
                     Trace.WriteLine(string.Format(LogMessages.DataSourceOpenFile, dialog.FileName), ClientTraceCategories.Gedcom);
                     LoadGedcomThreadParameters parameters = new LoadGedcomThreadParameters(dialog.FileName);
-                    Thread thread = new Thread(new ParameterizedThreadStart(loadData));
+                    Thread thread = new Thread(catchFailure(loadData));
                     thread.Name = "Load Gedcom Data";
 
                     WaitDialog waitDialog = new WaitDialog();
@@ -1150,6 +1178,8 @@ namespace Genea
                         thread.Abort();
                         Trace.WriteLine(LogMessages.DataSourceOpenCanceled, ClientTraceCategories.Gedcom);
                     }
+                    else if (parameters.Failure != null)
+                        throw parameters.Failure;
                     else
                         Trace.WriteLine(LogMessages.DataSourceOpenSuccess, ClientTraceCategories.Gedcom);
                 }

@@ -98,14 +98,14 @@ namespace Genea.InputAssistance
                     pauseEvents = true;
                     currentId = value.Id;
                     // A zero number or sub-number counts as unset and keeps the value already
-                    // shown.
-                    if(value.SourceIndex != 0)
-                    {
-                        this.SourceIndex = value.SourceIndex;
-                    }
+                    // shown. The number comes first, because setting it resets the sub-number.
                     if (value.SourceNumber != 0)
                     {
                         this.SourceNumber = value.SourceNumber;
+                    }
+                    if(value.SourceIndex != 0)
+                    {
+                        this.SourceIndex = value.SourceIndex;
                     }
                     // SourceOrigin and SourceType must not be null here, because their setters
                     // call Equals on the value and would throw NullReferenceException.
@@ -747,13 +747,15 @@ namespace Genea.InputAssistance
             BildVerschiebenDialog bearbeiten = new BildVerschiebenDialog(FormData);
             if (bearbeiten.ShowDialog() == DialogResult.OK)
             {
-                FormData.SourceIndex = bearbeiten.SourceIndex;
-                FormData.SourceNumber = bearbeiten.SourceNumber;
-                FormData.SourceOrigin = bearbeiten.SourceOrigin;
-                FormData.SourceType = bearbeiten.SourceType;
+                MultimediaObject formData = FormData;
+                formData.SourceIndex = bearbeiten.SourceIndex;
+                formData.SourceNumber = bearbeiten.SourceNumber;
+                formData.SourceOrigin = bearbeiten.SourceOrigin;
+                formData.SourceType = bearbeiten.SourceType;
 
                 //Übergabe des geänderten Bildes an den Controller
-                ImExportManager.Manager.SaveMultimediaObject(bearbeiten.DialogData);
+                ImExportManager.Manager.SaveMultimediaObject(formData);
+                FormData = formData;
 
                 Trace.WriteLine(string.Format(LogMessages.MovingImageFinished, currentId), ClientTraceCategories.InputAssistance);
             }

@@ -7,6 +7,11 @@ namespace Genea.Tools.Threading {
 	class ThreadNotifications {
 		public event EventHandler Finished;
 
+		/// <summary>
+		/// The exception that ended the thread's work, or null.
+		/// </summary>
+		public Exception Failure { get; set; }
+
 		public void FireFinishedEvent() {
 			if (Finished != null)
 				Finished(this, new EventArgs());
