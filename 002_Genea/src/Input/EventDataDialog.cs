@@ -138,6 +138,14 @@ namespace Genea.Input
 					ImExportManager.Manager.SaveIndividualEvent(DialogObject);
 				else
 					ImExportManager.Manager.SaveIndividualEvent(DialogObject, EntryPoint.MainImExporterIndex);
+
+				// The persons of the event, possibly already loaded with their events, know it from
+				// now on.
+				foreach (Individual participant in DialogObject.Participants)
+				{
+					if (participant != Individual.UnknownIndividual && !participant.Events.ContainsKey(DialogObject.Id))
+						participant.Events.Add(DialogObject.Id, DialogObject);
+				}
 			}
 
 			saveNumber(SettingsPaths.NumberEvent);

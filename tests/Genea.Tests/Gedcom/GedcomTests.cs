@@ -88,6 +88,9 @@ namespace Genea.Tests.Gedcom
             Assert.Equal(new Date(1900), karl.GetMarriageWith(maria).Date); // FROM 1905 TO 1906
             Assert.Equal(karl, eva.Father);
             Assert.Equal(maria, eva.Mother);
+            // one birth per child, though BIRT, FAMC and CHIL name the family
+            Assert.Single(karl.GetChangeParentsEvents(SortOrder.Ascending));
+            Assert.Single(eva.GetChangeParentsEvents(SortOrder.Ascending));
             Assert.Equal(new Date(3, 6, 1910), eva.DateOfBirth);            // INT
             Assert.Equal(Date.UnknownDate, eva.DateOfBaptism);              // phrase
             Assert.Equal(new Date(1990), eva.DateOfDeath);                  // AFT
@@ -120,7 +123,9 @@ namespace Genea.Tests.Gedcom
             Assert.Equal(2, Regex.Matches(text, @"^0 @\w+@ FAM\r$", RegexOptions.Multiline).Count); // one record per couple
             List<string> xrefs = Regex.Matches(text, @"^0 (@\w+@)", RegexOptions.Multiline).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
             Assert.Equal(xrefs.Count, xrefs.Distinct().Count());
-            assertFamily(load(stream(text)));
+            Dictionary<string, Individual> back = load(stream(text));
+            assertFamily(back);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, back["Johann"].MultimediaObjects.Single().BinaryData);
         }
 
         [Fact]

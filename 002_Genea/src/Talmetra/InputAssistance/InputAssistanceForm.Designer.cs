@@ -484,7 +484,7 @@ namespace Genea.InputAssistance
             this.Controls.Add(this.groupBoxSeitenInformationen);
             this.Controls.Add(this.statusBar);
             this.Controls.Add(this.symbolLeiste);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
             this.KeyPreview = true;
             this.Menu = this.mainMenu;
             this.Name = "InputAssistanceForm";

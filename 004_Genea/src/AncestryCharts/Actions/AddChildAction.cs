@@ -10,6 +10,7 @@ namespace Genea.AncestryCharts.Actions
     {
         private Creation.Person child;
         private Creation.Person oldParent;
+        private Birth birth;
 
         public AddChildAction(Creation.Person Person, Individual Child, Creation.FamilyTree FamilyTree)
             : base(Person, FamilyTree)          
@@ -24,7 +25,7 @@ namespace Genea.AncestryCharts.Actions
             fireBeforeExecutedEvent();
             base.Execute();
 
-            Birth birth = new Birth();
+            birth = new Birth();
             birth.Child = child.Individual;
 
             // The birth records the person as father or mother by gender; with no gender set,
@@ -75,6 +76,8 @@ namespace Genea.AncestryCharts.Actions
             fireBeforeUndoEvent();
             base.Undo();
             this.familyTree.PersonEntfernen(this.child);
+            // The birth leaves the parent's events, whose participant the parent no longer is.
+            Individual.Events.Remove(birth.Id);
             // Anything not male, including an unknown gender, is reset on the mother side;
             // oldParent is never set here, so the parent becomes UnknownIndividual.
             if (this.Individual.Gender == Gender.Male)

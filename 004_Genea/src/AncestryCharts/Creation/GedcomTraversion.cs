@@ -53,23 +53,23 @@ namespace Genea.AncestryCharts.Creation
         }
 
         /// <summary>
-        /// The order matters: all individuals are handled before any event, so marriage and parent
-        /// events can look up people that are already saved; media objects come before the links
-        /// that point to them.
+        /// The order matters: the events come first, so the tree is linked by the ids the file's
+        /// persons have; saving an individual gives it the target's id and saves its events again
+        /// with it. Individuals and media objects come before the links that point to them.
         /// </summary>
         protected override void startThread(object Person)
         {
             fireStartedEvent();
 
-            foreach (Individual indi in ImExportManager.Manager.LoadAllIndividuals(imExporterSetIdImportFrom))
-            {
-                Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividual, this, FamilyTree, indi), TraceCategories.Traversion);
-                readIndividual(indi);
-            }
             foreach (IndividualEvent IEvent in ImExportManager.Manager.LoadAllIndividualEvents(imExporterSetIdImportFrom))
             {
                 Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividualEvent, this, FamilyTree, IEvent), TraceCategories.Traversion);
                 readIndividualEvent(IEvent);
+            }
+            foreach (Individual indi in ImExportManager.Manager.LoadAllIndividuals(imExporterSetIdImportFrom))
+            {
+                Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividual, this, FamilyTree, indi), TraceCategories.Traversion);
+                readIndividual(indi);
             }
             foreach (MultimediaObject MO in ImExportManager.Manager.LoadAllMultimediaObjects(imExporterSetIdImportFrom))
             {

@@ -18,6 +18,10 @@ namespace Genea.ImExport.GEDCOM
 	public class GedcomReader : Migrator
 	{
 		private Dictionary<String, Int64[]> xRefToCouple;
+		/// <summary>
+		/// Child id and family xref of every FAMC link: such a child's own record makes its birth.
+		/// </summary>
+		private HashSet<string> childFamilies = new HashSet<string>();
 		private Stream stream;
 		private readonly string sourceName;
 		private readonly ImExporterSet imExporterSet;
@@ -110,6 +114,8 @@ namespace Genea.ImExport.GEDCOM
 					{
 						imExporterSet.Individuals.Exporter.SaveObject(indi);
 					}
+					foreach (ChildToFamilyLink link in ir.ChildToFamilyLinks)
+						childFamilies.Add(indi.Id + " " + removeXRefTags(link.FamilyXRef));
 
 					continue;
 				}
@@ -242,6 +248,8 @@ namespace Genea.ImExport.GEDCOM
 			//get the children
 			foreach (string child in FamilyRecord.Children)
 			{
+				if (childFamilies.Contains(xrefToId(removeXRefTags(child)) + " " + FamilyRecord.XRef))
+					continue;
 				Birth childBirth = new Birth();
 
 				// A parent that was never saved stays unknown on the child's birth.
@@ -350,6 +358,8 @@ namespace Genea.ImExport.GEDCOM
 			indi.Id = id;
 
 			Birth birth = null;
+			// The person's own birth, from BIRT or for the name; it takes the parents of the first family.
+			Birth ownBirth = null;
 			List<IndividualEvent> IndividualEvents = new List<IndividualEvent>();
 			
 			Dictionary<IndividualEvent, List<MultimediaLink>> IndividualEventMultimediaLinks = new Dictionary<IndividualEvent, List<MultimediaLink>>();
@@ -405,7 +415,7 @@ namespace Genea.ImExport.GEDCOM
 							birth = null;
 						}
 						
-						de = bi;
+						de = ownBirth = bi;
 						break;
 					
 					case "ADOP": //adoption
@@ -456,7 +466,7 @@ namespace Genea.ImExport.GEDCOM
 
 			//if the BIRT-Tag was not found
 			if (birth != null)
-				IndividualEvents.Add(birth);
+				IndividualEvents.Add(ownBirth = birth);
 			
 			//get most attributes
 			foreach (GeneaGedcom.IndividualAttribute indiAttri in IndiRecord.Attributes)
@@ -488,8 +498,8 @@ namespace Genea.ImExport.GEDCOM
 			//birth
 			foreach (ChildToFamilyLink bt in IndiRecord.ChildToFamilyLinks)
 			{
-				// Every family this person is a child of gives one more birth event, in addition
-				// to any from BIRT.
+				// The own birth takes the first family's parents, unless BIRT named them already;
+				// every further family this person is a child of gives one more birth event.
 				if (bt == null)
 					continue;
 
@@ -498,8 +508,10 @@ namespace Genea.ImExport.GEDCOM
 				// readOccuringIds; the first pass stores couples under the raw FamilyRecord.XRef
 				// while this lookup strips the @ signs, so both forms must agree.
 				Int64[] couple = xRefToCouple[xref];
+				if (ownBirth != null && ownBirth.FatherId == couple[0] && ownBirth.MotherId == couple[1])
+					continue;
 
-				Birth birthindi = new Birth();
+				Birth birthindi = ownBirth != null && ownBirth.FatherId == 0 && ownBirth.MotherId == 0 ? ownBirth : new Birth();
 				birthindi.Child = indi;
 
 				if (imExporterSet.Individuals.Importer.ObjectAlreadySaved(couple[0]))

@@ -3,6 +3,10 @@ using System.Diagnostics;
 using Genea.ImExport;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Genea.ImExport.Database;
+using Genea.ImExport.Database.Switch;
 
 namespace Genea.ImExport.IDictionary {
 	/// <summary>
@@ -25,7 +29,7 @@ namespace Genea.ImExport.IDictionary {
 			Trace.WriteLine(string.Format(LogMessages.DictionaryImporterGetSimilarObjectCount, typeof(T)), TraceCategories.ImExport);
 			int count = 0;
 			foreach (KeyValuePair<long, T> pair in objects) {
-				if (O.Equals(pair.Value)) {
+				if (isSimilar(O, pair.Value)) {
 					if (pair.Key != pair.Value.Id) {
 						throw new InternalException("the object's Id and key mustn't be different");
 					}
@@ -37,8 +41,29 @@ namespace Genea.ImExport.IDictionary {
 		
 		public override IEnumerable<long> LoadSimilarObjectIds(T Object) {
 			foreach (KeyValuePair<long, T> pair in objects) {
-				if (Object.Equals(pair.Value)) { yield return pair.Value.Id; }
+				if (isSimilar(Object, pair.Value)) { yield return pair.Value.Id; }
 			}
+		}
+		
+		/// <summary>
+		/// Compares as the database does: only the template's columns that are set to something
+		/// other than their default count. Names and lists match when they contain the template's
+		/// parts (for names without the last one, the display name).
+		/// </summary>
+		private static bool isSimilar(T Template, T Object) {
+			Dictionary<string, PropertyInfo> columns = DatabaseMetadataReader.GetColumns(Object.GetType());
+			foreach (FieldDescriptor field in DatabaseMetadataReader.BuildColumnValueDictionary<T>(Template)) {
+				if (!columns.ContainsKey(field.ColumnName)) { return false; }
+				object value = columns[field.ColumnName].GetValue(Object, null);
+				if (field.ComparisonType == ComparisonType.Equals) {
+					if (!field.Value.Equals(value)) { return false; }
+					continue;
+				}
+				string[] parts = field.Value.ToString().Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+				int count = field.ComparisonType == ComparisonType.Name && parts.Length > 1 ? parts.Length - 1 : parts.Length;
+				if (!parts.Take(count).All(part => (value ?? "").ToString().IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0)) { return false; }
+			}
+			return true;
 		}
 		
 		public override long GetObjectCount() {

@@ -1,0 +1,196 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Genea.AncestryCharts;
+using Genea.AncestryCharts.Actions;
+using Genea.AncestryCharts.Creation;
+using Genea.AncestryCharts.Display;
+using Genea.ImExport;
+using Genea.Tests.Editor;
+using Xunit;
+
+namespace Genea.Tests.Charts
+{
+    /// <summary>
+    /// A family filled through LibGenea (grandparents, father with two marriages, siblings and a
+    /// half-sister), its tree built as Family tree > Create does and edited through the actions
+    /// FamilyTreeDisplayControl runs.
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class FamilyTreeTests
+    {
+        private readonly string tag = "T" + DateTime.Now.Ticks % 100000000;
+        private readonly Individual karl, anna, hans, erna, maria, berta, peter, paul, lisa;
+
+        public FamilyTreeTests()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            karl = make("Karl", Gender.Male, 1900, null, null);
+            anna = make("Anna", Gender.Female, 1902, null, null);
+            marry(karl, anna, 1925);
+            hans = make("Hans", Gender.Male, 1930, karl, anna);
+            erna = make("Erna", Gender.Female, 1932, karl, anna);
+            maria = make("Maria", Gender.Female, 1931, null, null);
+            berta = make("Berta", Gender.Female, 1935, null, null);
+            marry(hans, maria, 1955);
+            marry(hans, berta, 1965);
+            peter = make("Peter", Gender.Male, 1957, hans, maria);
+            paul = make("Paul", Gender.Male, 1960, hans, maria);
+            lisa = make("Lisa", Gender.Female, 1967, hans, berta);
+        }
+
+        private Individual make(string Given, Gender Gender, int Year, Individual Father, Individual Mother)
+        {
+            Individual i = new Individual();
+            i.Name = new IndividualName(tag, Given);
+            i.Gender = Gender;
+            i.DateOfBirth = new Date(Year);
+            if (Father != null) i.Father = Father;
+            if (Mother != null) i.Mother = Mother;
+            ImExportManager.Manager.SaveIndividualFallback(i, TestDatabase.ImExporterId);
+            // The parents list the birth among their events, as when read from the database.
+            foreach (Birth b in i.GetOwnBirths())
+                foreach (Individual parent in new[] { Father, Mother }.Where(p => p != null))
+                    parent.Events.Add(b.Id, b);
+            return i;
+        }
+
+        private static void marry(Individual Husband, Individual Wife, int Year)
+        {
+            Marriage m = new Marriage();
+            m.Husband = Husband;
+            m.Wife = Wife;
+            m.Date = new Date(Year);
+            ImExportManager.Manager.SaveIndividualEvent(m, DataStores.Individuals, Husband.Id);
+            Husband.Events.Add(m.Id, m);
+            Wife.Events.Add(m.Id, m);
+        }
+
+        /// <summary>The defaults of CreateFamilyTreeDialog.</summary>
+        private static ElementOptions defaults(bool Spouses)
+        {
+            return new ElementOptions
+            {
+                SearchChildrenInOtherFamilies = Spouses, SearchSpouses = Spouses, SearchChildrenInMainFamily = true,
+                TraceChildrenInMainFamily = true, SearchMother = true, TraceMother = true, SearchFather = true, TraceFather = true
+            };
+        }
+
+        private static GraphicalFamilyTree create(Individual Root, ElementOptions Options)
+        {
+            FamilyTree tree = new FamilyTree("test", Root, Options);
+            GraphicalFamilyTree graphical = new GraphicalFamilyTree(tree);
+            StandardTraversion traversion = new StandardTraversion(tree);
+            ManualResetEvent finished = new ManualResetEvent(false);
+            traversion.Finished += delegate { finished.Set(); };
+            tree.Create(traversion);
+            Assert.True(finished.WaitOne(30000));
+            return graphical;
+        }
+
+        /// <summary>Traversions of undo and "follow" run in their own thread.</summary>
+        private static void waitFor(Func<bool> Condition)
+        {
+            for (int i = 0; i < 100 && !Condition(); i++)
+                Thread.Sleep(100);
+            Thread.Sleep(300);
+            Assert.True(Condition());
+        }
+
+        private static object run(FamilyTreeDisplayControl Control, AncestryCharts.Actions.Action Action)
+        {
+            return GeneaHost.Call(Control, "aktionAusfuehren", Action);
+        }
+
+        [Fact]
+        public void TreeShowsEveryRelativeWithTheirLinesAndNoBoxesOverlap()
+        {
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            Func<Individual, PersonBox> box = i => g.GetPersonBox(i.Id);
+
+            Assert.Equal(9, g.PersonBoxesCount);
+            Assert.True(box(peter).IsOriginatingPerson);
+            SpouseLine parents = box(peter).SpouseLineOfParents;
+            Assert.Same(box(hans), parents.FatherBox);
+            Assert.Same(box(maria), parents.MotherBox);
+            Assert.Equal(1955, parents.Marriage.Date.Year);
+            Assert.Same(box(peter).SiblingsLine, box(paul).SiblingsLine);
+            // The half-sister hangs from the second marriage, the father from his parents.
+            Assert.Same(box(berta), box(lisa).SpouseLineOfParents.MotherBox);
+            Assert.Same(box(hans), box(lisa).SpouseLineOfParents.FatherBox);
+            Assert.Same(box(karl), box(hans).SpouseLineOfParents.FatherBox);
+            Assert.Same(box(anna), box(hans).SpouseLineOfParents.MotherBox);
+            Assert.Contains(box(erna), box(hans).SiblingsLine.PersonBoxes);
+            Assert.True(box(karl).Top < box(hans).Top && box(hans).Top < box(peter).Top);
+
+            foreach (PersonBox a in g.PersonBoxes)
+                foreach (PersonBox b in g.PersonBoxes.Where(b => b != a && b.Top == a.Top))
+                    Assert.True(Math.Abs(a.Left - b.Left) >= PersonBox.Width + g.PersonBoxDistanceVertical, a.Person + " / " + b.Person);
+        }
+
+        [Fact]
+        public void RemoveAnAncestorIsUndoneAndRedone()
+        {
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            g.SelectedBox = g.GetPersonBox(karl.Id);
+
+            GeneaHost.Answering(DialogResult.Yes, () => GeneaHost.Call(control, "menuItemEntfernen_Click", null, EventArgs.Empty));
+            Assert.False(g.ContainsPerson(karl.Id));
+
+            control.LetzteAktionRueckgaengig();
+            waitFor(() => g.ContainsPerson(karl.Id));
+            Assert.Same(g.GetPersonBox(karl.Id), g.GetPersonBox(hans.Id).SpouseLineOfParents.FatherBox);
+
+            control.LetzteAktionWiederherstellen();
+            Assert.False(g.ContainsPerson(karl.Id));
+        }
+
+        [Fact]
+        public void PartnerMotherAndChildAreAddedBesideTheirRelativesAndUndone()
+        {
+            Individual eva = make("Eva", Gender.Female, 1959, null, null);
+            Individual olga = make("Olga", Gender.Female, 1905, null, null);
+            Individual tom = make("Tom", Gender.Male, 1985, null, null);
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            PersonBox peterBox = g.GetPersonBox(peter.Id), mariaBox = g.GetPersonBox(maria.Id);
+
+            run(control, new AddSpouseAction(peterBox.Person, eva, g.FamilyTree));
+            SpouseLine couple = peterBox.SpouseLines[eva.Id];
+            Assert.Same(peterBox, couple.FatherBox);
+            Assert.Same(g.GetPersonBox(eva.Id), couple.MotherBox);
+            Assert.Equal(peterBox.Top, g.GetPersonBox(eva.Id).Top);
+
+            run(control, new SetMotherAction(mariaBox.Person, olga, g.FamilyTree));
+            Assert.Same(g.GetPersonBox(olga.Id), mariaBox.SpouseLineOfParents.MotherBox);
+            Assert.True(g.GetPersonBox(olga.Id).Top < mariaBox.Top);
+
+            run(control, new AddChildAction(peterBox.Person, tom, g.FamilyTree));
+            Assert.Same(peterBox, g.GetPersonBox(tom.Id).SpouseLineOfParents.FatherBox);
+
+            control.LetzteAktionRueckgaengig();
+            control.LetzteAktionRueckgaengig();
+            control.LetzteAktionRueckgaengig();
+            Assert.False(g.ContainsPerson(tom.Id) || g.ContainsPerson(olga.Id) || g.ContainsPerson(eva.Id));
+            Assert.Equal(0, control.AnzahlRueckgaengigAktionen);
+            Assert.Equal(3, control.AnzahlWiederherstellenAktionen);
+        }
+
+        [Fact]
+        public void FollowingSpousesAddsBothWivesAndTheirChildren()
+        {
+            GraphicalFamilyTree g = create(hans, defaults(false));
+            Assert.False(g.ContainsPerson(maria.Id) || g.ContainsPerson(berta.Id));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+
+            run(control, new TraceFamilyTreeSpousesAction(g.GetPersonBox(hans.Id).Person, g.FamilyTree));
+            waitFor(() => g.ContainsPerson(maria.Id) && g.ContainsPerson(berta.Id) && g.ContainsPerson(lisa.Id));
+            Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(hans.Id).SpouseLines[berta.Id].MotherBox);
+        }
+    }
+}
