@@ -262,19 +262,35 @@ namespace Genea.AncestryCharts
           // The parent's gender picks Father or Mother. Any other gender gives Known.
           return new RelatedPerson(temp, RelationTypes.Known);
         }
-
-        // A negative-generation person with no upward path gets None rather than null.
-        // PersonEntfernen treats it as isolated.
-        return new RelatedPerson(Person.UnknownPerson, RelationTypes.None);
       }
       
       if (StammbaumPerson.GenerationNumber > 0)
       {
         var temp = this.verbindungSuchenUnten(StammbaumPerson);
-        return temp == null ? null : new RelatedPerson(temp, RelationTypes.Child);
+        if (temp != null)
+        {
+          return new RelatedPerson(temp, RelationTypes.Child);
+        }
       }
       
-      // For generation 0 this returns a null person with None.
+      // A descendant, or a (half-)sibling of the starting person or of an ancestor, hangs from its
+      // father or mother in the tree.
+      if (StammbaumPerson.Father != null && this.PersonBereitsGefunden(StammbaumPerson.Father))
+      {
+        return new RelatedPerson(StammbaumPerson.Father, RelationTypes.Father);
+      }
+      if (StammbaumPerson.Mother != null && this.PersonBereitsGefunden(StammbaumPerson.Mother))
+      {
+        return new RelatedPerson(StammbaumPerson.Mother, RelationTypes.Mother);
+      }
+
+      // A spouse off the line to the starting person hangs from its partner in the tree. Without
+      // any of these this returns a null person with None.
+      var partner = this.Personen.Find(p => p.Spouses.Contains(StammbaumPerson));
+      if (partner != null)
+      {
+        return new RelatedPerson(partner, RelationTypes.Spouse);
+      }
       return new RelatedPerson(null, RelationTypes.None);
     }
 
@@ -393,8 +409,8 @@ namespace Genea.AncestryCharts
       {
         this.personenEntfernenUnten(StammbaumPerson);
       }
-      // Person ist unterer Vorfahre oder eine unbekannte Person
-      else if (tempVerwandter.RelationType == RelationTypes.Child)
+      // Person ist unterer Vorfahre, Ehepartner oder eine unbekannte Person
+      else if (tempVerwandter.RelationType == RelationTypes.Child || tempVerwandter.RelationType == RelationTypes.Spouse)
       {
         this.personenEntfernenOben(StammbaumPerson);
       }
@@ -859,7 +875,8 @@ namespace Genea.AncestryCharts
         return;
       }
 
-      if (this.gefundenePersonen.ContainsKey(e.AltePerson.Id))
+      Boolean altePersonGefunden = this.gefundenePersonen.ContainsKey(e.AltePerson.Id);
+      if (altePersonGefunden)
       {
         // Removes the old relative before the new one is added.
         PersonEntfernen(this.gefundenePersonen[e.AltePerson.Id]);
@@ -868,9 +885,9 @@ namespace Genea.AncestryCharts
 
       #region personFinden()
       // Person wird momentan gelöscht oder ist unbekannt oder wird gesetzt
-      if ((e.AltePerson == Individual.UnknownIndividual) || (this.gefundenePersonen.ContainsKey(e.AltePerson.Id)))
+      if ((e.AltePerson == Individual.UnknownIndividual) || altePersonGefunden)
       {
-        if (e.NeuePerson != null)
+        if (e.NeuePerson != null && e.NeuePerson != Individual.UnknownIndividual)
         {
           Person temp = this.StammbaumPersonErstellen(e.NeuePerson, tempVonPerson.Person, e.Beziehung, false);
           this.PersonFinden(temp, tempVonPerson);

@@ -56,19 +56,20 @@ namespace Genea.AncestryCharts
 		/// <summary>
 		/// Reverts the relation type (child -> mother/father, mother/father -> child).
 		/// </summary>
-		public void RevertRelation()
+		/// <param name="Person">The person this relation is seen from.</param>
+		public void RevertRelation(Person Person)
 		{
-			// Father or mother becomes child; a child becomes father or mother by the person's
-			// gender, so the relation reads from the other side.
+			// Father or mother becomes child; a child becomes father or mother by the gender of
+			// the person it is seen from, so the relation reads from the other side.
 			if (RelationType == RelationTypes.Father || RelationType == RelationTypes.Mother)
 				RelationType = RelationTypes.Child;
 			else if (RelationType == RelationTypes.Child)
 			{
-				// A child whose gender is neither male nor female keeps the Child relation type
+				// A person whose gender is neither male nor female keeps the Child relation type
 				// unchanged.
-				if (person.Individual.Gender == Gender.Male)
+				if (Person.Individual.Gender == Gender.Male)
 					RelationType = RelationTypes.Father;
-				else if (person.Individual.Gender == Gender.Female)
+				else if (Person.Individual.Gender == Gender.Female)
 					relationType = RelationTypes.Mother;
 			}
 		}

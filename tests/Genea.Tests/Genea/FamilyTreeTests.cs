@@ -129,23 +129,34 @@ namespace Genea.Tests.Charts
                     Assert.True(Math.Abs(a.Left - b.Left) >= PersonBox.Width + g.PersonBoxDistanceVertical, a.Person + " / " + b.Person);
         }
 
+        /// <summary>
+        /// The grandparents, an aunt, a sibling, a half-sister and her mother (a second wife off the line) of the
+        /// starting person, the wife of a starting person whose parents are not in the tree, and a child of the
+        /// starting person (with and without children of its own).
+        /// </summary>
         [Fact]
-        public void RemoveAnAncestorIsUndoneAndRedone()
+        public void RemoveAnAncestorOrSiblingIsUndoneAndRedone()
         {
-            GraphicalFamilyTree g = create(peter, defaults(true));
-            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
-            control.FamilyTree = g;
-            g.SelectedBox = g.GetPersonBox(karl.Id);
+            // The starting person, the removed person and the person whose parents' line shows it back in place.
+            foreach (var (root, gone, below) in new[] { (peter, karl, hans), (peter, anna, hans), (peter, erna, erna),
+                (peter, paul, paul), (peter, lisa, lisa), (peter, berta, lisa), (hans, maria, peter),
+                (hans, lisa, lisa), (karl, hans, hans) })
+            {
+                GraphicalFamilyTree g = create(root, defaults(true));
+                FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+                control.FamilyTree = g;
+                g.SelectedBox = g.GetPersonBox(gone.Id);
+                GeneaHost.Answering(DialogResult.Yes, () => GeneaHost.Call(control, "menuItemEntfernen_Click", null, EventArgs.Empty));
+                Assert.False(g.ContainsPerson(gone.Id));
 
-            GeneaHost.Answering(DialogResult.Yes, () => GeneaHost.Call(control, "menuItemEntfernen_Click", null, EventArgs.Empty));
-            Assert.False(g.ContainsPerson(karl.Id));
+                control.LetzteAktionRueckgaengig();
+                waitFor(() => g.ContainsPerson(gone.Id));
+                Assert.Same(g.GetPersonBox(below.Father.Id), g.GetPersonBox(below.Id).SpouseLineOfParents.FatherBox);
+                Assert.Same(g.GetPersonBox(below.Mother.Id), g.GetPersonBox(below.Id).SpouseLineOfParents.MotherBox);
 
-            control.LetzteAktionRueckgaengig();
-            waitFor(() => g.ContainsPerson(karl.Id));
-            Assert.Same(g.GetPersonBox(karl.Id), g.GetPersonBox(hans.Id).SpouseLineOfParents.FatherBox);
-
-            control.LetzteAktionWiederherstellen();
-            Assert.False(g.ContainsPerson(karl.Id));
+                control.LetzteAktionWiederherstellen();
+                Assert.False(g.ContainsPerson(gone.Id));
+            }
         }
 
         [Fact]
@@ -178,6 +189,31 @@ namespace Genea.Tests.Charts
             Assert.False(g.ContainsPerson(tom.Id) || g.ContainsPerson(olga.Id) || g.ContainsPerson(eva.Id));
             Assert.Equal(0, control.AnzahlRueckgaengigAktionen);
             Assert.Equal(3, control.AnzahlWiederherstellenAktionen);
+        }
+
+        /// <summary>A new parent takes the old one's place in the tree; undo puts back the parent the database had.</summary>
+        [Fact]
+        public void SettingAParentIsUndoneAndRedone()
+        {
+            Individual otto = make("Otto", Gender.Male, 1900, null, null);
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+
+            run(control, new SetFatherAction(g.GetPersonBox(erna.Id).Person, otto, g.FamilyTree));
+            Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
+            // Paul's box hangs from his father only, though his mother is in the tree.
+            run(control, new SetMotherAction(g.GetPersonBox(paul.Id).Person, berta, g.FamilyTree));
+            Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(paul.Id).SpouseLineOfParents.MotherBox);
+
+            control.LetzteAktionRueckgaengig();
+            control.LetzteAktionRueckgaengig();
+            Assert.Equal(maria, paul.Mother);
+            Assert.Same(g.GetPersonBox(maria.Id), g.GetPersonBox(paul.Id).SpouseLineOfParents.MotherBox);
+            Assert.Same(g.GetPersonBox(karl.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
+
+            control.LetzteAktionWiederherstellen();
+            Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
         }
 
         [Fact]

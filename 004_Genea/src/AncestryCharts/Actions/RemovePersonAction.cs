@@ -64,7 +64,7 @@ namespace Genea.AncestryCharts.Actions
 			base.Undo();
 			// The stored relation is inverted before the person is found again, so it is read from
 			// the other side.
-			referencePerson.RevertRelation();
+			referencePerson.RevertRelation(Person);
 			familyTree.PersonFinden(Person, referencePerson);
 			// Traversal continues from the restored person so the relatives below it come back
 			// into the tree.

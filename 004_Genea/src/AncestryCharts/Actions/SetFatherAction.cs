@@ -16,7 +16,7 @@ namespace Genea.AncestryCharts.Actions
       this.newFather = FamilyTree.StammbaumPersonErstellen(NewFather, Person, RelationTypes.Father, Person.ElementOptions.RestrictSearch);
       // Captured when the action is created, not when it executes. Undo restores the father as of
       // that moment.
-      this.oldFather = Person.Father;
+      this.oldFather = FamilyTree.StammbaumPersonErstellen(Person.Individual.Father, Person, RelationTypes.Father, Person.ElementOptions.RestrictSearch);
     }
     #endregion
 

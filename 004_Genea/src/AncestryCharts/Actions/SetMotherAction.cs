@@ -24,7 +24,7 @@ namespace Genea.AncestryCharts.Actions
             newMother = FamilyTree.StammbaumPersonErstellen(NewMother, Person, RelationTypes.Mother, person.ElementOptions.RestrictSearch);
             // The previous mother is captured at construction. If the mother changes between
             // construction and Execute, Undo restores this earlier value.
-            oldMother = Person.Mother;
+            oldMother = FamilyTree.StammbaumPersonErstellen(Person.Individual.Mother, Person, RelationTypes.Mother, person.ElementOptions.RestrictSearch);
         }
 
         /// <summary>

@@ -29,6 +29,12 @@ namespace Genea.AncestryCharts.Display.Relations
 			if (ReferencePersonBox.SpouseLines.ContainsKey(foundId))
 			{
 				spouseLine = ReferencePersonBox.SpouseLines[foundId];
+				// A line kept when this partner was removed (its children still hang from it) takes
+				// the box back.
+				if (FoundPersonBox.Individual.Gender == Gender.Male)
+					spouseLine.FatherBox = FoundPersonBox;
+				else
+					spouseLine.MotherBox = FoundPersonBox;
 			}
 			else
 			{
