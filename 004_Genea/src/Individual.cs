@@ -206,6 +206,11 @@ namespace Genea {
 			}
 
 			IndividualEvent e2;
+			// A temporary event has no key: one changed or dropped here goes from the target, so
+			// that its changed copy below replaces it instead of joining it.
+			foreach (IndividualEvent e in new List<IndividualEvent>(Object.TemporaryEvents)) {
+				if (!this.TemporaryEvents.Contains(e)) { Object.TemporaryEvents.Remove(e); }
+			}
 			foreach (IndividualEvent e in this.TemporaryEvents) {
 				if (!Object.TemporaryEvents.Contains(e)) {
 					e2 = (e.Clone() as IndividualEvent);

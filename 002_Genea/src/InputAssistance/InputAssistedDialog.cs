@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Windows.Forms;
 using Genea.ImExport;
 using Genea.Input;
 

@@ -228,6 +228,11 @@ namespace Genea.ImExport{
                 }
             }
             indies = getImExporterSet(ImExporterId).Individuals.Importer.LoadObject(LocalId);
+            // A missing record (e.g. a deleted person still named by an event) is passed on as
+            // null; LoadIndividual answers it with an empty individual.
+            if (indies == null) {
+                return null;
+            }
             // The global id is assigned after LoadObject, so an importer failure leaves no mapping
             // behind.
             indies.Id = addIndividual(ImExporterId, LocalId);
@@ -272,7 +277,8 @@ namespace Genea.ImExport{
             DataSourceReference dsr = loadedIndividuals[GlobalId];
 
             getImExporterSet(dsr.ImExporterId).Individuals.Exporter.DeleteObject(dsr.LocalId);
-            // The cache entry is left in place here. removeAllIndividuals clears it separately.
+            // The cache entry goes too: CanUnregisterImExporterSet looks up every cached id.
+            individualCache.Remove(GlobalId);
             loadedIndividuals.Remove(GlobalId);
         }
 
@@ -387,6 +393,7 @@ namespace Genea.ImExport{
             DataSourceReference dsr = loadedIndividualEvents[GlobalId];
 
             getImExporterSet(dsr.ImExporterId).IndividualEvents.Exporter.DeleteObject(dsr.LocalId);
+            individualEventCache.Remove(GlobalId);
             loadedIndividualEvents.Remove(GlobalId);
         }
 
@@ -483,6 +490,7 @@ namespace Genea.ImExport{
             DataSourceReference dsr = loadedMultimediaObjects[GlobalId];
 
             getImExporterSet(dsr.ImExporterId).MultimediaObjects.Exporter.DeleteObject(dsr.LocalId);
+            multimediaObjectCache.Remove(GlobalId);
             loadedMultimediaObjects.Remove(GlobalId);
         }
 
@@ -583,6 +591,7 @@ namespace Genea.ImExport{
             DataSourceReference dsr = loadedMultimediaLinks[GlobalId];
 
             getImExporterSet(dsr.ImExporterId).MultimediaLinks.Exporter.DeleteObject(dsr.LocalId);
+            multimediaLinkCache.Remove(GlobalId);
             loadedMultimediaLinks.Remove(GlobalId);
         }
 

@@ -160,6 +160,21 @@ namespace Genea.Tests.Gedcom
             Assert.Equal(persons["Maria"], karl.Spouses.Single().Individual);
         }
 
+        [Fact]
+        public void RegisteredFileLendsItsPersonsToSearches()
+        {
+            int index;
+            using (Stream file = fixture())
+                load(file, out index);
+
+            // Only the template's set fields count: the men first, then, without the gender, all.
+            List<string> found = ImExportManager.Manager.LoadSimilarObjectsFuzzy(new Individual { Gender = Gender.Male }, new[] { index })
+                .Select(r => r.FoundObject.Name.Given).ToList();
+
+            Assert.Equal(new[] { "Johann", "Karl" }, found.Take(2).OrderBy(n => n));
+            Assert.Equal(5, found.Count);
+        }
+
         [Theory]
         [InlineData("1 CHAR ANSI\n", new byte[] { 0xFC })]
         [InlineData("1 CHAR ANSEL\n", new byte[] { 0xE8, (byte)'u' })]

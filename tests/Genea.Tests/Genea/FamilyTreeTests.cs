@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -77,15 +78,20 @@ namespace Genea.Tests.Charts
             };
         }
 
-        private static GraphicalFamilyTree create(Individual Root, ElementOptions Options)
+        /// <summary>A Control shows the tree while it is built, as in the program.</summary>
+        private static GraphicalFamilyTree create(Individual Root, ElementOptions Options, FamilyTreeDisplayControl Control = null)
         {
             FamilyTree tree = new FamilyTree("test", Root, Options);
             GraphicalFamilyTree graphical = new GraphicalFamilyTree(tree);
+            if (Control != null)
+                Control.FamilyTree = graphical;
             StandardTraversion traversion = new StandardTraversion(tree);
             ManualResetEvent finished = new ManualResetEvent(false);
             traversion.Finished += delegate { finished.Set(); };
             tree.Create(traversion);
-            Assert.True(finished.WaitOne(30000));
+            for (int i = 0; i < 300 && !finished.WaitOne(100); i++)
+                Application.DoEvents();
+            Assert.True(finished.WaitOne(0));
             return graphical;
         }
 
@@ -227,6 +233,25 @@ namespace Genea.Tests.Charts
             run(control, new TraceFamilyTreeSpousesAction(g.GetPersonBox(hans.Id).Person, g.FamilyTree));
             waitFor(() => g.ContainsPerson(maria.Id) && g.ContainsPerson(berta.Id) && g.ContainsPerson(lisa.Id));
             Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(hans.Id).SpouseLines[berta.Id].MotherBox);
+        }
+
+        /// <summary>
+        /// Each option of the create dialog switched on in turn, the tree shown while it is built as Family tree >
+        /// Create does; guessing missing relations asks for each unknown parent of a traced person.
+        /// </summary>
+        [Fact]
+        public void EveryCreateOptionBuildsTheTree()
+        {
+            foreach (string option in new[] { "TraceChildrenInOtherFamilies", "TraceSpouses", "GuessMissingRelations", "RestrictSearch" })
+            {
+                object options = defaults(true);
+                typeof(ElementOptions).GetProperty(option).SetValue(options, true);
+                GraphicalFamilyTree g = null;
+                List<string> titles = GeneaHost.Answering(DialogResult.Cancel, () => g = create(peter, (ElementOptions)options, new FamilyTreeDisplayControl()));
+                Assert.Equal(9, g.PersonBoxesCount);
+                // Karl, Anna and Maria have no parents.
+                Assert.Equal(option == "GuessMissingRelations" ? 6 : 0, titles.Count);
+            }
         }
     }
 }

@@ -85,8 +85,10 @@ namespace Genea.Tests.Editor
             Assert.Equal(data(persons), data(ImExportManager.Manager.LoadAllIndividuals(read)));
         }
 
-        [Fact]
-        public void TreeLoadedFromAFileShowsItsRelatives()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TreeLoadedFromAFileShowsItsRelatives(bool SavePersonsToDatabase)
         {
             GeneaHost.Start(TestDatabase.Connection);
             object load = parameters("LoadFamilyTreeThreadParameters", file("d", "Johann", "Karl"));
@@ -95,12 +97,13 @@ namespace Genea.Tests.Editor
             Individual karl = individuals.Single(i => i.Name.ToString().StartsWith("Karl"));
 
             FamilyTree tree = new FamilyTree("d", karl, ElementOptions.Everything);
-            StammbaumTraversion traversion = new GedcomTraversion(tree, get<int>(load, "ImExporterId"), -1);
+            StammbaumTraversion traversion = new GedcomTraversion(tree, get<int>(load, "ImExporterId"), SavePersonsToDatabase ? TestDatabase.ImExporterId : -1);
             ManualResetEvent finished = new ManualResetEvent(false);
             traversion.Finished += delegate { finished.Set(); };
             tree.Create(traversion);
             Assert.True(finished.WaitOne(20000));
             Assert.Equal(new[] { "Anna", "Johann", "Karl" }, names(tree.Individuals).Select(n => n.Split(' ')[0]));
+            Assert.Equal(SavePersonsToDatabase ? 3 : 0, names(ImExportManager.Manager.LoadAllIndividuals(TestDatabase.ImExporterId)).Count());
         }
 
         [Fact]
@@ -124,19 +127,24 @@ namespace Genea.Tests.Editor
             }
         }
 
-        [Fact]
-        public void WorkerFailureEndsTheWaitAndIsKeptForTheHandler()
+        [Theory]
+        [InlineData(null, typeof(FileNotFoundException))]
+        [InlineData("Name;Born\nKarl;1880\n", typeof(FormatException))] // no GEDCOM
+        public void WorkerFailureEndsTheWaitAndIsKeptForTheHandler(string Content, Type Failure)
         {
             GeneaHost.Start(TestDatabase.Connection);
             MainForm form = worker();
-            object import = parameters("LoadGedcomThreadParameters", (object)new[] { Path.Combine(GeneaHost.Dir, "missing.ged") });
+            string path = Path.Combine(GeneaHost.Dir, Content == null ? "missing.ged" : "list.csv");
+            if (Content != null)
+                File.WriteAllText(path, Content);
+            object import = parameters("LoadGedcomThreadParameters", (object)new[] { path });
             bool finished = false;
             import.GetType().GetEvent("Finished").AddEventHandler(import, new EventHandler(delegate { finished = true; }));
             ParameterizedThreadStart run = (ParameterizedThreadStart)GeneaHost.Call(form, "catchFailure",
                 Delegate.CreateDelegate(typeof(ParameterizedThreadStart), form, "importData"));
             run(import);
             Assert.True(finished);
-            Assert.IsType<FileNotFoundException>(get<Exception>(import, "Failure"));
+            Assert.IsType(Failure, get<Exception>(import, "Failure"));
         }
     }
 }

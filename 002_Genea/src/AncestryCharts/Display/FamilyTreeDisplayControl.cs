@@ -958,7 +958,7 @@ namespace Genea.AncestryCharts.Display
         {
             // Only the placeholder for an unknown person is handled; known people found during
             // traversal are ignored here.
-            if (!e.StammbaumPerson.Equals(Person.UnknownPerson))
+            if (e.StammbaumPerson.IsKnown)
             {
                 return;
             }

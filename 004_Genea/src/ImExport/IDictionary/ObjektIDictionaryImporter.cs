@@ -28,8 +28,9 @@ namespace Genea.ImExport.IDictionary {
 		public override long GetSimilarObjectCount(T O) {
 			Trace.WriteLine(string.Format(LogMessages.DictionaryImporterGetSimilarObjectCount, typeof(T)), TraceCategories.ImExport);
 			int count = 0;
+			List<FieldDescriptor> fields = DatabaseMetadataReader.BuildColumnValueDictionary<T>(O);
 			foreach (KeyValuePair<long, T> pair in objects) {
-				if (isSimilar(O, pair.Value)) {
+				if (isSimilar(fields, pair.Value)) {
 					if (pair.Key != pair.Value.Id) {
 						throw new InternalException("the object's Id and key mustn't be different");
 					}
@@ -40,19 +41,29 @@ namespace Genea.ImExport.IDictionary {
 		}
 		
 		public override IEnumerable<long> LoadSimilarObjectIds(T Object) {
+			List<FieldDescriptor> fields = DatabaseMetadataReader.BuildColumnValueDictionary<T>(Object);
 			foreach (KeyValuePair<long, T> pair in objects) {
-				if (isSimilar(Object, pair.Value)) { yield return pair.Value.Id; }
+				if (isSimilar(fields, pair.Value)) { yield return pair.Value.Id; }
 			}
 		}
 		
+		/// <summary>The column properties of each type, read once.</summary>
+		private static readonly Dictionary<Type, Dictionary<string, PropertyInfo>> columnsOfTypes = new Dictionary<Type, Dictionary<string, PropertyInfo>>();
+		
 		/// <summary>
 		/// Compares as the database does: only the template's columns that are set to something
-		/// other than their default count. Names and lists match when they contain the template's
-		/// parts (for names without the last one, the display name).
+		/// other than their default (Fields) count. Names and lists match when they contain the
+		/// template's parts (for names without the last one, the display name).
 		/// </summary>
-		private static bool isSimilar(T Template, T Object) {
-			Dictionary<string, PropertyInfo> columns = DatabaseMetadataReader.GetColumns(Object.GetType());
-			foreach (FieldDescriptor field in DatabaseMetadataReader.BuildColumnValueDictionary<T>(Template)) {
+		private static bool isSimilar(List<FieldDescriptor> Fields, T Object) {
+			Dictionary<string, PropertyInfo> columns;
+			lock (columnsOfTypes) {
+				if (!columnsOfTypes.TryGetValue(Object.GetType(), out columns)) {
+					columns = DatabaseMetadataReader.GetColumns(Object.GetType());
+					columnsOfTypes.Add(Object.GetType(), columns);
+				}
+			}
+			foreach (FieldDescriptor field in Fields) {
 				if (!columns.ContainsKey(field.ColumnName)) { return false; }
 				object value = columns[field.ColumnName].GetValue(Object, null);
 				if (field.ComparisonType == ComparisonType.Equals) {
