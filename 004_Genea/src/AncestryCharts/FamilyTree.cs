@@ -179,7 +179,7 @@ namespace Genea.AncestryCharts
       }
 
       // weiterverfolgen der Beziehung auslösen
-      this.OnPersonGefunden(new PersonGefundenEventArgs(StammbaumPerson, Bezugsperson));
+      this.OnPersonGefunden(new PersonGefundenEventArgs(args.StammbaumPerson, Bezugsperson));
     }
 
     /// <summary>

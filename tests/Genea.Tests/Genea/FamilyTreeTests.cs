@@ -8,6 +8,8 @@ using Genea.AncestryCharts.Actions;
 using Genea.AncestryCharts.Creation;
 using Genea.AncestryCharts.Display;
 using Genea.ImExport;
+using Genea.ImExport.FuzzySearch;
+using Genea.Input;
 using Genea.Tests.Editor;
 using Xunit;
 
@@ -252,6 +254,32 @@ namespace Genea.Tests.Charts
                 // Karl, Anna and Maria have no parents.
                 Assert.Equal(option == "GuessMissingRelations" ? 6 : 0, titles.Count);
             }
+
+            // The person chosen for Karl's unknown father (the first asked for) becomes his father, above him.
+            Individual otto = make("Otto", Gender.Male, 1870, null, null);
+            ElementOptions guess = defaults(true);
+            guess.GuessMissingRelations = true;
+            bool chosen = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                foreach (SelectPersonDialog dialog in Application.OpenForms.OfType<SelectPersonDialog>().ToList())
+                {
+                    ListViewItem item = GeneaHost.Field<ListView>(dialog, "listViewPersonen").Items.Cast<ListViewItem>()
+                        .FirstOrDefault(i => ((SearchResult<Individual>)i.Tag).FoundObject.Id == otto.Id);
+                    if (chosen || item != null)
+                    {
+                        if (!chosen) item.Selected = true;
+                        dialog.DialogResult = chosen ? DialogResult.Cancel : DialogResult.OK;
+                        chosen = true;
+                    }
+                }
+            };
+            timer.Start();
+            GraphicalFamilyTree tree = create(peter, guess, new FamilyTreeDisplayControl());
+            timer.Dispose();
+            Assert.Equal(otto.Id, karl.Father.Id);
+            Assert.Same(tree.GetPersonBox(otto.Id), tree.GetPersonBox(karl.Id).SpouseLineOfParents.FatherBox);
         }
     }
 }
