@@ -617,8 +617,8 @@ namespace Genea.Input
             Individual searchIndividual = new Individual();
             searchIndividual.Number = this.Number;
 
-            // when inserting, we do not need to check for a match with this individual (it does not exist yet)
-            if (InsertMode)
+            // when inserting, or editing a person not saved yet (ObjectId 0), we do not need to check for a match with this individual (it does not exist yet)
+            if (InsertMode || ObjectId == 0)
 			{
 				// therefore returning whether the number is not used by any other individual
 				if (ImExportManager.Manager.GetSimilarIndividualCount(searchIndividual, EntryPoint.MainImExporterIndex) > 0) 

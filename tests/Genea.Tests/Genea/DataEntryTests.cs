@@ -207,12 +207,14 @@ namespace Genea.Tests.DataEntry
         public void NewPersonEnteredFromTheSearchKeepsOneBirth()
         {
             GeneaHost.Start(TestDatabase.Connection);
-            using (SelectPersonDialog select = new SelectPersonDialog { IndividualName = IndividualName.Parse("Kunigunde Zwanzger"), Number = tag + "S" })
+            // Searched without a number; the data dialog gets its own (as the stored number fills it), not yet used.
+            using (SelectPersonDialog select = new SelectPersonDialog { IndividualName = IndividualName.Parse("Kunigunde Zwanzger") })
             {
                 GeneaHost.Call(select, "buttonNeuePersonEingeben_Click", null, EventArgs.Empty);
                 PersonDataDialog dialog = Application.OpenForms.OfType<PersonDataDialog>().Last();
                 dialog.IndividualName = IndividualName.Parse("Kunigunde Zwanziger");
-                ok(dialog);
+                dialog.Number = dialog.IndividualData.Number = tag + "S";
+                Assert.Empty(ok(dialog));
             }
             // One birth, carrying the name entered, not the one searched for.
             Assert.Equal(1, count("SELECT COUNT(*) FROM events e JOIN individuals p ON p.id = e.person_id WHERE p.number = ? AND e.type = 'Birth'", tag + "S"));
