@@ -59,7 +59,6 @@ namespace Genea
         public bool SavePersonsToDatabase
         {
             get { return checkBoxSavePersons.Checked; }
-            set { checkBoxSavePersons.Checked = value; }
         }
 
         private void buttonFilenameBrowse_Click(object sender, EventArgs e)

@@ -50,7 +50,7 @@ namespace Genea.AncestryCharts.Display.Relations
                             if (FoundPersonBox.Individual.Equals(marriage.GetPartnerOf(ReferencePersonBox.Individual)))
                             {
                                 foundPersonMarriage = marriage;
-                                // Only the first matching marriage in the unsorted list is kept.
+                                // Only the first matching marriage in date order is kept.
                                 break;
                             }
                         }
