@@ -139,10 +139,10 @@ namespace Genea.Input
 					ImExportManager.Manager.SaveIndividualEvent(DialogObject, EntryPoint.MainImExporterIndex);
 
 				// The persons of the event, possibly already loaded with their events, know it from
-				// now on.
+				// now on: those it belongs to (as their loading finds it), not officiants or witnesses.
 				foreach (Individual participant in DialogObject.Participants)
 				{
-					if (participant != Individual.UnknownIndividual && !participant.Events.ContainsKey(DialogObject.Id))
+					if (participant != Individual.UnknownIndividual && DialogObject.IsActiveParticipant(participant) && !participant.Events.ContainsKey(DialogObject.Id))
 						participant.Events.Add(DialogObject.Id, DialogObject);
 				}
 			}
