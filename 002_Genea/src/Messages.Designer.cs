@@ -762,6 +762,12 @@ namespace Genea {
             }
         }
         
+        internal static string SaveImageBeforeLinking {
+            get {
+                return ResourceManager.GetString("SaveImageBeforeLinking", resourceCulture);
+            }
+        }
+        
         internal static string SaveImageBeforeMoving {
             get {
                 return ResourceManager.GetString("SaveImageBeforeMoving", resourceCulture);

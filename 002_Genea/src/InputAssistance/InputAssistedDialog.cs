@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Windows.Forms;
 using Genea.ImExport;
 using Genea.Input;
 
@@ -64,6 +65,19 @@ namespace Genea.InputAssistance
 					break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// A link needs a page that is stored, so with an unsaved page nothing is saved.
+		/// </summary>
+		protected override bool canSave()
+		{
+			if (bildverknuepfungsControl.VerweisSpeichernGewaehlt && InputAssistanceForm.GlobaleInstanz.FormData.Id == 0)
+			{
+				MessageBox.Show(Messages.SaveImageBeforeLinking, Messages.SaveImageBeforeMovingTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return false;
+			}
+			return base.canSave();
 		}
 
 		/// <summary>

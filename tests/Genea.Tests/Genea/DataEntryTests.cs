@@ -260,6 +260,50 @@ namespace Genea.Tests.DataEntry
         }
 
         [Fact]
+        public void BaptismShowsOnTheBaptizedOnlyNotOnGodfatherOrOfficiant()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            Individual child = person("Paul Weber", Gender.Male, "P");
+            Individual godfather = person("Georg Weber", Gender.Male, "G");
+            Individual pastor = person("Pfarrer Lang", Gender.Male, "T");
+            ok(new BaptismDataDialog { Individual = child, Godfather = godfather, ExecutingPerson = pastor, Date = new Date(5, 4, 1850), Number = tag + "T" });
+
+            Assert.Equal(new Date(5, 4, 1850), child.DateOfBaptism);
+            Assert.Equal(Date.UnknownDate, godfather.DateOfBaptism);
+            Assert.Equal(Date.UnknownDate, pastor.DateOfBaptism);
+        }
+
+        [Fact]
+        public void PersonLinkedToAnUnsavedPageIsNotSavedUntilThePageIs()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            using (InputAssistance.InputAssistanceForm assistance = new InputAssistance.InputAssistanceForm(new Genea.InputAssistance.Twain.Twain()))
+            {
+                InputAssistance.InputAssistanceForm.GlobaleInstanz = assistance;
+                try
+                {
+                    assistance.SourceOrigin = tag;
+                    GeneaHost.Field<InputAssistance.SeitenDarstellungsControl>(assistance, "seitenDarstellungsControl").Bild = new System.Drawing.Bitmap(20, 20);
+                    PersonDataDialog dialog = new PersonDataDialog { IndividualName = IndividualName.Parse("Ida Weber") };
+                    dialog.Number = dialog.IndividualData.Number = tag + "I";
+                    GeneaHost.Field<InputAssistance.BildverknuepfungsControl>(dialog, "bildverknuepfungsControl").VerweisSpeichernGewaehlt = true;
+                    Assert.Equal(new[] { GeneaHost.Message("SaveImageBeforeMovingTitle") }, ok(dialog));
+                    Assert.Equal(0, count("SELECT COUNT(*) FROM individuals WHERE number = ?", tag + "I"));
+
+                    // Once the page is saved, OK saves the person once, with its link.
+                    GeneaHost.Call(assistance, "buttonSpeichern_Click", null, EventArgs.Empty);
+                    ok(dialog);
+                    Assert.Equal(1, count("SELECT COUNT(*) FROM multimedia_links l JOIN individuals p ON p.id = l.individual_id WHERE p.number = ?", tag + "I"));
+                    Assert.Equal(1, count("SELECT COUNT(*) FROM individuals WHERE number = ?", tag + "I"));
+                }
+                finally
+                {
+                    InputAssistance.InputAssistanceForm.GlobaleInstanz = null;
+                }
+            }
+        }
+
+        [Fact]
         public void BrowsingListsThePersons()
         {
             GeneaHost.Start(TestDatabase.Connection);
