@@ -47,12 +47,16 @@ namespace DatabaseMigrator
                  // Must run before the first window is created, which is why it comes before
                  // Application.Run.
                  Application.SetCompatibleTextRenderingDefault(false);
+                 // Mono ends the program on an exception in an event handler; like .NET, show it and go on.
+                 Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { new ThreadExceptionDialog(e.Exception).ShowDialog(); };
                  Application.Run(new MainForm());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any unhandled error ends the GUI. The current log file, index 0, is copied to
-                // the desktop for the error report.
+                // An error outside the window's handlers ends the GUI. The exception is written to
+                // the current log file, index 0, which is then copied to the desktop for the report.
+                Trace.WriteLine(ex.ToString());
+                Trace.Flush();
                 string user = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 File.Copy(Filenames.GetLogFile(0), Path.Combine(user,
                     LibGuiLocalizedMessages.ErrorReportFile));

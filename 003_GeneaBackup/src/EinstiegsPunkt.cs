@@ -127,10 +127,14 @@ namespace Genea_Backup
 						}
 					}
 
+					// Mono ends the program on an exception in an event handler; like .NET, show it and go on.
+					Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e) { new ThreadExceptionDialog(e.Exception).ShowDialog(); };
 					Application.Run(form);
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					Trace.WriteLine(ex.ToString());
+					Trace.Flush();
 					string desktopDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					// Overwrites any report file already on the desktop.
 					File.Copy(Filenames.GetLogFile(0), Path.Combine(desktopDir, LibGuiLocalizedMessages.ErrorReportFile), true);
