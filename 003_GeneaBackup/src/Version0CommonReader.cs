@@ -229,7 +229,6 @@ namespace Genea_Backup
             // same holds for every id read this way.
             v.Id = long.Parse(reader.GetAttribute(connectionId));
             reader.ReadStartElement();
-            reader.ReadStartElement();
             v.DatensatzId = long.Parse(
                 reader.ReadElementString(connectionRecordId));
             v.GescannteSeiteId = long.Parse(
@@ -253,8 +252,8 @@ namespace Genea_Backup
                 int offset = 0;
                 long length = 0;
                 byte[] buffer = new byte[1024];
-                // Always 10485760 bytes (10 × 1024 × 1024), whatever the decoded size. offset
-                // counts the bytes decoded so far.
+                // At most 10485760 bytes (10 × 1024 × 1024), trimmed to the decoded size after the
+                // loop. offset counts the bytes decoded so far.
                 seite.Bilddaten = new byte[10485760];
                 // Returns 0 once the element's content is exhausted and moves past its end tag.
                 // The ReadEndElement after the loop then closes the image element.
@@ -263,6 +262,7 @@ namespace Genea_Backup
                     buffer.CopyTo(seite.Bilddaten, offset);
                     offset += (int)length;
                 }
+                Array.Resize(ref seite.Bilddaten, offset);
                 reader.ReadEndElement();
                 return seite;
             }

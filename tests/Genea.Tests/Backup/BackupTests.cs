@@ -39,7 +39,7 @@ namespace Genea.Tests
             List<string> rows = ScratchDatabase.Rows(db, "SELECT e.type, e.date, e.address, e.address_father, e.new_name, e.new_occupation, e.new_name_father, e.new_name_mother, "
                 + string.Format(name, "e.person_id") + ", " + string.Format(name, "e.father_id") + ", " + string.Format(name, "e.mother_id") + " FROM events e");
             rows.AddRange(ScratchDatabase.Rows(db, "SELECT gender FROM individuals"));
-            rows.AddRange(ScratchDatabase.Rows(db, "SELECT o.source_type, o.source_number, o.source_index, MD5(o.data), e.type FROM multimedia_objects o "
+            rows.AddRange(ScratchDatabase.Rows(db, "SELECT o.source_type, o.source_number, o.source_index, MD5(o.data), e.type, " + string.Format(name, "l.individual_id") + ", l.description FROM multimedia_objects o "
                 + "LEFT JOIN multimedia_links l ON l.multimedia_id = o.id LEFT JOIN events e ON e.id = l.event_id"));
             return rows;
         }
@@ -129,7 +129,7 @@ namespace Genea.Tests
   <cities><city id=""1"" name=""Musterstadt"" zip=""12345""/></cities>
   <images><image id=""4""><type>KB</type><book-number>3</book-number><page-number>12</page-number><blob>AQID</blob></image></images>
   <image-record-connections>
-    <image-record-connection id=""9""><type/><record-id>7</record-id><scanned-page-id>4</scanned-page-id></image-record-connection>
+    <image-record-connection id=""9""><record-id>3</record-id><scanned-page-id>4</scanned-page-id></image-record-connection>
   </image-record-connections>
 </genea-backup>";
 
@@ -177,7 +177,8 @@ namespace Genea.Tests
                 "Marriage, 19150501, , , , , ||||Meier||, ||||Meier||, , |Johann|||Meier||, |Anna|||Schulz||",
                 "Relocation, , Hauptstr. 1, 12345 Musterstadt, , , , , , |Johann|||Meier||, , ",
                 "f", "m", "m" }, rows.GetRange(0, 11));
-            Assert.EndsWith(", Marriage", rows.Find(r => r.StartsWith("KB, 3, 12, ")));
+            // the image keeps its own size and is linked to its record, Karl
+            Assert.Equal("KB, 3, 12, 5289df737df57326fcdd22597afb1fac, , |Karl|||Meier||, ", rows[11]);
         }
 
         [Fact]

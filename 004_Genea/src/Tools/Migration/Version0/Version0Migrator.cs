@@ -454,7 +454,8 @@ namespace Genea.Tools.Migration.Version0
 			Trace.WriteLine(String.Format(LogMessages.Version0MigratorMigrateImageLink, Verweis, Verweis.Id), TraceCategories.Migration);
 			MultimediaLink link = new MultimediaLink();
 			link.Id = Verweis.Id;
-			link.LinkTo = MultimediaLinkType.IndividualEvent;
+			// A record is a marriage ("Heirat", kept as an event) or a person; backups name no type.
+			link.LinkTo = Verweis.Typ == "Heirat" ? MultimediaLinkType.IndividualEvent : MultimediaLinkType.Individual;
 			link.RecordId = Verweis.DatensatzId;
 			link.MultimediaId = Verweis.GescannteSeiteId;
 			
