@@ -522,7 +522,7 @@ namespace Genea_Backup
 			backup.WriteFile();
 			
 			HyperlinkMessageBox mbox = new HyperlinkMessageBox(Messages.BackupCreatedSuccessfully, Messages.BackupCreatedSuccessfullyTitle, HelpPages.RestoreBackup);
-			mbox.Show();		
+			mbox.ShowDialog();		
 			
 			// Fortschrittsbalken zurücksetzen
 			this.progressBarBackupErstellen.Value = this.progressBarBackupErstellen.Minimum;

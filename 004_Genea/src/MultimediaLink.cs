@@ -110,6 +110,7 @@ namespace Genea
 			// default-constructed link.
 			Object.RecordId = this.RecordId;
 			Object.MultimediaId = MultimediaId;
+			Object.Description = Description;
 		}
 
 		public bool Equals(MultimediaLink ml, bool FuzzyIdMatching)

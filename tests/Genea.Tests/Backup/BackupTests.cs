@@ -64,13 +64,19 @@ namespace Genea.Tests
             M.SaveIndividualEvent(marriage, set);
             MultimediaObject image = new MultimediaObject() { SourceType = "KB", SourceNumber = 3, SourceIndex = 12, BinaryData = new byte[] { 1, 2, 3 } };
             M.SaveMultimediaObject(image, set);
-            M.SaveMultimediaLink(new MultimediaLink(MultimediaLinkType.IndividualEvent, marriage.Id, image.Id), set);
+            M.SaveMultimediaLink(new MultimediaLink(MultimediaLinkType.IndividualEvent, marriage.Id, image.Id) { Description = "Trauung" }, set);
             List<string> before = content();
+            Assert.Contains("KB, 3, 12, 5289df737df57326fcdd22597afb1fac, Marriage, , Trauung", before);
 
-            // the backup is written from the program's database
+            // the backup is written from the program's database by its button; the box saying so closes with OK
             typeof(EinstiegsPunkt).GetField("defaultDatabaseIndex", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, set);
+            typeof(EinstiegsPunkt).GetField("datenbankVerbindung", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, db);
             FileInfo file = new FileInfo(Path.Combine(Path.GetTempPath(), "genea-tests-" + Guid.NewGuid().ToString("N") + ".genea-backup"));
-            new Backup(file).WriteFile();
+            using (Form form = (Form)Activator.CreateInstance(typeof(Backup).Assembly.GetType("Genea_Backup.MainForm"), true))
+            {
+                form.GetType().GetProperty("DateinameErstellen").SetValue(form, file.FullName);
+                Assert.Equal(new[] { "Backup created" }, Editor.GeneaHost.Answering(DialogResult.OK, () => Editor.GeneaHost.Call(form, "buttonBackupErstellen_Click", null, EventArgs.Empty)));
+            }
             deleteAll();
             try
             {
