@@ -876,7 +876,18 @@ namespace Genea.AncestryCharts
       }
 
       Boolean altePersonGefunden = this.gefundenePersonen.ContainsKey(e.AltePerson.Id);
-      if (altePersonGefunden)
+      if (altePersonGefunden && e.AltePerson.Id == this.Ausgangsperson.Individual.Id)
+      {
+        // The starting person stays: the person no longer related to it is found again from the
+        // relative it still hangs from.
+        RelatedPerson verwandter = PersonEntfernen(tempVonPerson.Person);
+        if (verwandter != null)
+        {
+          verwandter.RevertRelation(tempVonPerson.Person);
+          this.PersonFinden(tempVonPerson.Person, verwandter);
+        }
+      }
+      else if (altePersonGefunden)
       {
         // Removes the old relative before the new one is added.
         PersonEntfernen(this.gefundenePersonen[e.AltePerson.Id]);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Odbc;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -222,6 +223,52 @@ namespace Genea.Tests.Charts
 
             control.LetzteAktionWiederherstellen();
             Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
+        }
+
+        /// <summary>Counts the events of type Type of Person in the database, with the father or mother given, if any.</summary>
+        private long events(string Type, Individual Person, string Parent = "father_id", Individual Relative = null)
+        {
+            OdbcCommand cmd = new OdbcCommand("SELECT COUNT(*) FROM events e JOIN indi_search p ON p.id = e.person_id LEFT JOIN indi_search r ON r.id = e." +
+                Parent + " WHERE e.type = ? AND p.name LIKE ? AND COALESCE(r.name, '') LIKE ?", TestDatabase.Connection.OdbcConnection);
+            foreach (string arg in new[] { Type, "%" + Person.Name.Given + " " + tag, Relative == null ? "" : "%" + Relative.Name.Given + " " + tag })
+                cmd.Parameters.AddWithValue("p" + cmd.Parameters.Count, arg);
+            return Convert.ToInt64(cmd.ExecuteScalar());
+        }
+
+        /// <summary>A new child of the second wife gets the starting person as father; undo takes him back in tree and database.</summary>
+        [Fact]
+        public void FatherSetOnAChildOfTheStartingPersonIsUndoneAndRedone()
+        {
+            Individual rita = make("Rita", Gender.Female, 1968, null, null);
+            GraphicalFamilyTree g = create(hans, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            run(control, new AddChildAction(g.GetPersonBox(berta.Id).Person, rita, g.FamilyTree));
+            run(control, new SetFatherAction(g.GetPersonBox(rita.Id).Person, hans, g.FamilyTree));
+
+            control.LetzteAktionRueckgaengig();
+            Assert.Null(g.GetPersonBox(rita.Id).SpouseLineOfParents.FatherBox);
+            Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(rita.Id).SpouseLineOfParents.MotherBox);
+            Assert.Equal(1, events("Birth", rita));
+
+            control.LetzteAktionWiederherstellen();
+            Assert.Same(g.GetPersonBox(hans.Id), g.GetPersonBox(rita.Id).SpouseLineOfParents.FatherBox);
+            Assert.Equal(1, events("Birth", rita, "father_id", hans));
+        }
+
+            control.LetzteAktionRueckgaengig();
+            Assert.Equal(1, events("Birth", rita, "mother_id"));
+        }
+
+            for (int i = 0; i < 3; i++)
+            {
+                control.LetzteAktionRueckgaengig();
+                Assert.Equal("", paul.Occupation);
+                Assert.Equal(0, events("ChangeOccupation", paul));
+                control.LetzteAktionWiederherstellen();
+            }
+            Assert.Equal("Smith", paul.Occupation);
+            Assert.Equal(1, events("ChangeOccupation", paul));
         }
 
         [Fact]
