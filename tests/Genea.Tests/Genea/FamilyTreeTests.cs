@@ -260,6 +260,19 @@ namespace Genea.Tests.Charts
             Assert.Equal(1, events("Birth", rita, "mother_id"));
         }
 
+        /// <summary>Each undo of an edit takes the added occupation back out of person and database; each redo adds it once.</summary>
+        [Fact]
+        public void EditOfAPersonIsUndoneAndRedone()
+        {
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            // Edit… hands the dialog a clone with the person's id.
+            Individual edited = paul.CloneGeneric();
+            edited.Id = paul.Id;
+            edited.Occupation = "Smith";
+            run(control, new ChangePersonalDataAction(g.GetPersonBox(paul.Id).Person, g.FamilyTree, edited));
+
             for (int i = 0; i < 3; i++)
             {
                 control.LetzteAktionRueckgaengig();

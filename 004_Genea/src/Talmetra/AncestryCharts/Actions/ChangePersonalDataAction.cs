@@ -42,9 +42,15 @@ namespace Genea.AncestryCharts.Actions
 		{
 			this.fireBeforeUndoEvent();
 			base.Undo();
-			// Undo copies back the snapshot taken in the constructor; running Execute again
-			// reapplies the same new data.
+			// Undo copies back the snapshot taken in the constructor and drops the events the edit
+			// added; running Execute again adds them anew.
 			backupPerson.CopyTo(Individual);
+			foreach (long id in new System.Collections.Generic.List<long>(Individual.Events.Keys))
+				if (!backupPerson.Events.ContainsKey(id))
+				{
+					Individual.Events.Remove(id);
+					ImExportManager.Manager.DeleteIndividualEvent(id);
+				}
 			ImExportManager.Manager.SaveIndividual(Individual);
 			this.fireAfterUndoEvent();
 		}
