@@ -7,7 +7,7 @@ namespace Genea.Input
 	/// </summary>
 	public class BirthDataDialog : EventDataDialog
 	{
-		private readonly Birth birth;
+		private Birth birth;
 		private System.ComponentModel.IContainer components;
 		private SelectPersonControl personControlChild;
 		private SelectPersonControl personControlFather;
@@ -28,6 +28,7 @@ namespace Genea.Input
 			birth = new Birth();
 			birth.Number = Number;
 			personControlChild.PersonWirdAusgewaehlt += selectPersonControl_BeforeSelectPerson;
+			personControlChild.PersonGeaendert += personControlChild_PersonGeaendert;
 			personControlFather.PersonWirdAusgewaehlt += selectPersonControl_BeforeSelectPerson;
 			personControlMother.PersonWirdAusgewaehlt += selectPersonControl_BeforeSelectPerson;
 		}
@@ -169,6 +170,25 @@ namespace Genea.Input
 		}
 
 		#region Eventhandling Control
+
+		/// <summary>
+		/// One birth per person: a child that has one gets the entered data on it, so it is shown;
+		/// another child gets a new birth again.
+		/// </summary>
+		private void personControlChild_PersonGeaendert(object sender, System.EventArgs e)
+		{
+			if (UsedIndividual == null && Child.GetOwnBirths().Count > 0)
+			{
+				string number = Number;
+				birth = Child.GetOwnBirths()[0];
+				BirthData = birth;
+				Number = number;
+			}
+			else if (birth.Id != 0)
+			{
+				birth = new Birth();
+			}
+		}
 
 		private void BirthDataDialog_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{

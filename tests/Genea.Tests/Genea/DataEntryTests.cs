@@ -221,6 +221,20 @@ namespace Genea.Tests.DataEntry
             Assert.Equal(1, count("SELECT COUNT(*) FROM indi_search WHERE number = ? AND name LIKE '%Zwanziger%'", tag + "S"));
         }
 
+        /// <summary>A birth entered for a person who has one (holding the name) goes onto that one.</summary>
+        [Fact]
+        public void BirthEnteredForAPersonGoesOntoItsBirth()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            Individual father = person("Hans Weber", Gender.Male, "BF");
+            Individual child = person("Karla Weber", Gender.Female, "BC");
+            ok(new BirthDataDialog { Child = child, Father = father, Number = tag + "BB" });
+
+            Assert.Equal(1, count("SELECT COUNT(*) FROM events e JOIN individuals c ON e.person_id = c.id WHERE e.type = 'Birth' AND c.number = ?", tag + "BC"));
+            Assert.Equal(1, count("SELECT COUNT(*) FROM events e JOIN individuals c ON e.person_id = c.id JOIN individuals f ON e.father_id = f.id " +
+                "WHERE e.type = 'Birth' AND e.date = '18500403' AND e.new_name LIKE '%Karla%' AND c.number = ? AND f.number = ?", tag + "BC", tag + "BF"));
+        }
+
         [Fact]
         public void PageOfTheInputAssistanceIsLinkedToThePersonAndUnlinked()
         {

@@ -256,6 +256,18 @@ namespace Genea.Tests.Charts
             Assert.Equal(1, events("Birth", rita, "father_id", hans));
         }
 
+        /// <summary>The parent goes onto the child's own birth; undo takes the parent off it again.</summary>
+        [Fact]
+        public void AddedChildKeepsItsOneBirth()
+        {
+            Individual rita = make("Rita", Gender.Female, 1968, null, null);
+            GraphicalFamilyTree g = create(hans, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            run(control, new AddChildAction(g.GetPersonBox(berta.Id).Person, rita, g.FamilyTree));
+            Assert.Equal(1, events("Birth", rita, "mother_id", berta));
+            Assert.Equal(0, events("Birth", rita, "mother_id"));
+
             control.LetzteAktionRueckgaengig();
             Assert.Equal(1, events("Birth", rita, "mother_id"));
         }

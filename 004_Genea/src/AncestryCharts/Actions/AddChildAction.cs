@@ -4,13 +4,15 @@ namespace Genea.AncestryCharts.Actions
     using Creation = Genea.AncestryCharts;
 
     /// <summary>
-    /// Adds a birth event linking a child to this action's person, saves both, and can be undone.
+    /// Puts this action's person on the child's birth (a new one for a child without), saves both,
+    /// and can be undone.
     /// </summary>
     public class AddChildAction : Action
     {
         private Creation.Person child;
         private Creation.Person oldParent;
         private Birth birth;
+        private bool birthCreated;
 
         public AddChildAction(Creation.Person Person, Individual Child, Creation.FamilyTree FamilyTree)
             : base(Person, FamilyTree)          
@@ -25,7 +27,9 @@ namespace Genea.AncestryCharts.Actions
             fireBeforeExecutedEvent();
             base.Execute();
 
-            birth = new Birth();
+            // One birth per person: a child that has one gets the parent on it.
+            birthCreated = child.Individual.GetOwnBirths().Count == 0;
+            birth = birthCreated ? new Birth() : child.Individual.GetOwnBirths()[0];
             birth.Child = child.Individual;
 
             // The birth records the person as father or mother by gender; with no gender set,
@@ -43,7 +47,8 @@ namespace Genea.AncestryCharts.Actions
 
             // The same birth event is stored on both parent and child under one Id.
             Individual.Events.Add(birth.Id, birth);
-            child.Individual.Events.Add(birth.Id, birth);
+            if (birthCreated)
+                child.Individual.Events.Add(birth.Id, birth);
 
             ImExport.ImExportManager.Manager.SaveIndividual(child.Individual);
             ImExport.ImExportManager.Manager.SaveIndividual(Individual);
@@ -78,6 +83,12 @@ namespace Genea.AncestryCharts.Actions
             this.familyTree.PersonEntfernen(this.child);
             // The birth leaves the parent's events, whose participant the parent no longer is.
             Individual.Events.Remove(birth.Id);
+            // A birth the action made goes again; on the child's own birth the parent is reset.
+            if (birthCreated)
+            {
+                child.Individual.Events.Remove(birth.Id);
+                ImExport.ImExportManager.Manager.DeleteIndividualEvent(birth.Id);
+            }
             // Anything not male, including an unknown gender, is reset on the mother side;
             // oldParent is never set here, so the parent becomes UnknownIndividual.
             if (this.Individual.Gender == Gender.Male)
