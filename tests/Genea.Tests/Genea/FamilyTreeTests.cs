@@ -296,6 +296,34 @@ namespace Genea.Tests.Charts
             Assert.Equal(1, events("ChangeOccupation", paul));
         }
 
+        /// <summary>The son's father is refused as partner of a grandchild.</summary>
+        [Fact]
+        public void PartnerOfAnotherGenerationIsRefused()
+        {
+            GraphicalFamilyTree g = create(hans, defaults(true));
+            FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
+            control.FamilyTree = g;
+            g.SelectedBox = g.GetPersonBox(lisa.Id);
+            List<string> titles = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    if (form is SelectPersonDialog)
+                        GeneaHost.Field<ListView>(form, "listViewPersonen").Items.Add((ListViewItem)GeneaHost.Call(form, "personToListViewItem", karl)).Selected = true;
+                    else
+                        titles.Add(form.Text);
+                    form.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+            GeneaHost.Call(control, "menuItemBeziehungenPartnerHinzufuegen_Click", null, EventArgs.Empty);
+            timer.Dispose();
+            Assert.Equal(new[] { GeneaHost.Message("CantSetAsPartnerTitle") }, titles);
+            Assert.Equal(0, control.AnzahlRueckgaengigAktionen);
+        }
+
         [Fact]
         public void FollowingSpousesAddsBothWivesAndTheirChildren()
         {

@@ -712,9 +712,9 @@ namespace Genea.AncestryCharts.Display
 
             foreach (PersonBox kaestchen in stammbaum.PersonBoxes)
             {
-                // The first box equal to the person decides the result. If no box matches, the
+                // The first box of the person decides the result. If no box matches, the
                 // connection is accepted.
-                if (kaestchen.Equals(NeuePerson))
+                if (kaestchen.Person.Equals(NeuePerson))
                     return kaestchen.GenerationNumber == erwarteteGeneration;
             }
             return true;
