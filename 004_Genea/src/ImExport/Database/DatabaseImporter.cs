@@ -74,12 +74,12 @@ namespace Genea.ImExport.Database
 		/// </summary>
 		public override T LoadObject(long LocalId)
 		{
-			List<FieldDescriptor> wheres = new List<FieldDescriptor>();
-			wheres.Add(new FieldDescriptor("id", LocalId));
-			string sql = DatenbankVerbindung.Database.CreateSelectCommand(columns.ToArray(), tableName, wheres);
+			string sql = DatenbankVerbindung.Database.CreateSelectCommand(columns.ToArray(), tableName, null) + " WHERE id = ?";
 			Trace.WriteLine(sql, TraceCategories.SQL);
 
-			OdbcDataReader reader = new GeneaOdbcCommand(sql, DatenbankVerbindung).ExecuteReader();
+			GeneaOdbcCommand cmd = new GeneaOdbcCommand(sql, DatenbankVerbindung);
+			cmd.OdbcCommand.Parameters.Add("", OdbcType.BigInt).Value = LocalId;
+			OdbcDataReader reader = cmd.ExecuteReader();
 			try
 			{
 				// No such row: the manager's callers check for null.
@@ -133,11 +133,10 @@ namespace Genea.ImExport.Database
 		public override bool ObjectAlreadySaved(long LocalId)
 		{
 			if (LocalId == 0) return false;
-			List<FieldDescriptor> wheres = new List<FieldDescriptor>();
-			wheres.Add(new FieldDescriptor("id", LocalId));
-
-			string sql = DatenbankVerbindung.Database.CreateSelectCountCommand(tableName, wheres);
-			return Convert.ToInt64(executeScalar(sql, new GeneaOdbcCommand(sql, DatenbankVerbindung))) > 0;
+			string sql = DatenbankVerbindung.Database.CreateSelectCountCommand(tableName, null) + " WHERE id = ?";
+			GeneaOdbcCommand cmd = new GeneaOdbcCommand(sql, DatenbankVerbindung);
+			cmd.OdbcCommand.Parameters.Add("", OdbcType.BigInt).Value = LocalId;
+			return Convert.ToInt64(executeScalar(sql, cmd)) > 0;
 		}
 
 		public override bool SourceAvailable
