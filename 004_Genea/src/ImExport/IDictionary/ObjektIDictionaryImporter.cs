@@ -47,22 +47,13 @@ namespace Genea.ImExport.IDictionary {
 			}
 		}
 		
-		/// <summary>The column properties of each type, read once.</summary>
-		private static readonly Dictionary<Type, Dictionary<string, PropertyInfo>> columnsOfTypes = new Dictionary<Type, Dictionary<string, PropertyInfo>>();
-		
 		/// <summary>
 		/// Compares as the database does: only the template's columns that are set to something
 		/// other than their default (Fields) count. Names and lists match when they contain the
 		/// template's parts (for names without the last one, the display name).
 		/// </summary>
 		private static bool isSimilar(List<FieldDescriptor> Fields, T Object) {
-			Dictionary<string, PropertyInfo> columns;
-			lock (columnsOfTypes) {
-				if (!columnsOfTypes.TryGetValue(Object.GetType(), out columns)) {
-					columns = DatabaseMetadataReader.GetColumns(Object.GetType());
-					columnsOfTypes.Add(Object.GetType(), columns);
-				}
-			}
+			Dictionary<string, PropertyInfo> columns = DatabaseMetadataReader.GetColumns(Object.GetType());
 			foreach (FieldDescriptor field in Fields) {
 				if (!columns.ContainsKey(field.ColumnName)) { return false; }
 				object value = columns[field.ColumnName].GetValue(Object, null);
