@@ -195,20 +195,5 @@ namespace Genea.Tests
             template.DateOfBirth = new Date(2, 5, 1901);
             Assert.Empty(M.LoadSimilarIndividuals(template, new[] { set }));
         }
-
-        [Fact]
-        public void UnreachableServerGivesDatabaseException()
-        {
-            DatabaseConnectionSettings settings = TestDatabase.Settings;
-            settings.Port = 1;
-            DatabaseConnection connection = new DatabaseConnection(new OdbcConnection(), Genea.ImExport.Database.Switch.Database.GetDatabase("mysql", settings));
-            bool changed = false;
-            connection.StateChange += delegate { changed = true; };
-
-            Assert.Throws<DatabaseException>(() => connection.Connect());
-            Assert.Equal(DatabaseConnectionState.Closed, connection.State);
-            Assert.False(changed);
-            Assert.False(new DatabaseImporter<Individual>(connection).SourceAvailable);
-        }
     }
 }

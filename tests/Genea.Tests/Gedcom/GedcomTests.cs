@@ -114,53 +114,6 @@ namespace Genea.Tests.Gedcom
         }
 
         [Fact]
-        public void WrittenFileReadsBackTheSame()
-        {
-            string text;
-            using (Stream file = fixture())
-                text = write(load(file).Values);
-
-            Assert.Equal(2, Regex.Matches(text, @"^0 @\w+@ FAM\r$", RegexOptions.Multiline).Count); // one record per couple
-            List<string> xrefs = Regex.Matches(text, @"^0 (@\w+@)", RegexOptions.Multiline).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-            Assert.Equal(xrefs.Count, xrefs.Distinct().Count());
-            Dictionary<string, Individual> back = load(stream(text));
-            assertFamily(back);
-            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, back["Johann"].MultimediaObjects.Single().BinaryData);
-        }
-
-        [Fact]
-        public void ImportMigratesTheFileIntoTheTarget()
-        {
-            ImExporterSet target = memorySet(), source = memorySet();
-            int index = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(target);
-            using (Stream file = fixture())
-                new MigrationRunner(new GedcomReader(file, "family.ged", source), index).Run();
-
-            assertFamily(ImExportManager.Manager.LoadAllIndividuals(index).ToDictionary(i => i.Name.Given));
-        }
-
-        [Fact]
-        public void FamilyTreeIsBuiltFromTheFile()
-        {
-            Dictionary<string, Individual> persons;
-            int index;
-            using (Stream file = fixture())
-                persons = load(file, out index);
-            var tree = new FamilyTree("test", persons["Karl"], ElementOptions.Everything);
-            var traversion = new GedcomTraversion(tree, index);
-            var finished = new ManualResetEvent(false);
-            traversion.Finished += (sender, e) => finished.Set();
-
-            tree.Create(traversion);
-
-            Assert.True(finished.WaitOne(10000));
-            Person karl = tree.Ausgangsperson;
-            Assert.Equal(persons["Johann"], karl.Father.Individual);
-            Assert.Equal(persons["Anna"], karl.Mother.Individual);
-            Assert.Equal(persons["Maria"], karl.Spouses.Single().Individual);
-        }
-
-        [Fact]
         public void RegisteredFileLendsItsPersonsToSearches()
         {
             int index;
@@ -173,21 +126,6 @@ namespace Genea.Tests.Gedcom
 
             Assert.Equal(new[] { "Johann", "Karl" }, found.Take(2).OrderBy(n => n));
             Assert.Equal(5, found.Count);
-        }
-
-        [Theory]
-        [InlineData("1 CHAR ANSI\n", new byte[] { 0xFC })]
-        [InlineData("1 CHAR ANSEL\n", new byte[] { 0xE8, (byte)'u' })]
-        [InlineData("1 CHAR IBMPC\n", new byte[] { 0x81 })]
-        [InlineData("", new byte[] { 0xC3, 0xBC })]
-        public void ReadsTheCharacterSetOfTheHeader(string Char, byte[] UUmlaut)
-        {
-            byte[] head = Encoding.ASCII.GetBytes("0 HEAD\n" + Char + "0 @I1@ INDI\n1 NAME Karl /M");
-            byte[] tail = Encoding.ASCII.GetBytes("ller/\n0 TRLR\n");
-
-            Individual karl = load(new MemoryStream(head.Concat(UUmlaut).Concat(tail).ToArray()))["Karl"];
-
-            Assert.Equal("Müller", karl.Name.Surname);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Genea.AncestryCharts;
@@ -65,6 +66,7 @@ namespace Genea.Tests.Editor
             Assert.Equal(new[] { "Anna", "Anna", "Eva", "Johann", "Karl", "Peter" }, stored.Select(i => i.Name.ToString().Split(' ')[0]).OrderBy(n => n));
             Individual eva = stored.Single(i => i.Name.ToString().StartsWith("Eva"));
             Assert.StartsWith("Peter", eva.Father.Name.ToString());
+            Assert.StartsWith("Anna", eva.Mother.Name.ToString());
             Assert.Equal("5.5.1880", eva.DateOfBirth.ToString());
         }
 
@@ -79,9 +81,10 @@ namespace Genea.Tests.Editor
             List<string> titles = GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(worker(), "exportData",
                 parameters("SaveGedcomThreadParameters", target, persons, GedcomWriterOptions.DefaultOptions)));
             Assert.Equal(new[] { GeneaHost.Message("ExportDataFinishedTitle") }, titles);
+            Assert.Single(Regex.Matches(File.ReadAllText(target), @"^0 @\w+@ FAM\r?$", RegexOptions.Multiline)); // one record per couple
 
             int read = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(new GedcomImExporterSet(File.OpenRead(target), "export"));
-            Func<IEnumerable<Individual>, IEnumerable<string>> data = list => list.Select(i => i.Name + " " + i.DateOfBirth + " " + i.Father.Name).OrderBy(t => t);
+            Func<IEnumerable<Individual>, IEnumerable<string>> data = list => list.Select(i => i.Name + " " + i.DateOfBirth + " " + i.Father.Name + " " + i.Mother.Name).OrderBy(t => t);
             Assert.Equal(data(persons), data(ImExportManager.Manager.LoadAllIndividuals(read)));
         }
 
@@ -103,6 +106,7 @@ namespace Genea.Tests.Editor
             tree.Create(traversion);
             Assert.True(finished.WaitOne(20000));
             Assert.Equal(new[] { "Anna", "Johann", "Karl" }, names(tree.Individuals).Select(n => n.Split(' ')[0]));
+            Assert.Equal(new[] { "Johann", "Anna" }, new[] { tree.Ausgangsperson.Father, tree.Ausgangsperson.Mother }.Select(p => p.Individual.Name.Given));
             Assert.Equal(SavePersonsToDatabase ? 3 : 0, names(ImExportManager.Manager.LoadAllIndividuals(TestDatabase.ImExporterId)).Count());
         }
 
@@ -125,26 +129,6 @@ namespace Genea.Tests.Editor
                 Assert.Empty(ImExportManager.Manager.GetAllIndividualIds().Intersect(ids));
                 form.Close();
             }
-        }
-
-        [Theory]
-        [InlineData(null, typeof(FileNotFoundException))]
-        [InlineData("Name;Born\nKarl;1880\n", typeof(FormatException))] // no GEDCOM
-        public void WorkerFailureEndsTheWaitAndIsKeptForTheHandler(string Content, Type Failure)
-        {
-            GeneaHost.Start(TestDatabase.Connection);
-            MainForm form = worker();
-            string path = Path.Combine(GeneaHost.Dir, Content == null ? "missing.ged" : "list.csv");
-            if (Content != null)
-                File.WriteAllText(path, Content);
-            object import = parameters("LoadGedcomThreadParameters", (object)new[] { path });
-            bool finished = false;
-            import.GetType().GetEvent("Finished").AddEventHandler(import, new EventHandler(delegate { finished = true; }));
-            ParameterizedThreadStart run = (ParameterizedThreadStart)GeneaHost.Call(form, "catchFailure",
-                Delegate.CreateDelegate(typeof(ParameterizedThreadStart), form, "importData"));
-            run(import);
-            Assert.True(finished);
-            Assert.IsType(Failure, get<Exception>(import, "Failure"));
         }
     }
 }

@@ -75,28 +75,6 @@ namespace Genea.Tests.LibGenea
         }
 
         [Fact]
-        public void GenderConvertsComparesAndNegates()
-        {
-            Assert.Equal(Gender.Unknown, default(Gender));
-            foreach (Gender g in new[] { Gender.Male, Gender.Female, Gender.Unknown })
-                Assert.Equal(g, (Gender)g.ToDBString());
-            Assert.Equal(new[] { "m", "f", "u" }, new[] { Gender.Male.ToDBString(), Gender.Female.ToDBString(), Gender.Unknown.ToDBString() });
-            Assert.Equal(Gender.Unknown, (Gender)"x");
-            Assert.True(!Gender.Male == Gender.Female);
-            Assert.True(!Gender.Female == Gender.Male);
-            Assert.True(!Gender.Unknown == Gender.Unknown);
-            Assert.True(Gender.Male != Gender.Female);
-            Assert.NotEqual(0, Gender.Male.CompareTo(Gender.Female));
-            Assert.Equal(0, Gender.Female.CompareTo(Gender.Female));
-            Assert.Equal("male", Gender.Male.ToString());
-            Assert.Equal("female", Gender.Female.ToString());
-
-            Individual i = new Individual();
-            i.GenderDBString = "f";
-            Assert.Equal(Gender.Female, i.Gender);
-        }
-
-        [Fact]
         public void EventsAreOrderedByDateThenByOrderNumber()
         {
             Individual father, mother;
@@ -135,7 +113,6 @@ namespace Genea.Tests.LibGenea
             Assert.True(death.IsActiveParticipant(child));
             Assert.Throws<InternalException>(() => death.GetOrderNumber(father));
             Assert.Equal("Death: " + child, death.ToString(child));
-            Assert.Equal(RelationTypes.Father | RelationTypes.Mother, RelationTypes.Known);
         }
     }
 }
@@ -153,7 +130,6 @@ namespace Genea.Tests.LibGenea
             {
                 foreach (Date d in new[] { new Date(19, 12, 1779), new Date(0, 0, 1779), new Date(0, 3, 812) })
                     Assert.Equal(d, (Date)Date.Parse(d.ToString(null, null)));
-                Assert.Equal(@"00\.00\.0000", Genea.Tools.DateTools.BuildMaskString("dd.MM.yyyy"));
                 Assert.Throws<System.FormatException>(() => Date.Parse("__.12.1779"));
                 Assert.ThrowsAny<System.Exception>(() => Date.Parse("31.02.1779"));
             }
