@@ -188,6 +188,7 @@ namespace Genea.Tests.Editor
                 List<string> titles = GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemProgramDBConnect_Click", null, EventArgs.Empty));
                 Assert.Equal(new[] { GeneaHost.Message("NoDBConnectionTitle") }, titles);
                 Assert.Equal(DatabaseConnectionState.Closed, connection.State);
+                Assert.False(new DatabaseImporter<Individual>(connection).SourceAvailable);
                 Assert.Equal(GeneaHost.Message("DBStatusClosed"), GeneaHost.Field<StatusBar>(form, "statusBar").Text);
                 form.Close();
             }
