@@ -238,21 +238,26 @@ namespace Genea.Tests.Charts
         }
 
         /// <summary>
-        /// Each option of the create dialog switched on in turn, the tree shown while it is built as Family tree >
-        /// Create does; guessing missing relations asks for each unknown parent of a traced person.
+        /// Each option of the create dialog switched on in turn for Hans's tree, shown while it is built as Family
+        /// tree > Create does: traced spouses bring their children by others (Berta's son Rudi), guessing missing
+        /// relations asks for each unknown parent of a traced person (Karl's and Anna's), and the persons keep the
+        /// options for following them later (a restricted search down to the grandparents).
         /// </summary>
         [Fact]
         public void EveryCreateOptionBuildsTheTree()
         {
+            Individual rudi = make("Rudi", Gender.Male, 1962, null, berta);
             foreach (string option in new[] { "TraceChildrenInOtherFamilies", "TraceSpouses", "GuessMissingRelations", "RestrictSearch" })
             {
                 object options = defaults(true);
                 typeof(ElementOptions).GetProperty(option).SetValue(options, true);
                 GraphicalFamilyTree g = null;
-                List<string> titles = GeneaHost.Answering(DialogResult.Cancel, () => g = create(peter, (ElementOptions)options, new FamilyTreeDisplayControl()));
-                Assert.Equal(9, g.PersonBoxesCount);
-                // Karl, Anna and Maria have no parents.
-                Assert.Equal(option == "GuessMissingRelations" ? 6 : 0, titles.Count);
+                List<string> titles = GeneaHost.Answering(DialogResult.Cancel, () => g = create(hans, (ElementOptions)options, new FamilyTreeDisplayControl()));
+                Assert.Equal(option == "TraceSpouses" ? 10 : 9, g.PersonBoxesCount);
+                Assert.Equal(option == "TraceSpouses", g.ContainsPerson(rudi.Id));
+                Assert.Equal(option == "GuessMissingRelations" ? 4 : 0, titles.Count);
+                Assert.True((bool)typeof(ElementOptions).GetProperty(option).GetValue(g.FamilyTree.Ausgangsperson.ElementOptions));
+                Assert.Equal(option == "RestrictSearch", g.GetPersonBox(karl.Id).Person.ElementOptions.RestrictSearch);
             }
 
             // The person chosen for Karl's unknown father (the first asked for) becomes his father, above him.

@@ -11,7 +11,7 @@ namespace Genea.Tests.Charts
 {
     /// <summary>
     /// The input assistance as MainForm builds it (with the TWAIN scanner interface): a page
-    /// from a file is saved at its place, found again, moved, exported and deleted.
+    /// from a file is saved at its place, found again, moved and deleted.
     /// </summary>
     [Collection(TestDatabase.Collection)]
     public class InputAssistanceTests
@@ -62,12 +62,16 @@ namespace Genea.Tests.Charts
                 Assert.Equal(saved.Id, form.FormData.Id);
                 Assert.NotNull(page(form).Bild);
 
-                // The move dialog starts on the current place; saved unchanged, the page stays.
-                GeneaHost.Answering(DialogResult.OK, () => form.buttonBearbeiten_Click(null, EventArgs.Empty));
-                Assert.Equal(new Size(60, 80), Assert.Single(stored(2)).Image.Size);
+                // The move dialog starts on the current place; moved to page 5, the page leaves page 2.
+                int shown = 0;
+                GeneaHost.Answering(DialogResult.OK, () => form.buttonBearbeiten_Click(null, EventArgs.Empty),
+                    dialog => { shown = ((BildVerschiebenDialog)dialog).SourceIndex; ((BildVerschiebenDialog)dialog).SourceIndex = 5; });
+                Assert.Equal(2, shown);
+                Assert.Empty(stored(2));
+                Assert.Equal(new Size(60, 80), Assert.Single(stored(5)).Image.Size);
 
                 GeneaHost.Answering(DialogResult.Yes, () => GeneaHost.Call(form, "buttonLoeschen_Click", null, EventArgs.Empty));
-                Assert.Empty(stored(2));
+                Assert.Empty(stored(5));
                 Assert.Equal(0, form.FormData.Id);
             }
         }

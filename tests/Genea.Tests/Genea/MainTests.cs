@@ -68,9 +68,10 @@ namespace Genea.Tests.Editor
         }
 
         /// <summary>
-        /// Runs Action; every modal window it opens is closed with Answer. Returns their titles.
+        /// Runs Action; every modal window it opens is filled in by Fill, if given, and closed with
+        /// Answer. Returns their titles.
         /// </summary>
-        public static List<string> Answering(DialogResult Answer, Action Action)
+        public static List<string> Answering(DialogResult Answer, Action Action, Action<Form> Fill = null)
         {
             List<string> titles = new List<string>();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
@@ -79,6 +80,7 @@ namespace Genea.Tests.Editor
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     titles.Add(form.Text);
+                    if (Fill != null) Fill(form);
                     form.DialogResult = Answer;
                 }
             };

@@ -68,16 +68,13 @@ namespace Genea.Tests.LibGeneaGui
                 Assert.False(File.Exists(Filenames.GetLogFile(3)));
                 Assert.False(File.Exists(Filenames.GetLogFile(4)));
 
-                // The crash handlers copy the open log and then show the error report.
+                // The crash handlers copy the open log under the name the error report tells.
                 Trace.Flush();
-                string report = Path.Combine(dir, "report.txt");
+                string report = Path.Combine(dir, LibGuiLocalizedMessages.ErrorReportFile);
                 File.Copy(Filenames.GetLogFile(0), report);
                 Assert.Contains("Deleting log files from number 3", File.ReadAllText(report));
                 using (ErrorReportDialog dialog = new ErrorReportDialog())
-                {
-                    dialog.Show();
-                    Assert.NotEqual(Point.Empty, dialog.Controls.Find("buttonOk", true)[0].Location);
-                }
+                    Assert.Contains(Path.GetFileName(report), dialog.Controls.Find("labelText1", true)[0].Text);
                 LoggingUtil.ShutdownLogging();
             }
             finally
