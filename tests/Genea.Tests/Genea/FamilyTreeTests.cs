@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Genea.AncestryCharts;
@@ -11,6 +14,7 @@ using Genea.ImExport;
 using Genea.ImExport.FuzzySearch;
 using Genea.Input;
 using Genea.Tests.Editor;
+using Genea.Tools.Settings;
 using Xunit;
 
 namespace Genea.Tests.Charts
@@ -285,6 +289,108 @@ namespace Genea.Tests.Charts
             timer.Dispose();
             Assert.Equal(otto.Id, karl.Father.Id);
             Assert.Same(tree.GetPersonBox(otto.Id), tree.GetPersonBox(karl.Id).SpouseLineOfParents.FatherBox);
+        }
+
+        /// <summary>Genea's main window showing Peter's tree, as Family tree > Create leaves it.</summary>
+        private MainForm shown(out GraphicalFamilyTree Tree)
+        {
+            MainForm form = new MainForm();
+            form.Show();
+            Tree = create(peter, defaults(true), GeneaHost.Field<FamilyTreeDisplayControl>(form, "stammbaumDarstellungsControl"));
+            GeneaHost.Call(form, "traversionCreate_TraversionBeendet", null, EventArgs.Empty);
+            return form;
+        }
+
+        [Fact]
+        public void DisplayOptionsOfTheWorkspaceRedrawTheTreeAndAreStored()
+        {
+            using (MainForm form = shown(out GraphicalFamilyTree g))
+            {
+                bool redrawn = false;
+                g.PersonBoxDisplayOptionsChanged += delegate { redrawn = true; };
+                CheckBox occupation = GeneaHost.Field<CheckBox>(GeneaHost.Field<PersonBoxDisplayOptionsControl>(form, "stammbaumDarstellungOptionenAuswahlControl"), "checkBoxBeruf");
+                occupation.Checked = !occupation.Checked;
+                Assert.True(redrawn);
+                Assert.Equal(occupation.Checked, g.GetPersonBox(peter.Id).PersonBoxDisplayOptions.ShowOccupation);
+                Settings stored = new Settings(Path.Combine(GeneaHost.Dir, "settings"));
+                Assert.Equal(occupation.Checked, ((PersonBoxDisplayOptions)stored.GetSetting(SettingsPaths.DefaultDisplayOptions, (object)null)).ShowOccupation);
+                form.Close();
+            }
+        }
+
+        /// <summary>The file dialog opens on the folder saved before; the name typed there decides the format, remembered for next time.</summary>
+        [Fact]
+        public void TreeIsSavedAsImageInTheChosenFormat()
+        {
+            string file = Path.Combine(GeneaHost.Dir, tag + ".jpg");
+            EntryPoint.Settings.PutSetting(SettingsPaths.FamilyTreeImageLocation, GeneaHost.Dir);
+            using (MainForm form = shown(out GraphicalFamilyTree g))
+            {
+                GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemStammbaumSpeichernBild_Click", null, EventArgs.Empty), dialog =>
+                {
+                    dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFileName(file);
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(file))
+                {
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, image.RawFormat);
+                    Assert.Equal(g.DrawingAreaSize.Width + 2 * PersonBox.Height, image.Width);
+                }
+                Assert.Equal(".jpg", EntryPoint.Settings.GetSetting<string>(SettingsPaths.FamilyTreeImageFormat, ""));
+                form.Close();
+            }
+        }
+
+        /// <summary>The previewed document has the tree's pages and the overview sheet after them.</summary>
+        [Fact]
+        public void PrintPreviewShowsTheTree()
+        {
+            using (MainForm form = shown(out GraphicalFamilyTree g))
+            {
+                PrintDocument document = null;
+                PreviewPrintController pages = new PreviewPrintController();
+                List<string> titles = GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemStammbaumDruckvorschau_Click", null, EventArgs.Empty),
+                    dialog => document = ((PrintPreviewDialog)dialog).Document);
+                Assert.Single(titles);
+                Assert.Equal(g.Name, document.DocumentName);
+                document.PrintController = pages;
+                document.Print();
+                Assert.True(pages.GetPreviewPageInfo().Length >= 2);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void TreeIsRemovedFromViewOnlyWhenConfirmed()
+        {
+            using (MainForm form = shown(out GraphicalFamilyTree g))
+            {
+                FamilyTreeDisplayControl control = GeneaHost.Field<FamilyTreeDisplayControl>(form, "stammbaumDarstellungsControl");
+                GeneaHost.Answering(DialogResult.No, () => GeneaHost.Call(form, "menuItemStammbaumEntfernen_Click", null, EventArgs.Empty));
+                Assert.Same(g, control.FamilyTree);
+                Assert.Equal(new[] { GeneaHost.Message("DeleteFamilyTreeTitle") },
+                    GeneaHost.Answering(DialogResult.Yes, () => GeneaHost.Call(form, "menuItemStammbaumEntfernen_Click", null, EventArgs.Empty)));
+                Assert.Null(control.FamilyTree);
+                Assert.False(GeneaHost.Field<MenuItem>(form, "menuItemStammbaumSpeichern").Enabled);
+                form.Close();
+            }
+        }
+
+        /// <summary>The export dialog offers the tree's persons; the file written holds each of them once.</summary>
+        [Fact]
+        public void TreeIsSavedAsGedcom()
+        {
+            string file = Path.Combine(GeneaHost.Dir, tag + ".ged");
+            using (MainForm form = shown(out GraphicalFamilyTree g))
+            {
+                List<string> titles = GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemStammbaumSpeichernGEDCOM_Click", null, EventArgs.Empty),
+                    dialog => { if (dialog is ExportDataDialog) ((ExportDataDialog)dialog).Filename = file; });
+                Assert.Equal(GeneaHost.Message("ExportDataFinishedTitle"), titles.Last());
+                string text = File.ReadAllText(file);
+                Assert.Equal(9, Regex.Matches(text, @"^0 @\w+@ INDI", RegexOptions.Multiline).Count);
+                Assert.All(g.FamilyTree.Individuals, i => Assert.Contains("2 GIVN " + i.Name.Given + "\r\n", text));
+                form.Close();
+            }
         }
     }
 }
