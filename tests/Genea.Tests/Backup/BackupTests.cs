@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Resources;
 using System.Windows.Forms;
 using Genea.ImExport;
 using Genea.ImExport.Database;
+using Genea.Tests.Editor;
 using Genea.Tools.Migration;
 using Genea.Tools.Migration.Version0;
 using Genea_Backup;
@@ -197,6 +199,21 @@ namespace Genea.Tests
                 // the default name holds the date without the culture's separators
                 Assert.Equal(Genea.Tools.Files.Filenames.BackupDirectory.FullName, Path.GetDirectoryName((string)type.GetProperty("DateinameErstellen").GetValue(form)));
             }
+        }
+
+        /// <summary>GeneaBackup connects to the database of its settings file; in uninstall mode it notes so and offers only the backup.</summary>
+        [Theory]
+        [InlineData("")]
+        [InlineData("-u")]
+        public void StartsWithTheSettingsFileAndInUninstallModeOffersOnlyTheBackup(string Args)
+        {
+            int tabs = 0;
+            List<string> titles = GeneaHost.RunMain(typeof(EinstiegsPunkt), "_backup", Args,
+                form => tabs = GeneaHost.Field<TabControl>(form, "tabControlAufgaben").TabPages.Count);
+            string note = new ResourceManager("Genea_Backup.Messages", typeof(EinstiegsPunkt).Assembly).GetString("UninstallModeNoteTitle");
+            Assert.Equal(Args == "" ? new string[0] : new[] { note }, titles);
+            Assert.Equal(Args == "" ? 2 : 1, tabs);
+            Assert.Equal(TestDatabase.Settings.Database + "_backup", EinstiegsPunkt.DatenbankVerbindung.OdbcConnection.Database);
         }
     }
 }

@@ -14,6 +14,7 @@ using Genea.AncestryCharts;
 using Genea.ImExport.Database;
 using Genea.ImExport.Database.Switch;
 using Genea.Tools.Files;
+using Genea.Tools.Logging;
 using Genea.Tools.Settings;
 using Xunit;
 
@@ -94,6 +95,45 @@ namespace Genea.Tests.Editor
                 timer.Dispose();
             }
             return titles;
+        }
+
+        /// <summary>
+        /// Runs a program's Main as its process would, in a folder of its own with Args and
+        /// "--settings=mine", a settings file for the test database with Suffix; Window is done on
+        /// its main window, which is then closed. Returns the titles of the modal windows, answered OK.
+        /// </summary>
+        public static List<string> RunMain(Type Program, string Suffix, string Args, Action<Form> Window)
+        {
+            string dir = Path.Combine(Dir, Program.Name), old = Environment.CurrentDirectory;
+            Directory.CreateDirectory(dir);
+            DatabaseConnectionSettings db = TestDatabase.Settings;
+            db.Database += Suffix;
+            Settings settings = new Settings(Path.Combine(dir, "mine"));
+            settings.PutSetting(SettingsPaths.DatabaseType, "mysql");
+            settings.PutSetting(SettingsPaths.DatabaseConnectionSettings, (object)db);
+            // A process starts its logging once.
+            typeof(LoggingUtil).GetField("logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                Form main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !f.Modal && f.GetType().Assembly == Program.Assembly);
+                if (main == null) return;
+                timer.Stop();
+                Window(main);
+                main.Close();
+            };
+            timer.Start();
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                return Answering(DialogResult.OK, () => Program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { (Args + " --settings=mine").Trim().Split(' ') }));
+            }
+            finally
+            {
+                timer.Dispose();
+                Environment.CurrentDirectory = old;
+            }
         }
     }
 

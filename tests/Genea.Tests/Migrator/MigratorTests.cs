@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Genea.ImExport;
 using Genea.ImExport.Database;
+using Genea.Tests.Editor;
 using Genea.Tools.Migration;
 using Genea.Tools.Migration.Version0;
 using Xunit;
@@ -69,6 +71,30 @@ CREATE TABLE verweise (id BIGINT, typ VARCHAR(20), datensatz_id BIGINT, gescannt
                 "Relocation, , Hauptstr. 1, 12345 Musterstadt, , , |Johann|||Meier||, , " }, events);
             Assert.Equal(new[] { "KB, 3, 12, 010203, Marriage" }, ScratchDatabase.Rows(db, "SELECT o.source_type, o.source_number, o.source_index, HEX(o.data), e.type "
                 + "FROM multimedia_objects o JOIN multimedia_links l ON l.multimedia_id = o.id JOIN events e ON e.id = l.event_id"));
+        }
+
+        /// <summary>The old database named in the window is migrated into the one of the settings file.</summary>
+        [Fact]
+        public void MigratorStartsWithTheSettingsFileAndMigratesFromItsWindow()
+        {
+            string name = "Ottilie" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DatabaseConnection old = ScratchDatabase.Create("v0", version0);
+            ScratchDatabase.Execute(old, "INSERT INTO personen VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", 1, 0, 0, name, "Meier", "weiblich", "18920000", "00000000", 0, "", "00000000", 0, "", "");
+            int set = ScratchDatabase.Registered("migrator");
+            Type program = Type.GetType("DatabaseMigrator.Program, DatabaseMigrator", true);
+
+            List<string> titles = GeneaHost.RunMain(program, "_migrator", "", form =>
+            {
+                GeneaHost.Field<TextBox>(form, "textBoxUsername").Text = "genea";
+                GeneaHost.Field<TextBox>(form, "textBoxPassword").Text = "test";
+                GeneaHost.Field<TextBox>(form, "textBoxDatabase").Text = TestDatabase.Settings.Database + "_v0";
+                GeneaHost.Field<Button>(form, "buttonStart").PerformClick();
+            });
+            // The program's set stays registered in this process: its connection is opened again for the tests after.
+            ((DatabaseConnection)program.GetProperty("DBConnectionNew").GetValue(null)).Connect();
+
+            Assert.Single(titles);
+            Assert.Single(ImExportManager.Manager.LoadAllIndividuals(set), i => i.Name.Given == name);
         }
     }
 }
