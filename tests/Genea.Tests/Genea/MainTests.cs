@@ -14,6 +14,7 @@ using Genea.AncestryCharts;
 using Genea.ImExport.Database;
 using Genea.ImExport.Database.Switch;
 using Genea.Tools.Files;
+using Genea.Tools.Logging;
 using Genea.Tools.Settings;
 using Xunit;
 
@@ -68,9 +69,10 @@ namespace Genea.Tests.Editor
         }
 
         /// <summary>
-        /// Runs Action; every modal window it opens is closed with Answer. Returns their titles.
+        /// Runs Action; every modal window it opens is filled in by Fill, if given, and closed with
+        /// Answer. Returns their titles.
         /// </summary>
-        public static List<string> Answering(DialogResult Answer, Action Action)
+        public static List<string> Answering(DialogResult Answer, Action Action, Action<Form> Fill = null)
         {
             List<string> titles = new List<string>();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
@@ -79,6 +81,7 @@ namespace Genea.Tests.Editor
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     titles.Add(form.Text);
+                    if (Fill != null) Fill(form);
                     form.DialogResult = Answer;
                 }
             };
@@ -92,6 +95,45 @@ namespace Genea.Tests.Editor
                 timer.Dispose();
             }
             return titles;
+        }
+
+        /// <summary>
+        /// Runs a program's Main as its process would, in a folder of its own with Args and
+        /// "--settings=mine", a settings file for the test database with Suffix; Window is done on
+        /// its main window, which is then closed. Returns the titles of the modal windows, answered OK.
+        /// </summary>
+        public static List<string> RunMain(Type Program, string Suffix, string Args, Action<Form> Window)
+        {
+            string dir = Path.Combine(Dir, Program.Name), old = Environment.CurrentDirectory;
+            Directory.CreateDirectory(dir);
+            DatabaseConnectionSettings db = TestDatabase.Settings;
+            db.Database += Suffix;
+            Settings settings = new Settings(Path.Combine(dir, "mine"));
+            settings.PutSetting(SettingsPaths.DatabaseType, "mysql");
+            settings.PutSetting(SettingsPaths.DatabaseConnectionSettings, (object)db);
+            // A process starts its logging once.
+            typeof(LoggingUtil).GetField("logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                Form main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !f.Modal && f.GetType().Assembly == Program.Assembly);
+                if (main == null) return;
+                timer.Stop();
+                Window(main);
+                main.Close();
+            };
+            timer.Start();
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                return Answering(DialogResult.OK, () => Program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { (Args + " --settings=mine").Trim().Split(' ') }));
+            }
+            finally
+            {
+                timer.Dispose();
+                Environment.CurrentDirectory = old;
+            }
         }
     }
 
@@ -188,6 +230,7 @@ namespace Genea.Tests.Editor
                 List<string> titles = GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemProgramDBConnect_Click", null, EventArgs.Empty));
                 Assert.Equal(new[] { GeneaHost.Message("NoDBConnectionTitle") }, titles);
                 Assert.Equal(DatabaseConnectionState.Closed, connection.State);
+                Assert.False(new DatabaseImporter<Individual>(connection).SourceAvailable);
                 Assert.Equal(GeneaHost.Message("DBStatusClosed"), GeneaHost.Field<StatusBar>(form, "statusBar").Text);
                 form.Close();
             }
