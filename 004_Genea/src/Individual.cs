@@ -953,14 +953,15 @@ namespace Genea {
 			}
 		}
 		/// <summary>
-		/// Clears the dictionary and sets eventsLoaded before adding. The adds below go through the
-		/// Events getter, and with the flag already set that getter does not start another load.
+		/// Sets eventsLoaded before clearing the dictionary and adding. The handlers of the cleared
+		/// events and the adds below go through the Events getter, and with the flag already set
+		/// that getter does not start another load.
 		/// The store is queried three times: for events naming this id as the individual, as father
 		/// and as mother.
 		/// </summary>
 		private void loadEvents() {
-			events.Clear();
 			eventsLoaded = true;
+			events.Clear();
 
 			UntypedEvent searchable = new UntypedEvent();
 			searchable.IndividualId = this.Id;

@@ -175,6 +175,18 @@ namespace Genea.Tests.Gedcom
             Assert.Equal(5, found.Count);
         }
 
+        [Fact]
+        public void RegisteredFileIsSearchedByNameAndDate()
+        {
+            int index;
+            using (Stream file = fixture())
+                load(file, out index);
+
+            Individual template = new Individual { Name = new IndividualName("Weber", ""), DateOfBirth = new Date(1882) };
+
+            Assert.Equal(new[] { "Maria" }, ImExportManager.Manager.LoadSimilarIndividuals(template, new[] { index }).Select(i => i.Name.Given));
+        }
+
         [Theory]
         [InlineData("1 CHAR ANSI\n", new byte[] { 0xFC })]
         [InlineData("1 CHAR ANSEL\n", new byte[] { 0xE8, (byte)'u' })]

@@ -537,7 +537,7 @@ namespace Genea.ImExport.GEDCOM
 			foreach (IndividualEvent ie in IndividualEvents)
 			{
 				ie.Id = imExporterSet.IndividualEvents.Exporter.SaveObject(ie);
-				indi.TemporaryEvents.Add(ie);
+				indi.Events.Add(ie.Id, ie);
 
 				// Links are collected per event beforehand because the event id, needed as the
 				// link's target, exists only after this save.
@@ -554,7 +554,8 @@ namespace Genea.ImExport.GEDCOM
 				MultimediaLink ml = readMultimediaLink(mlink, MultimediaLinkType.Individual, indi.Id);
 				ml.Id = imExporterSet.MultimediaLinks.Exporter.SaveObject(ml);
 			}
-
+			// the stored person keeps its events, so a search compares its name, dates and places
+			imExporterSet.Individuals.Exporter.SaveObject(indi);
 
 			imExporterSet.ImportersEnabled = true;
 			return indi;
