@@ -187,6 +187,15 @@ namespace Genea.Tests.Gedcom
             Assert.Equal(new[] { "Maria" }, ImExportManager.Manager.LoadSimilarIndividuals(template, new[] { index }).Select(i => i.Name.Given));
         }
 
+        [Fact]
+        public void OccupationIsWrittenAndReadBack()
+        {
+            string text = write(load(stream("0 HEAD\n0 @I1@ INDI\n1 NAME Karl /Bauer/\n1 OCCU Schmied\n0 TRLR\n")).Values);
+
+            Assert.Contains("1 OCCU Schmied\r\n", text);
+            Assert.Equal("Schmied", load(stream(text))["Karl"].Occupation);
+        }
+
         [Theory]
         [InlineData("1 CHAR ANSI\n", new byte[] { 0xFC })]
         [InlineData("1 CHAR ANSEL\n", new byte[] { 0xE8, (byte)'u' })]

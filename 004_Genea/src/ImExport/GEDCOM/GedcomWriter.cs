@@ -572,6 +572,7 @@ namespace Genea.ImExport.GEDCOM {
             IndividualAttribute occupation = new IndividualAttribute();
             occupation.Cause = convertCause(changeOccupation.Cause);
             occupation.Date = convertDate(changeOccupation.Date);
+            occupation.Text = changeOccupation.Occupation;
             occupation.Tag = "OCCU";
             return occupation;
         }
