@@ -362,11 +362,11 @@ namespace Genea
             // checkBoxExportAllData
             // 
             resources.ApplyResources(this.checkBoxExportAllData, "checkBoxExportAllData");
+            this.checkBoxExportAllData.CheckedChanged += new EventHandler(this.checkBoxExportAllData_CheckedChanged);
             this.checkBoxExportAllData.Checked = true;
             this.checkBoxExportAllData.CheckState = CheckState.Checked;
             this.checkBoxExportAllData.Name = "checkBoxExportAllData";
             this.checkBoxExportAllData.UseVisualStyleBackColor = true;
-            this.checkBoxExportAllData.CheckedChanged += new EventHandler(this.checkBoxExportAllData_CheckedChanged);
             // 
             // buttonSettings
             // 

@@ -127,6 +127,18 @@ namespace Genea.Tests.Editor
             }
         }
 
+        [Fact]
+        public void ExportDialogWithoutFileNameCantBeConfirmed()
+        {
+            using (ExportDataDialog dialog = new ExportDataDialog())
+            {
+                Button ok = GeneaHost.Field<Button>(dialog, "buttonOk");
+                Assert.False(ok.Enabled);
+                dialog.Filename = Path.Combine(GeneaHost.Dir, "all.ged");
+                Assert.True(ok.Enabled);
+            }
+        }
+
         [Theory]
         [InlineData(null, typeof(FileNotFoundException))]
         [InlineData("Name;Born\nKarl;1880\n", typeof(FormatException))] // no GEDCOM
