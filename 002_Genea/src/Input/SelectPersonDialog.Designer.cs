@@ -19,6 +19,10 @@ namespace Genea.Input
       {
         components.Dispose();
       }
+      // Mono keeps a disposed form with an ErrorProvider reachable: the found persons are let go,
+      // so that a data source they come from can be closed.
+      if (disposing)
+        listViewPersonen.Items.Clear();
       base.Dispose(disposing);
     }
 

@@ -68,9 +68,11 @@ namespace Genea.ImExport{
         /// <summary>
         /// Only cached objects count as loaded. Ids that are merely mapped, for example link
         /// targets registered by loadMultimediaLink, don't block unregistering. Each cache key is
-        /// expected to have a mapping, or the lookup throws.
+        /// expected to have a mapping, or the lookup throws. The cache holds its objects weakly:
+        /// a collection first drops those nobody uses any more.
         /// </summary>
         public bool CanUnregisterImExporterSet(int Id) {
+            GC.Collect();
             foreach ( long key in individualCache.Keys) {
                 DataSourceReference dsr = loadedIndividuals[key];
                 if (dsr.ImExporterId == Id) {

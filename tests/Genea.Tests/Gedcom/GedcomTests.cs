@@ -176,18 +176,6 @@ namespace Genea.Tests.Gedcom
         }
 
         [Fact]
-        public void RegisteredFileIsSearchedByNameAndDate()
-        {
-            int index;
-            using (Stream file = fixture())
-                load(file, out index);
-
-            Individual template = new Individual { Name = new IndividualName("Weber", ""), DateOfBirth = new Date(1882) };
-
-            Assert.Equal(new[] { "Maria" }, ImExportManager.Manager.LoadSimilarIndividuals(template, new[] { index }).Select(i => i.Name.Given));
-        }
-
-        [Fact]
         public void OccupationIsWrittenAndReadBack()
         {
             string text = write(load(stream("0 HEAD\n0 @I1@ INDI\n1 NAME Karl /Bauer/\n1 OCCU Schmied\n0 TRLR\n")).Values);

@@ -128,6 +128,25 @@ namespace Genea.Tests.Editor
         }
 
         [Fact]
+        public void SearchFindsTheDataSourcesPersonsByNameAndDateAndLetsItClose()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            int source = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(new GedcomImExporterSet(File.OpenRead(file("f", "Johann", "Karl")), "f"));
+            using (Genea.Input.SelectPersonDialog dialog = new Genea.Input.SelectPersonDialog { ShowUnknownIndividual = false })
+            {
+                dialog.Show();
+                dialog.IndividualName = new IndividualName(surname, "");
+                dialog.DateOfBirth = new Date(5, 5, 1880);
+                dialog.PersonenSuchen(delegate { return false; });
+                Thread search = GeneaHost.Field<Thread>(dialog, "searchPeopleThread");
+                while (search.IsAlive)
+                    Application.DoEvents();
+                Assert.Equal("Karl " + surname, GeneaHost.Field<ListView>(dialog, "listViewPersonen").Items[0].Text);
+            }
+            ((ImExportManagerCore)ImExportManager.Manager).UnregisterImExporterSet(source);
+        }
+
+        [Fact]
         public void ExportDialogWithoutFileNameCantBeConfirmed()
         {
             using (ExportDataDialog dialog = new ExportDataDialog())
