@@ -554,7 +554,7 @@ namespace Genea.ImExport.GEDCOM
 				MultimediaLink ml = readMultimediaLink(mlink, MultimediaLinkType.Individual, indi.Id);
 				ml.Id = imExporterSet.MultimediaLinks.Exporter.SaveObject(ml);
 			}
-			// the stored person keeps its events, so a search compares its name, dates and places
+			// The stored person keeps its events, so a search compares its name, dates and places.
 			imExporterSet.Individuals.Exporter.SaveObject(indi);
 
 			imExporterSet.ImportersEnabled = true;
