@@ -129,6 +129,15 @@ namespace Genea.Tests.Gedcom
         }
 
         [Fact]
+        public void OccupationIsWrittenAndReadBack()
+        {
+            string text = write(load(stream("0 HEAD\n0 @I1@ INDI\n1 NAME Karl /Bauer/\n1 OCCU Schmied\n0 TRLR\n")).Values);
+
+            Assert.Contains("1 OCCU Schmied\r\n", text);
+            Assert.Equal("Schmied", load(stream(text))["Karl"].Occupation);
+        }
+
+        [Fact]
         public void SelectionWithRelativesOutsideIsWritten()
         {
             Dictionary<string, Individual> persons;
