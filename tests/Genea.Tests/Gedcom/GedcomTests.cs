@@ -4,14 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using System.Text.RegularExpressions;
-using System.Threading;
 using Genea.AncestryCharts;
 using Genea.AncestryCharts.Creation;
 using Genea.ImExport;
 using Genea.ImExport.GEDCOM;
-using Genea.ImExport.IDictionary;
-using Genea.Tools.Migration;
 using Xunit;
 
 namespace Genea.Tests.Gedcom
@@ -53,18 +49,6 @@ namespace Genea.Tests.Gedcom
         static Stream stream(string Text)
         {
             return new MemoryStream(Encoding.UTF8.GetBytes(Text));
-        }
-
-        static ImExporterPair<T> pair<T>() where T : class, IImExportable<T>, ICloneable
-        {
-            var objects = new Dictionary<long, T>();
-            return new ImExporterPair<T>(new ObjektIDictionaryImporter<T>(objects), new ObjektIDictionaryExporter<T>(objects));
-        }
-
-        /// <summary>An in-memory set as Genea's import uses for reading, here also standing for the database.</summary>
-        static ImExporterSet memorySet()
-        {
-            return new ImExporterSet("memory", pair<Individual>(), pair<IndividualEvent>(), pair<MultimediaLink>(), pair<MultimediaObject>());
         }
 
         static void assertFamily(Dictionary<string, Individual> p)
