@@ -244,6 +244,9 @@ namespace Genea.AncestryCharts {
 				transparentuebersetzungY += marginalien.Top;
 			}
 
+			// Printing under Mono draws every page on the same Graphics, so the shift and the clip
+			// of this page are undone at its end.
+			GraphicsState zustand = e.Graphics.Save();
 			e.Graphics.TranslateTransform(transparentuebersetzungX, transparentuebersetzungY);
 
 			if(hilfsLinienZeichnen) {
@@ -262,6 +265,7 @@ namespace Genea.AncestryCharts {
 				zeichneHilfslinien(e.Graphics, marginalien);
 				e.Graphics.TranslateTransform(transparentuebersetzungX, transparentuebersetzungY);
 			}
+			e.Graphics.Restore(zustand);
 
 			xPos++;
 			if(xPos > benSeitenX) {

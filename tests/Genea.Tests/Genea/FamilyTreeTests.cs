@@ -238,6 +238,48 @@ namespace Genea.Tests.Charts
         }
 
         /// <summary>
+        /// Printing under Mono draws every page on one Graphics, the preview each on a new one: each printed page
+        /// of a tree spanning several pages is the page the preview shows.
+        /// </summary>
+        [Fact]
+        public void EveryPrintedPageIsThePageOfThePreview()
+        {
+            GraphicalFamilyTree g = create(peter, defaults(true));
+            System.Drawing.Font font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSerif, 12);
+            g.PersonBoxDisplayOptions = new PersonBoxDisplayOptions { ShowName = true, NameFont = font, TextFont = font };
+            Func<FamilyTreePrinter> printer = () => new FamilyTreePrinter { HilfslinienZeichnen = true,
+                HilfslinienSchriftart = font, HilfslinienFarbe = System.Drawing.Color.Red };
+            FamilyTreePrinter print = printer(), preview = printer();
+            Func<FamilyTreePrinter, System.Drawing.Graphics, System.Drawing.Printing.PrintPageEventArgs> page = (p, graphics) =>
+            {
+                graphics.Clear(System.Drawing.Color.White);
+                var e = new System.Drawing.Printing.PrintPageEventArgs(graphics, new System.Drawing.Rectangle(20, 20, 360, 260), new System.Drawing.Rectangle(0, 0, 400, 300), null);
+                GeneaHost.Call(p, "ZeichneAlles", g, e);
+                return e;
+            };
+            Func<System.Drawing.Bitmap, byte[]> png = bitmap =>
+            {
+                var stream = new System.IO.MemoryStream();
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            };
+            using (var printed = new System.Drawing.Bitmap(400, 300))
+            using (var printerGraphics = System.Drawing.Graphics.FromImage(printed))
+            {
+                int pages = 0;
+                for (bool more = true; more; pages++)
+                    using (var shown = new System.Drawing.Bitmap(400, 300))
+                    using (var previewGraphics = System.Drawing.Graphics.FromImage(shown))
+                    {
+                        more = page(print, printerGraphics).HasMorePages;
+                        page(preview, previewGraphics);
+                        Assert.Equal(png(shown), png(printed));
+                    }
+                Assert.True(pages > 2);
+            }
+        }
+
+        /// <summary>
         /// Each option of the create dialog switched on in turn, the tree shown while it is built as Family tree >
         /// Create does; guessing missing relations asks for each unknown parent of a traced person.
         /// </summary>
