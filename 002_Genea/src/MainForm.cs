@@ -127,6 +127,7 @@ namespace Genea
         private PageSettings seitenEinstellungen;
         private FamilyTree stammbaum;
         private FamilyTreePrinter familyTreePrinter;
+        private StammbaumErstellenStatusDialog stammbaumStatusDialog;
         private GedcomHeaderInformation gedcomHeaderInformation;
 
         /// <summary>
@@ -369,6 +370,7 @@ namespace Genea
             // 
             this.menuItemstammbaumStatus.Index = 4;
             resources.ApplyResources(this.menuItemstammbaumStatus, "menuItemstammbaumStatus");
+            this.menuItemstammbaumStatus.Click += new System.EventHandler(this.menuItemstammbaumStatus_Click);
             // 
             // menuItemSeperator1
             // 
@@ -1023,11 +1025,11 @@ namespace Genea
                             traversion.Finished += new SimpleEventHandler<StammbaumTraversion, EventArgs>(traversionCreate_TraversionBeendet);
 
                             stammbaum.Create(traversion);
-                            StammbaumErstellenStatusDialog statusDialog = new StammbaumErstellenStatusDialog(traversion);
+                            stammbaumStatusDialog = new StammbaumErstellenStatusDialog(traversion);
                             // This is called on the UI thread, where Invoke runs the delegate
                             // directly. The non-modal status dialog stays open after the handler
                             // returns.
-                            Invoke(new ThreadStart(statusDialog.Show));
+                            Invoke(new ThreadStart(stammbaumStatusDialog.Show));
                         }
                         else
                         {
@@ -1490,10 +1492,19 @@ namespace Genea
                 traversion.Finished +=new SimpleEventHandler<StammbaumTraversion,EventArgs>(traversionCreate_TraversionBeendet);
 
                 stammbaum.Create(traversion);
-                Genea.AncestryCharts.Creation.StammbaumErstellenStatusDialog dialog = new StammbaumErstellenStatusDialog(traversion);
+                stammbaumStatusDialog = new StammbaumErstellenStatusDialog(traversion);
                 // Show is non-modal, so the status dialog stays open while this handler returns.
-                Invoke(new ThreadStart(dialog.Show));
+                Invoke(new ThreadStart(stammbaumStatusDialog.Show));
             }
+        }
+
+        /// <summary>
+        /// Zeigt den Status des angezeigten Stammbaums, wenn auf den Menüpunkt der gleichnamige geklickt wird.
+        /// </summary>
+        private void menuItemstammbaumStatus_Click(object sender, EventArgs e)
+        {
+            stammbaumStatusDialog.Show();
+            stammbaumStatusDialog.Activate();
         }
 
         /// <summary>

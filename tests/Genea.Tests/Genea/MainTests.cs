@@ -11,6 +11,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
 using Genea.AncestryCharts;
+using Genea.AncestryCharts.Creation;
 using Genea.ImExport.Database;
 using Genea.ImExport.Database.Switch;
 using Genea.Tools.Files;
@@ -243,6 +244,45 @@ namespace Genea.Tests.Editor
 
                 Assert.Single(GeneaHost.Answering(DialogResult.OK, () => GeneaHost.Call(form, "menuItemHilfeUeberGenea_Click", null, EventArgs.Empty)));
                 form.Close();
+            }
+        }
+
+        /// <summary>Family tree > Status shows again the status dialog of the tree created, after the user closed it.</summary>
+        [Fact]
+        public void StatusShowsTheStatusOfTheTreeShown()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            Individual root = new Individual { Name = new IndividualName("Status", "Stella"), Gender = Gender.Female };
+            Genea.ImExport.ImExportManager.Manager.SaveIndividualFallback(root, TestDatabase.ImExporterId);
+            using (MainForm form = show())
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };
+                timer.Tick += delegate
+                {
+                    foreach (CreateFamilyTreeDialog wizard in Application.OpenForms.OfType<CreateFamilyTreeDialog>().ToList())
+                    {
+                        wizard.Individual = root;
+                        wizard.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                GeneaHost.Call(form, "menuItemStammbaumErstellen_Click", null, EventArgs.Empty);
+                timer.Dispose();
+                MenuItem status = GeneaHost.Field<MenuItem>(form, "menuItemstammbaumStatus");
+                for (int i = 0; i < 100 && !status.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Form dialog = Application.OpenForms.OfType<StammbaumErstellenStatusDialog>().Last();
+                dialog.Close();
+                Assert.False(dialog.Visible);
+
+                GeneaHost.Call(form, "menuItemstammbaumStatus_Click", null, EventArgs.Empty);
+                Assert.True(dialog.Visible);
+                Assert.Equal(root.Name.ToString(), GeneaHost.Field<Label>(dialog, "labelAusgangsperson").Text);
+                dialog.Dispose();
+                GeneaHost.Answering(DialogResult.Yes, form.Close);
             }
         }
 

@@ -237,6 +237,19 @@ namespace Genea.AncestryCharts.Creation
 		}
 
 		/// <summary>
+		/// Closed by the user, the dialog is only hidden, so Family tree > Status shows it again.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (e.CloseReason == CloseReason.UserClosing)
+			{
+				e.Cancel = true;
+				this.Visible = false;
+			}
+			base.OnFormClosing(e);
+		}
+
+		/// <summary>
 		/// SynchronizingObject is this form, so Elapsed runs on the UI thread. The value wraps
 		/// before reaching Maximum: with a Maximum of 100, 99 becomes 0.
 		/// </summary>
