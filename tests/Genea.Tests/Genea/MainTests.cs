@@ -247,6 +247,24 @@ namespace Genea.Tests.Editor
             }
         }
 
+        [Fact]
+        public void CreateAndSelectPersonOfferOkOnlyForAChosenPerson()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            Individual someone = new Individual { Name = new IndividualName("Ok", "Otto") };
+            using (CreateFamilyTreeDialog create = new CreateFamilyTreeDialog())
+            using (Genea.Input.SelectPersonDialog select = new Genea.Input.SelectPersonDialog(new[] { someone }))
+            {
+                create.Show();
+                select.Show();
+                Button createOk = GeneaHost.Field<Button>(create, "buttonOk"), selectOk = GeneaHost.Field<Button>(select, "buttonOk");
+                Assert.False(createOk.Enabled || selectOk.Enabled);
+                create.Individual = someone;
+                GeneaHost.Field<ListView>(select, "listViewPersonen").Items[0].Selected = true;
+                Assert.True(createOk.Enabled && selectOk.Enabled);
+            }
+        }
+
         /// <summary>Family tree > Status shows again the status dialog of the tree created, after the user closed it.</summary>
         [Fact]
         public void StatusShowsTheStatusOfTheTreeShown()
