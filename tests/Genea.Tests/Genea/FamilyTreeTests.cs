@@ -237,6 +237,22 @@ namespace Genea.Tests.Charts
             Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(hans.Id).SpouseLines[berta.Id].MotherBox);
         }
 
+        /// <summary>A man married twice, his tree seen from him and from a child of the second marriage.</summary>
+        [Fact]
+        public void BothMarriagesAreDrawnApartWithTheirChildrenUnderTheirOwnLine()
+        {
+            foreach (Individual root in new[] { hans, lisa })
+            {
+                GraphicalFamilyTree g = create(root, defaults(true));
+                PersonBox man = g.GetPersonBox(hans.Id);
+                // No box stands between him and either wife.
+                foreach (PersonBox wife in new[] { g.GetPersonBox(maria.Id), g.GetPersonBox(berta.Id) })
+                    Assert.DoesNotContain(g.PersonBoxes, b => b.Top == man.Top && Math.Min(man.Left, wife.Left) < b.Left && b.Left < Math.Max(man.Left, wife.Left));
+                // Each marriage's children hang from a bar of their own.
+                Assert.False(g.GetPersonBox(peter.Id).SiblingsLine.Area.IntersectsWith(g.GetPersonBox(lisa.Id).SiblingsLine.Area));
+            }
+        }
+
         /// <summary>
         /// Printing under Mono draws every page on one Graphics, the preview each on a new one: each printed page
         /// of a tree spanning several pages is the page the preview shows.
