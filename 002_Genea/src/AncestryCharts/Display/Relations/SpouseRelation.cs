@@ -16,6 +16,15 @@ namespace Genea.AncestryCharts.Display.Relations
 
         public override int CalculateXCoordinate()
         {
+            // Steht rechts schon ein anderer Partner, kommt dieser links neben die Bezugsperson, so
+            // hat jede Ehe ihre eigene Linie. Er steht eins zu weit rechts: ein Kästchen an seinem
+            // Platz weicht beim Verschieben dann nach links aus, nicht auf die Bezugsperson zu.
+            foreach (SpouseLine line in ReferencePersonBox.SpouseLines.Values)
+            {
+                PersonBox partner = line.FatherBox == ReferencePersonBox ? line.MotherBox : line.FatherBox;
+                if (partner != null && partner != FoundPersonBox && partner.Left > ReferencePersonBox.Left)
+                    return ReferencePersonBox.Left - PersonBox.Width - FamilyTree.PersonBoxDistanceVertical + 1;
+            }
             // setze nach rechts neben die Bezugsperson
             return ReferencePersonBox.Left + PersonBox.Width + FamilyTree.PersonBoxDistanceVertical;
         }
