@@ -32,7 +32,7 @@ namespace Genea.Tests.Editor
                 "0 @I1@ INDI", "1 NAME " + Father + " /" + surname + "/", "1 SEX M", "1 BIRT", "2 DATE 12 MAR 1850", "1 FAMS @F1@",
                 "0 @I2@ INDI", "1 NAME Anna /" + surname + "/", "1 SEX F", "1 FAMS @F1@",
                 "0 @I3@ INDI", "1 NAME " + Child + " /" + surname + "/", "1 SEX M", "1 BIRT", "2 DATE 5 MAY 1880", "1 FAMC @F1@",
-                "0 @F1@ FAM", "1 HUSB @I1@", "1 WIFE @I2@", "1 CHIL @I3@", "0 TRLR", ""));
+                "0 @F1@ FAM", "1 HUSB @I1@", "1 WIFE @I2@", "1 MARR", "2 DATE 1 JUN 1875", "1 CHIL @I3@", "0 TRLR", ""));
             return path;
         }
 
@@ -97,16 +97,19 @@ namespace Genea.Tests.Editor
             object load = parameters("LoadFamilyTreeThreadParameters", file("d", "Johann", "Karl"));
             GeneaHost.Call(worker(), "loadFamilyTree", load);
             IEnumerable<Individual> individuals = get<IEnumerable<Individual>>(load, "Individuals");
-            Individual karl = individuals.Single(i => i.Name.ToString().StartsWith("Karl"));
-
-            FamilyTree tree = new FamilyTree("d", karl, ElementOptions.Everything);
-            StammbaumTraversion traversion = new GedcomTraversion(tree, get<int>(load, "ImExporterId"), SavePersonsToDatabase ? TestDatabase.ImExporterId : -1);
-            ManualResetEvent finished = new ManualResetEvent(false);
-            traversion.Finished += delegate { finished.Set(); };
-            tree.Create(traversion);
-            Assert.True(finished.WaitOne(20000));
-            Assert.Equal(new[] { "Anna", "Johann", "Karl" }, names(tree.Individuals).Select(n => n.Split(' ')[0]));
-            Assert.Equal(new[] { "Johann", "Anna" }, new[] { tree.Ausgangsperson.Father, tree.Ausgangsperson.Mother }.Select(p => p.Individual.Name.Given));
+            foreach (string start in new[] { "Karl", "Johann" })
+            {
+                FamilyTree tree = new FamilyTree("d", individuals.Single(i => i.Name.ToString().StartsWith(start)), ElementOptions.Everything);
+                StammbaumTraversion traversion = new GedcomTraversion(tree, get<int>(load, "ImExporterId"), SavePersonsToDatabase ? TestDatabase.ImExporterId : -1);
+                ManualResetEvent finished = new ManualResetEvent(false);
+                traversion.Finished += delegate { finished.Set(); };
+                tree.Create(traversion);
+                Assert.True(finished.WaitOne(20000));
+                Assert.Equal(new[] { "Anna", "Johann", "Karl" }, names(tree.Individuals).Select(n => n.Split(' ')[0]));
+                // From the father, the child hangs below the couple.
+                Person karl = start == "Karl" ? tree.Ausgangsperson : tree.Ausgangsperson.Children.Single();
+                Assert.Equal(new[] { "Johann", "Anna" }, new[] { karl.Father, karl.Mother }.Select(p => p.Individual.Name.Given));
+            }
             Assert.Equal(SavePersonsToDatabase ? 3 : 0, names(ImExportManager.Manager.LoadAllIndividuals(TestDatabase.ImExporterId)).Count());
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 
 using Genea;
@@ -61,7 +62,13 @@ namespace Genea.AncestryCharts.Creation
         {
             fireStartedEvent();
 
-            foreach (IndividualEvent IEvent in ImExportManager.Manager.LoadAllIndividualEvents(imExporterSetIdImportFrom))
+            // The marriages are read once before as well, so the spouses of the persons already
+            // known stand in the tree before their children are hung below the couples.
+            List<IndividualEvent> events = new List<IndividualEvent>(ImExportManager.Manager.LoadAllIndividualEvents(imExporterSetIdImportFrom));
+            foreach (IndividualEvent IEvent in events)
+                if (IEvent.EventType == EventTypes.Marriage)
+                    readMarriage(IEvent as Marriage);
+            foreach (IndividualEvent IEvent in events)
             {
                 Trace.WriteLine(String.Format(LogMessages.TraversionFoundIndividualEvent, this, FamilyTree, IEvent), TraceCategories.Traversion);
                 readIndividualEvent(IEvent);
@@ -184,15 +191,11 @@ namespace Genea.AncestryCharts.Creation
             // When CanChangeParents is true for the unknown individual the event is skipped.
             if (cp.CanChangeParents(Individual.UnknownIndividual))
                 return;
-            // A child missing from the tree is skipped, so the parent links are only followed from
-            // people already reached.
             Person ind = FamilyTree.GetStammbaumPerson(cp.IndividualId);
-            if (ind == null)
-                return;
 
             // Known child: the parents are added above it. Unknown child: it is added below each
-            // known parent, so with both parents known it is created twice, once for each parent.
-            if (FamilyTree.PersonBereitsGefunden(ind))
+            // parent already in the tree, once, and hangs from both when both are there.
+            if (ind != null)
             {
                 // Individual ist bekannt => Eltern anhängen
 
@@ -211,17 +214,17 @@ namespace Genea.AncestryCharts.Creation
             else
             {
                 // Individual ist noch nicht bekannt
-                if (!cp.Father.Equals(Individual.UnknownIndividual)) // Es ist ein bekannter Vater
+                Person father = FamilyTree.GetStammbaumPerson(cp.FatherId);
+                if (!cp.Father.Equals(Individual.UnknownIndividual) && father != null) // Es ist ein bekannter Vater
                 {
-                    Person father = FamilyTree.GetStammbaumPerson(cp.FatherId);
                     Person childWithFather = FamilyTree.StammbaumPersonErstellen(cp.Individual, father, RelationTypes.Child, false);
                     FamilyTree.PersonFinden(childWithFather, new RelatedPerson(father, RelationTypes.Child));
                 }
 
-                if (!cp.Mother.Equals(Individual.UnknownIndividual)) // Es ist eine bekannte Mutter
+                Person mother = FamilyTree.GetStammbaumPerson(cp.MotherId);
+                if (!cp.Mother.Equals(Individual.UnknownIndividual) && mother != null) // Es ist eine bekannte Mutter
                 {
-                    Person mother = FamilyTree.GetStammbaumPerson(cp.MotherId);
-                    Person childWithMother = FamilyTree.StammbaumPersonErstellen(cp.Individual, mother, RelationTypes.Child, false);
+                    Person childWithMother = FamilyTree.GetStammbaumPerson(cp.IndividualId) ?? FamilyTree.StammbaumPersonErstellen(cp.Individual, mother, RelationTypes.Child, false);
                     FamilyTree.PersonFinden(childWithMother, new RelatedPerson(mother, RelationTypes.Child));
                 }
             }
