@@ -59,7 +59,7 @@ namespace DatabaseMigrator
                 Trace.Flush();
                 string user = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 File.Copy(Filenames.GetLogFile(0), Path.Combine(user,
-                    LibGuiLocalizedMessages.ErrorReportFile));
+                    LibGuiLocalizedMessages.ErrorReportFile), true);
                 new ErrorReportDialog().ShowDialog();
             }
             finally

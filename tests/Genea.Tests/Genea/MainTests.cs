@@ -101,17 +101,20 @@ namespace Genea.Tests.Editor
         /// <summary>
         /// Runs a program's Main as its process would, in a folder of its own with Args and
         /// "--settings=mine", a settings file for the test database with Suffix; Window is done on
-        /// its main window, which is then closed. Returns the titles of the modal windows, answered OK.
+        /// its main window, which is then closed; Setting, if given, is one more setting of the file.
+        /// Returns the titles of the modal windows, answered OK.
         /// </summary>
-        public static List<string> RunMain(Type Program, string Suffix, string Args, Action<Form> Window)
+        public static List<string> RunMain(Type Program, string Suffix, string Args, Action<Form> Window, string[] Setting = null)
         {
             string dir = Path.Combine(Dir, Program.Name), old = Environment.CurrentDirectory;
             Directory.CreateDirectory(dir);
             DatabaseConnectionSettings db = TestDatabase.Settings;
             db.Database += Suffix;
+            File.Delete(Path.Combine(dir, "mine"));
             Settings settings = new Settings(Path.Combine(dir, "mine"));
             settings.PutSetting(SettingsPaths.DatabaseType, "mysql");
             settings.PutSetting(SettingsPaths.DatabaseConnectionSettings, (object)db);
+            if (Setting != null) settings.PutSetting(Setting[0], Setting[1]);
             // A process starts its logging once.
             typeof(LoggingUtil).GetField("logger", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 300 };

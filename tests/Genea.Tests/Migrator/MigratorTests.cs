@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using Genea.ImExport;
 using Genea.ImExport.Database;
 using Genea.Tests.Editor;
 using Genea.Tools.Migration;
 using Genea.Tools.Migration.Version0;
+using Genea.Tools.Settings;
 using Xunit;
 
 namespace Genea.Tests
@@ -95,6 +97,26 @@ CREATE TABLE verweise (id BIGINT, typ VARCHAR(20), datensatz_id BIGINT, gescannt
 
             Assert.Single(titles);
             Assert.Single(ImExportManager.Manager.LoadAllIndividuals(set), i => i.Name.Given == name);
+        }
+
+        /// <summary>A failed start replaces the report of an earlier crash on the desktop and shows the error report.</summary>
+        [Fact]
+        public void FailedStartReplacesTheErrorReportOnTheDesktop()
+        {
+            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop), report = Path.Combine(desktop, LibGuiLocalizedMessages.ErrorReportFile);
+            Directory.CreateDirectory(desktop);
+            File.WriteAllText(report, "earlier crash");
+            try
+            {
+                List<string> titles = GeneaHost.RunMain(Type.GetType("DatabaseMigrator.Program, DatabaseMigrator", true), "_migrator", "", form => { },
+                    new[] { SettingsPaths.LogfileCount, "zehn" });
+                Assert.Equal(new[] { new ErrorReportDialog().Text }, titles);
+                Assert.Contains("FormatException", File.ReadAllText(report));
+            }
+            finally
+            {
+                File.Delete(report);
+            }
         }
     }
 }
