@@ -213,20 +213,30 @@ namespace Genea.Tests.Charts
             FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
             control.FamilyTree = g;
 
+            Assert.Empty(otto.Children);
             run(control, new SetFatherAction(g.GetPersonBox(erna.Id).Person, otto, g.FamilyTree));
             Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
             // Paul's box hangs from his father only, though his mother is in the tree.
             run(control, new SetMotherAction(g.GetPersonBox(paul.Id).Person, berta, g.FamilyTree));
             Assert.Same(g.GetPersonBox(berta.Id), g.GetPersonBox(paul.Id).SpouseLineOfParents.MotherBox);
+            // The new parents' loaded events hold the births, so their next trees show the children.
+            Assert.Equal(new[] { erna }, otto.Children);
+            Assert.Contains(paul, berta.Children);
+            Assert.DoesNotContain(paul, maria.Children);
 
             control.LetzteAktionRueckgaengig();
             control.LetzteAktionRueckgaengig();
             Assert.Equal(maria, paul.Mother);
             Assert.Same(g.GetPersonBox(maria.Id), g.GetPersonBox(paul.Id).SpouseLineOfParents.MotherBox);
             Assert.Same(g.GetPersonBox(karl.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
+            Assert.Empty(otto.Children);
+            Assert.Contains(erna, karl.Children);
+            Assert.Contains(paul, maria.Children);
 
             control.LetzteAktionWiederherstellen();
             Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(erna.Id).SpouseLineOfParents.FatherBox);
+            Assert.Equal(new[] { erna }, otto.Children);
+            Assert.DoesNotContain(erna, karl.Children);
         }
 
         /// <summary>Counts the events of type Type of Person in the database, with the father or mother given, if any.</summary>

@@ -79,6 +79,21 @@ namespace Genea.AncestryCharts.Actions
 			Execute();
 		}
 
+		/// <summary>
+		/// Hands the person's newest birth or adoption, which now names To as parent, from the
+		/// loaded events of From to those of To.
+		/// </summary>
+		protected void moveChangeParentsEvent(Individual From, Individual To)
+		{
+			foreach (IChangeParents cp in Individual.GetChangeParentsEvents(SortOrder.Descending))
+			{
+				IndividualEvent e = (IndividualEvent)cp;
+				if (From != Individual.UnknownIndividual) From.Events.Remove(e.Id);
+				if (To != Individual.UnknownIndividual && !To.Events.ContainsKey(e.Id)) To.Events.Add(e.Id, e);
+				return;
+			}
+		}
+
 		protected Person Person
 		{
 			get { return person; }

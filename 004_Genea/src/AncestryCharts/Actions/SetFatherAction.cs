@@ -24,8 +24,10 @@ namespace Genea.AncestryCharts.Actions
     {
       this.fireBeforeExecutedEvent();
       base.Execute();
+      Individual previous = this.Individual.Father;
       this.Individual.Father = this.newFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
+      this.moveChangeParentsEvent(previous, this.Individual.Father);
       this.fireAfterExecutedEvent();
     }
 
@@ -34,11 +36,13 @@ namespace Genea.AncestryCharts.Actions
       this.fireBeforeUndoEvent();
       base.Undo();     
       // A missing former father is restored as UnknownIndividual instead of null.
+      Individual previous = this.Individual.Father;
       this.Individual.Father = 
         this.oldFather == null ?
         Individual.UnknownIndividual :
         this.oldFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
+      this.moveChangeParentsEvent(previous, this.Individual.Father);
       this.fireAfterUndoEvent();
     }
 

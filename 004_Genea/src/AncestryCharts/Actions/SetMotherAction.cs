@@ -35,8 +35,10 @@ namespace Genea.AncestryCharts.Actions
             this.fireBeforeExecutedEvent();
             base.Execute();
 
+            Individual previous = Individual.Mother;
             Individual.Mother = this.newMother.Individual;
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
+            this.moveChangeParentsEvent(previous, Individual.Mother);
             this.fireAfterExecutedEvent();
         }
 
@@ -50,10 +52,12 @@ namespace Genea.AncestryCharts.Actions
 
             // With no previous mother the person is reset to the unknown individual rather than
             // null.
+            Individual previous = Individual.Mother;
             Individual.Mother = oldMother == null ? Individual.UnknownIndividual : this.oldMother.Individual;
             // The change is persisted on Undo too, so the stored record matches the in-memory
             // state.
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
+            this.moveChangeParentsEvent(previous, Individual.Mother);
             this.fireAfterUndoEvent();
         }
 
