@@ -1024,8 +1024,9 @@ namespace Genea
                             StammbaumTraversion traversion = new GedcomTraversion(stammbaum, parameters.ImExporterId, dialog.SavePersonsToDatabase ? EntryPoint.MainImExporterIndex : -1);
                             traversion.Finished += new SimpleEventHandler<StammbaumTraversion, EventArgs>(traversionCreate_TraversionBeendet);
 
-                            stammbaum.Create(traversion);
+                            // The status dialog is made first, so that it counts the starting person too.
                             stammbaumStatusDialog = new StammbaumErstellenStatusDialog(traversion);
+                            stammbaum.Create(traversion);
                             // This is called on the UI thread, where Invoke runs the delegate
                             // directly. The non-modal status dialog stays open after the handler
                             // returns.
@@ -1491,8 +1492,9 @@ namespace Genea
                 StammbaumTraversion traversion = new StandardTraversion(stammbaum);
                 traversion.Finished +=new SimpleEventHandler<StammbaumTraversion,EventArgs>(traversionCreate_TraversionBeendet);
 
-                stammbaum.Create(traversion);
+                // The status dialog is made first, so that it counts the starting person too.
                 stammbaumStatusDialog = new StammbaumErstellenStatusDialog(traversion);
+                stammbaum.Create(traversion);
                 // Show is non-modal, so the status dialog stays open while this handler returns.
                 Invoke(new ThreadStart(stammbaumStatusDialog.Show));
             }

@@ -1018,12 +1018,16 @@ namespace Genea {
 		/// </summary>
 		private void events_RelationEventChanged(IndividualEvent sender, IndividualChangedEventArgs e) {
 			if (e.OldIndividual == this.IndividualObject) {
-				// When the old participant resolves to the same IndividualObject (for example a
+				// When the new participant resolves to the same IndividualObject (for example a
 				// clone pointing back at this one), nothing has really left, so the event is kept.
-				if (e.OldIndividual.IndividualObject == this.IndividualObject) { return; }
+				if (e.NewIndividual.IndividualObject == this.IndividualObject) { return; }
 				if (sender.Id != 0) { this.Events.Remove(sender.Id); } else { this.TemporaryEvents.Remove(sender); }
 				return;
 			}
+			// The old participant gives the event up first, so that all its events name it again
+			// when the relation change below is handled.
+			IndividualEvent held;
+			if (e.OldIndividual.events.TryGetValue(sender.Id, out held) && held == sender) { e.OldIndividual.Events.Remove(sender.Id); }
 			foreach (RelatedPerson p in sender.GetRelations(this.IndividualObject)) {
 				if (p.Individual == e.NewIndividual) { fireRelationChangedEvent(new PersonRelationEventArgs(e.OldIndividual, e.NewIndividual, p.Relation)); }
 			}

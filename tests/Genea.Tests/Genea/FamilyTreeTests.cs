@@ -209,6 +209,10 @@ namespace Genea.Tests.Charts
         public void SettingAParentIsUndoneAndRedone()
         {
             Individual otto = make("Otto", Gender.Male, 1900, null, null);
+            // An occupation without a date, as a GEDCOM OCCU is read, among the old mother's events.
+            ChangeOccupation job = new ChangeOccupation() { Individual = maria, Occupation = "Farmer" };
+            ImExportManager.Manager.SaveIndividualEvent(job, DataStores.Individuals, maria.Id);
+            maria.Events.Add(job.Id, job);
             GraphicalFamilyTree g = create(peter, defaults(true));
             FamilyTreeDisplayControl control = new FamilyTreeDisplayControl();
             control.FamilyTree = g;

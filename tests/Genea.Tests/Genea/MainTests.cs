@@ -316,7 +316,7 @@ namespace Genea.Tests.Editor
         public void StatusShowsTheStatusOfTheTreeShown()
         {
             GeneaHost.Start(TestDatabase.Connection);
-            Individual root = new Individual { Name = new IndividualName("Status", "Stella"), Gender = Gender.Female };
+            Individual root = new Individual { Name = new IndividualName("Status", "Stella"), Gender = Gender.Female, DateOfBirth = new Date(1900) };
             Genea.ImExport.ImExportManager.Manager.SaveIndividualFallback(root, TestDatabase.ImExporterId);
             using (MainForm form = show())
             {
@@ -345,6 +345,10 @@ namespace Genea.Tests.Editor
                 GeneaHost.Call(form, "menuItemstammbaumStatus_Click", null, EventArgs.Empty);
                 Assert.True(dialog.Visible);
                 Assert.Equal(root.Name.ToString(), GeneaHost.Field<Label>(dialog, "labelAusgangsperson").Text);
+                // The starting person, found before the traversal, counts too.
+                FamilyTree tree = GeneaHost.Field<FamilyTree>(form, "stammbaum");
+                Assert.Equal(tree.Personen.Count.ToString(), GeneaHost.Field<Label>(dialog, "labelGefundenePersonen").Text);
+                Assert.Equal(tree.Ausgangsperson.Individual.DateOfBirth.Year.ToString(), GeneaHost.Field<Label>(dialog, "labelBis").Text);
                 dialog.Dispose();
                 GeneaHost.Answering(DialogResult.Yes, form.Close);
             }

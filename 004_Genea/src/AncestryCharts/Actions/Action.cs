@@ -80,15 +80,14 @@ namespace Genea.AncestryCharts.Actions
 		}
 
 		/// <summary>
-		/// Hands the person's newest birth or adoption, which now names To as parent, from the
-		/// loaded events of From to those of To.
+		/// Hands the person's newest birth or adoption, which now names To as parent, to the
+		/// loaded events of To; the old parent's own handler gives it up.
 		/// </summary>
-		protected void moveChangeParentsEvent(Individual From, Individual To)
+		protected void moveChangeParentsEvent(Individual To)
 		{
 			foreach (IChangeParents cp in Individual.GetChangeParentsEvents(SortOrder.Descending))
 			{
 				IndividualEvent e = (IndividualEvent)cp;
-				if (From != Individual.UnknownIndividual) From.Events.Remove(e.Id);
 				if (To != Individual.UnknownIndividual && !To.Events.ContainsKey(e.Id)) To.Events.Add(e.Id, e);
 				return;
 			}

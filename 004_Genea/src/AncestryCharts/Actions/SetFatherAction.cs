@@ -24,10 +24,9 @@ namespace Genea.AncestryCharts.Actions
     {
       this.fireBeforeExecutedEvent();
       base.Execute();
-      Individual previous = this.Individual.Father;
       this.Individual.Father = this.newFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
-      this.moveChangeParentsEvent(previous, this.Individual.Father);
+      this.moveChangeParentsEvent(this.Individual.Father);
       this.fireAfterExecutedEvent();
     }
 
@@ -36,13 +35,12 @@ namespace Genea.AncestryCharts.Actions
       this.fireBeforeUndoEvent();
       base.Undo();     
       // A missing former father is restored as UnknownIndividual instead of null.
-      Individual previous = this.Individual.Father;
       this.Individual.Father = 
         this.oldFather == null ?
         Individual.UnknownIndividual :
         this.oldFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
-      this.moveChangeParentsEvent(previous, this.Individual.Father);
+      this.moveChangeParentsEvent(this.Individual.Father);
       this.fireAfterUndoEvent();
     }
 

@@ -35,10 +35,9 @@ namespace Genea.AncestryCharts.Actions
             this.fireBeforeExecutedEvent();
             base.Execute();
 
-            Individual previous = Individual.Mother;
             Individual.Mother = this.newMother.Individual;
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
-            this.moveChangeParentsEvent(previous, Individual.Mother);
+            this.moveChangeParentsEvent(Individual.Mother);
             this.fireAfterExecutedEvent();
         }
 
@@ -52,12 +51,11 @@ namespace Genea.AncestryCharts.Actions
 
             // With no previous mother the person is reset to the unknown individual rather than
             // null.
-            Individual previous = Individual.Mother;
             Individual.Mother = oldMother == null ? Individual.UnknownIndividual : this.oldMother.Individual;
             // The change is persisted on Undo too, so the stored record matches the in-memory
             // state.
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
-            this.moveChangeParentsEvent(previous, Individual.Mother);
+            this.moveChangeParentsEvent(Individual.Mother);
             this.fireAfterUndoEvent();
         }
 
