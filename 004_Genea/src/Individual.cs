@@ -1024,10 +1024,10 @@ namespace Genea {
 				if (sender.Id != 0) { this.Events.Remove(sender.Id); } else { this.TemporaryEvents.Remove(sender); }
 				return;
 			}
-			// The old participant gives the event up first, so that all its events name it again
-			// when the relation change below is handled.
+			// The old participant that holds the event gives it up first, by its own rule above, so
+			// that all its events name it again when the relation change below is handled.
 			IndividualEvent held;
-			if (e.OldIndividual.events.TryGetValue(sender.Id, out held) && held == sender) { e.OldIndividual.Events.Remove(sender.Id); }
+			if (e.OldIndividual == e.OldIndividual.IndividualObject && e.OldIndividual.events.TryGetValue(sender.Id, out held) && held == sender) { e.OldIndividual.events_RelationEventChanged(sender, e); }
 			foreach (RelatedPerson p in sender.GetRelations(this.IndividualObject)) {
 				if (p.Individual == e.NewIndividual) { fireRelationChangedEvent(new PersonRelationEventArgs(e.OldIndividual, e.NewIndividual, p.Relation)); }
 			}

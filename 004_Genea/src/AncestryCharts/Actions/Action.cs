@@ -83,7 +83,7 @@ namespace Genea.AncestryCharts.Actions
 		/// Hands the person's newest birth or adoption, which now names To as parent, to the
 		/// loaded events of To; the old parent's own handler gives it up.
 		/// </summary>
-		protected void moveChangeParentsEvent(Individual To)
+		protected void giveChangeParentsEventTo(Individual To)
 		{
 			foreach (IChangeParents cp in Individual.GetChangeParentsEvents(SortOrder.Descending))
 			{

@@ -26,7 +26,7 @@ namespace Genea.AncestryCharts.Actions
       base.Execute();
       this.Individual.Father = this.newFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
-      this.moveChangeParentsEvent(this.Individual.Father);
+      this.giveChangeParentsEventTo(this.Individual.Father);
       this.fireAfterExecutedEvent();
     }
 
@@ -40,7 +40,7 @@ namespace Genea.AncestryCharts.Actions
         Individual.UnknownIndividual :
         this.oldFather.Individual;
       ImExportManager.Manager.SaveIndividual(this.Individual);
-      this.moveChangeParentsEvent(this.Individual.Father);
+      this.giveChangeParentsEventTo(this.Individual.Father);
       this.fireAfterUndoEvent();
     }
 

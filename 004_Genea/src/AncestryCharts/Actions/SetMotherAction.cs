@@ -37,7 +37,7 @@ namespace Genea.AncestryCharts.Actions
 
             Individual.Mother = this.newMother.Individual;
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
-            this.moveChangeParentsEvent(Individual.Mother);
+            this.giveChangeParentsEventTo(Individual.Mother);
             this.fireAfterExecutedEvent();
         }
 
@@ -55,7 +55,7 @@ namespace Genea.AncestryCharts.Actions
             // The change is persisted on Undo too, so the stored record matches the in-memory
             // state.
             ImExportManager.Manager.SaveIndividual(this.person.Individual);
-            this.moveChangeParentsEvent(Individual.Mother);
+            this.giveChangeParentsEventTo(Individual.Mother);
             this.fireAfterUndoEvent();
         }
 
