@@ -878,13 +878,13 @@ namespace Genea.AncestryCharts
       Boolean altePersonGefunden = this.gefundenePersonen.ContainsKey(e.AltePerson.Id);
       if (altePersonGefunden && e.AltePerson.Id == this.Ausgangsperson.Individual.Id)
       {
-        // The starting person stays: the person no longer related to it is found again from the
-        // relative it still hangs from.
-        RelatedPerson verwandter = PersonEntfernen(tempVonPerson.Person);
-        if (verwandter != null)
+        // The starting person stays: the child no longer related to it is found again from its
+        // other parent, if that one is in the tree.
+        PersonEntfernen(tempVonPerson.Person);
+        Individual andererElternteil = e.Beziehung == RelationTypes.Father ? sender.Mother : sender.Father;
+        if (this.gefundenePersonen.ContainsKey(andererElternteil.Id))
         {
-          verwandter.RevertRelation(tempVonPerson.Person);
-          this.PersonFinden(tempVonPerson.Person, verwandter);
+          this.PersonFinden(tempVonPerson.Person, new RelatedPerson(this.gefundenePersonen[andererElternteil.Id], RelationTypes.Child));
         }
       }
       else if (altePersonGefunden)
@@ -896,7 +896,7 @@ namespace Genea.AncestryCharts
 
       #region personFinden()
       // Person wird momentan gelöscht oder ist unbekannt oder wird gesetzt
-      if ((e.AltePerson == Individual.UnknownIndividual) || altePersonGefunden)
+      if (((e.AltePerson == Individual.UnknownIndividual) || altePersonGefunden) && this.PersonBereitsGefunden(tempVonPerson.Person))
       {
         if (e.NeuePerson != null && e.NeuePerson != Individual.UnknownIndividual)
         {

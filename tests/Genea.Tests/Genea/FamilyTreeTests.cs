@@ -272,6 +272,20 @@ namespace Genea.Tests.Charts
             control.LetzteAktionWiederherstellen();
             Assert.Same(g.GetPersonBox(hans.Id), g.GetPersonBox(rita.Id).SpouseLineOfParents.FatherBox);
             Assert.Equal(1, events("Birth", rita, "father_id", hans));
+
+            // A child of the starting person gets a new father and stays below its mother.
+            Individual otto = make("Otto", Gender.Male, 1930, null, null);
+            run(control, new SetFatherAction(g.GetPersonBox(peter.Id).Person, otto, g.FamilyTree));
+            Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(peter.Id).SpouseLineOfParents.FatherBox);
+            Assert.Same(g.GetPersonBox(maria.Id), g.GetPersonBox(peter.Id).SpouseLineOfParents.MotherBox);
+            Assert.Equal(1, events("Birth", peter, "father_id", otto));
+
+            control.LetzteAktionRueckgaengig();
+            Assert.Same(g.GetPersonBox(hans.Id), g.GetPersonBox(peter.Id).SpouseLineOfParents.FatherBox);
+            Assert.Equal(1, events("Birth", peter, "father_id", hans));
+            control.LetzteAktionWiederherstellen();
+            Assert.Same(g.GetPersonBox(otto.Id), g.GetPersonBox(peter.Id).SpouseLineOfParents.FatherBox);
+            Assert.Equal(1, events("Birth", peter, "father_id", otto));
         }
 
         /// <summary>The parent goes onto the child's own birth; undo takes the parent off it again.</summary>
