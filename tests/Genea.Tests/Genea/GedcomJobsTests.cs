@@ -150,6 +150,8 @@ namespace Genea.Tests.Editor
                     Application.DoEvents();
                 Assert.Equal("Karl " + surname, GeneaHost.Field<ListView>(dialog, "listViewPersonen").Items[0].Text);
             }
+            // The dialog's objects let the persons go only once their finalizers have run.
+            for (int i = 0; i < 3; i++) { GC.Collect(); GC.WaitForPendingFinalizers(); }
             ((ImExportManagerCore)ImExportManager.Manager).UnregisterImExporterSet(source);
         }
 
