@@ -881,10 +881,10 @@ namespace Genea.AncestryCharts
         // The starting person stays: the child no longer related to it is found again from its
         // other parent, if that one is in the tree.
         PersonEntfernen(tempVonPerson.Person);
-        Individual andererElternteil = e.Beziehung == RelationTypes.Father ? sender.Mother : sender.Father;
-        if (this.gefundenePersonen.ContainsKey(andererElternteil.Id))
+        Person andererElternteil = this.GetStammbaumPerson((e.Beziehung == RelationTypes.Father ? sender.Mother : sender.Father).Id);
+        if (andererElternteil != null)
         {
-          this.PersonFinden(tempVonPerson.Person, new RelatedPerson(this.gefundenePersonen[andererElternteil.Id], RelationTypes.Child));
+          this.PersonFinden(tempVonPerson.Person, new RelatedPerson(andererElternteil, RelationTypes.Child));
         }
       }
       else if (altePersonGefunden)
