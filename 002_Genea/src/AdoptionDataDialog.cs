@@ -116,8 +116,7 @@ namespace Genea
 				Father = value.Father;
 				Individual = value.Individual;
 				Mother = value.Mother;
-				// This line reads from the stored adoption field rather than from value.
-				NewName = adoption.NewName;
+				NewName = value.NewName;
 				Cause = value.Cause;
 				Address = value.Address;
 				Description = value.Description;
