@@ -475,6 +475,13 @@ namespace Genea.Tests.Charts
             timer.Dispose();
             Assert.Equal(otto.Id, karl.Father.Id);
             Assert.Same(tree.GetPersonBox(otto.Id), tree.GetPersonBox(karl.Id).SpouseLineOfParents.FatherBox);
+
+            // Parents switched off in the dialog stay off in the options it gives: Hans's tree has neither parent.
+            ElementOptions noParents = defaults(true);
+            noParents.SearchFather = noParents.TraceFather = noParents.SearchMother = noParents.TraceMother = false;
+            using (CreateFamilyTreeDialog dialog = new CreateFamilyTreeDialog { ElementOptions = noParents })
+                tree = create(hans, dialog.ElementOptions);
+            Assert.False(tree.ContainsPerson(karl.Id) || tree.ContainsPerson(anna.Id));
         }
 
         /// <summary>Genea's main window showing Peter's tree, as Family tree > Create leaves it.</summary>

@@ -167,19 +167,17 @@ namespace Genea.AncestryCharts.Creation
 		{
 			get
 			{
-                // Builds a new ElementOptions on every read. Father and mother search and trace
-                // are always reported as true. The Vater and Mutter check boxes don't feed into
-                // the result.
+                // Builds a new ElementOptions on every read from the current check box states.
                 return new ElementOptions()
                            {
                                SearchChildrenInOtherFamilies = this.checkBoxHalbgeschwisterSuchen.Checked,
 							   TraceChildrenInOtherFamilies = this.checkBoxHalbgeschwisterWeiterverfolgen.Checked,
 							   SearchSpouses = this.checkBoxEhepartnerSuchen.Checked,
 							   TraceSpouses = this.checkBoxEhepartnerWeiterverfolgen.Checked,
-							   SearchFather = true,
-							   TraceFather = true,
-							   SearchMother = true,
-							   TraceMother = true,
+							   SearchFather = this.checkBoxVaterSuchen.Checked,
+							   TraceFather = this.checkBoxVaterWeiterverfolgen.Checked,
+							   SearchMother = this.checkBoxMutterSuchen.Checked,
+							   TraceMother = this.checkBoxMutterWeiterverfolgen.Checked,
 							   SearchChildrenInMainFamily = this.checkBoxGeschwisterSuchen.Checked,
 							   TraceChildrenInMainFamily = this.checkBoxGeschwisterWeiterverfolgen.Checked,
 							   GuessMissingRelations = this.checkBoxFehlendeVerbindungenErraten.Checked,
