@@ -570,8 +570,8 @@ namespace Genea.AncestryCharts.Display
         
         public void ScrollRight()
         {
-            int y = Math.Abs(ScrollPosition.Y);
-            int x = Math.Abs(ScrollPosition.X);
+            int y = ScrollPosition.Y;
+            int x = ScrollPosition.X;
             int offset = hScrollBar.LargeChange;
             // Clamped so the position does not pass the right edge minus one page.
             if (x > ScrollRectangleBorders.Width - offset)
