@@ -77,7 +77,7 @@ namespace Genea.AncestryCharts.Display
 		/// </summary>
 		void person_RelationChanged(Person sender, RelationChangedEventArgs e)
 		{
-			if (this.Person.Father == Person.UnknownPerson && this.Person.Mother == Person.UnknownPerson)
+			if (this.SiblingsLine != null && this.Person.Father == Person.UnknownPerson && this.Person.Mother == Person.UnknownPerson)
 			{
 				this.SiblingsLine.ParentsLine = null;
 			}
