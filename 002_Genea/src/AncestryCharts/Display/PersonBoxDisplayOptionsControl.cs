@@ -528,6 +528,8 @@ namespace Genea.AncestryCharts.Display {
 			dialog.Font = nameFont;
 			if (dialog.ShowDialog() == DialogResult.OK) {
 				optionen.NameFont = dialog.Font;
+				nameFont = optionen.NameFont;
+				textBoxNameFont.Text = nameFont.Name + ", " + nameFont.Size.ToString();
 				OnDarstellungsOptionenGeaendert();
 			}
 		}
@@ -537,6 +539,8 @@ namespace Genea.AncestryCharts.Display {
 			dialog.Font = textFont;
 			if (dialog.ShowDialog() == DialogResult.OK) {
 				optionen.TextFont = dialog.Font;
+				textFont = optionen.TextFont;
+				textBoxTextFont.Text = textFont.Name + ", " + textFont.Size.ToString();
 				OnDarstellungsOptionenGeaendert();
 			}
 		}
