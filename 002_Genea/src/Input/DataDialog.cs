@@ -220,6 +220,9 @@ namespace Genea.Input
         {
             // Must run first; the button text below needs buttonOk to exist.
             InitializeComponent();
+            // The cancel button closes the dialog only through buttonCancel_Click, so that No and
+            // Cancel in its question keep the dialog open.
+            buttonCancel.DialogResult = DialogResult.None;
             saveAutomatically = true;
             insertMode = InsertMode;
             // Insert mode offers "save and next", edit mode "save changes".

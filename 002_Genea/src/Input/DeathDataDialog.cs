@@ -61,7 +61,6 @@ namespace Genea.Input
             // buttonCancel
             // 
             resources.ApplyResources(this.buttonCancel, "buttonCancel");
-            this.buttonCancel.Click += new System.EventHandler(this.buttonAbbrechen_Click);
             // 
             // buttonOk
             // 

@@ -177,6 +177,40 @@ namespace Genea.Tests.DataEntry
             Assert.Equal(0, count("SELECT COUNT(*) FROM events WHERE number = ?", tag + "X"));
         }
 
+        /// <summary>
+        /// Cancel of changed data, in a shown dialog, closes it only when its question is answered Yes; No keeps it
+        /// open with the data (the death dialog wires its cancel button once more).
+        /// </summary>
+        [Fact]
+        public void CancelOfChangedDataClosesTheDialogOnlyWhenConfirmed()
+        {
+            GeneaHost.Start(TestDatabase.Connection);
+            Func<DataDialog>[] dialogs = { () => new PersonDataDialog { IndividualName = IndividualName.Parse("Erna " + tag) }, () => new DeathDataDialog { Cause = "Fieber" } };
+            foreach (Func<DataDialog> make in dialogs)
+                foreach (DialogResult answer in new[] { DialogResult.No, DialogResult.Yes })
+                {
+                    DataDialog dialog = make();
+                    int ticks = 0;
+                    using (Timer answering = new Timer { Interval = 200 }, clicking = new Timer { Interval = 300 })
+                    {
+                        answering.Tick += delegate
+                        {
+                            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f != dialog).ToList())
+                                box.DialogResult = answer;
+                        };
+                        clicking.Tick += delegate
+                        {
+                            if (++ticks == 1) GeneaHost.Field<Button>(dialog, "buttonCancel").PerformClick();
+                            else if (ticks == 4) dialog.DialogResult = DialogResult.Abort;
+                        };
+                        answering.Start();
+                        clicking.Start();
+                        Assert.Equal(answer == DialogResult.No ? DialogResult.Abort : DialogResult.Cancel, dialog.ShowDialog());
+                    }
+                    dialog.Dispose();
+                }
+        }
+
         [Fact]
         public void PersonIsFoundByMisspeltNameEditedAndDeleted()
         {
