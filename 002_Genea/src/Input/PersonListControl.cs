@@ -177,13 +177,14 @@ namespace Genea.Input
 
         /// <summary>
         /// Replaces the row whose Tag is this very instance (reference comparison). If no row
-        /// matches, nr stays 0 and the first row is replaced; an empty list throws.
+        /// matches, nr stays -1 and no row is changed.
         /// </summary>
         internal void UpdateIndividual(Individual Individual)
         { 
-            int nr = 0;
+            int nr = -1;
             foreach (ListViewItem item in Items)
                 if (item.Tag == Individual) nr = Items.IndexOf(item);
+            if (nr < 0) return;
             Items[nr] = createListViewItem(Individual);
         }
 
