@@ -87,7 +87,7 @@ namespace Genea.Input
                 // Empty values sort first regardless of direction.
                 if (String.IsNullOrEmpty(str1))
                 {
-                    return -1;
+                    return String.IsNullOrEmpty(str2) ? 0 : -1;
                 }
 
                 if (String.IsNullOrEmpty(str2))
