@@ -517,6 +517,14 @@ namespace Genea.Input
       {
         Trace.WriteLine(LogMessages.SearchIndividualsAborted, ClientTraceCategories.Dialogs);
       }
+      catch (System.InvalidOperationException)
+      {
+        this.BeginInvoke(new EmptyEventHandler(delegate
+        {
+          HyperlinkMessageBox MeldungDatenbankverbindung = new HyperlinkMessageBox(Messages.NoDBConnection, Messages.NoDBConnectionTitle, Genea.Tools.Help.HelpPages.DatabaseNotAvailable);
+          MeldungDatenbankverbindung.ShowDialog();
+        }));
+      }
     }
 
     private ListViewItem suchergebnisToListViewItem(SearchResult<Individual> Ergebnis)
