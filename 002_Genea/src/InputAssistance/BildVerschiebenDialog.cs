@@ -137,8 +137,8 @@ namespace Genea.InputAssistance
             }
             catch
             {
-               // Same fallback as for the number. The old index allows up to 9999, so an old index
-               // of 1500 shows here as 1.
+               // Same fallback as for the number. The range here is 1..9999, matching the old
+               // index.
                this.numericUpDownNewIndex.Value = this.numericUpDownNewIndex.Minimum;
             }
          }
@@ -274,7 +274,7 @@ namespace Genea.InputAssistance
           // 
           resources.ApplyResources(this.numericUpDownNewIndex, "numericUpDownNewIndex");
           this.numericUpDownNewIndex.Maximum = new decimal(new int[] {
-            999,
+            9999,
             0,
             0,
             0});
