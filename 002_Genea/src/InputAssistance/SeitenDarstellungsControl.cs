@@ -130,15 +130,15 @@ namespace Genea.InputAssistance
 
         public void HilfslinieNachUntenSetzen()
         {
-            // Line positions are in image pixels while AutoScrollMinSize is zoomed, so this bound
-            // matches the image only at zoom factor 1.
-            if (HilfslinieOben + HilfslinieZeilenhoehe >= AutoScrollMinSize.Height)
+            // Line positions are in image pixels while AutoScrollMinSize is zoomed, so they are
+            // scaled by the zoom factor before the comparison.
+            if ((HilfslinieOben + HilfslinieZeilenhoehe) * ZoomFaktor >= AutoScrollMinSize.Height)
                 return;
 
             HilfslinieOben += HilfslinieZeilenhoehe;
 
             //Bild neu zentrieren
-            if (HilfslinieOben + HilfslinieZeilenhoehe >
+            if ((HilfslinieOben + HilfslinieZeilenhoehe) * ZoomFaktor >
                 Math.Abs(AutoScrollPosition.Y) + Height)
             {
                 // AutoScrollPosition reads back negative but is set with positive values, hence
@@ -161,7 +161,7 @@ namespace Genea.InputAssistance
             HilfslinieOben -= HilfslinieZeilenhoehe;
 
             //Bild neu zentrieren
-            if (HilfslinieOben - HilfslinieZeilenhoehe < 
+            if ((HilfslinieOben - HilfslinieZeilenhoehe) * ZoomFaktor < 
                 Math.Abs(AutoScrollPosition.Y))
             {
                 Point scroll = new Point(Math.Abs(AutoScrollPosition.X), Math.Abs(AutoScrollPosition.Y));
@@ -213,9 +213,9 @@ namespace Genea.InputAssistance
             // gives a row height of 20.
             int height = (int)(Math.Abs(seiteMouseDown.Y - e.Y) / ZoomFaktor);
 
-            // The release point becomes the line position, in image coordinates, and ignores the
+            // The release point becomes the line position, in image coordinates, and includes the
             // scroll offset.
-            HilfslinieOben = (int)(e.Y / ZoomFaktor);
+            HilfslinieOben = (int)((e.Y - AutoScrollPosition.Y) / ZoomFaktor);
             HilfslinieZeilenhoehe = height;
             zeilenhoeheFestlegen = false;
             seiteMouseDown = Point.Empty;
