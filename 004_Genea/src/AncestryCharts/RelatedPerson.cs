@@ -94,12 +94,12 @@ namespace Genea.AncestryCharts
 		}
 
 		/// <summary>
-		/// The hash comes from object identity while Equals compares person and relation type, so
-		/// two equal instances can hash differently in a dictionary or set.
+		/// The hash comes from the relation type only: Equals compares the persons by value, while a
+		/// Person hashes by identity.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return relationType.GetHashCode();
 		}
 
 		/// <summary>
