@@ -17,19 +17,16 @@ namespace Genea {
         /// <summary>
         /// Tag des Datum
         /// </summary>
-        [NonSerialized]
         private int day;
 
         /// <summary>
         /// Monat des Datums
         /// </summary>
-        [NonSerialized]
         private int month;
 
         /// <summary>
         /// Jahr des Datums
         /// </summary>
-        [NonSerialized]
         private int year;
 
         /// <summary>
