@@ -274,7 +274,7 @@ namespace Genea {
 		
 		void IChangeAddress.SetNewAddress(Individual Individual, string NewAddress) {
 			if (this.Husband.Equals(Individual)) { this.AddressHusband = NewAddress; return; }
-			if ((object)this.Wife == (object)Individual) { this.AddressWife = NewAddress; return; }
+			if (this.Wife.Equals(Individual)) { this.AddressWife = NewAddress; return; }
 			throw new InternalException("person mismatch");
 		}
 		
