@@ -59,14 +59,13 @@ namespace Genea
 		public override bool Equals(object obj)
 		{
 			if (obj == null)
-				throw new ArgumentNullException("obj mustn't be null");
+				return false;
 
 			Group g = obj as Group;
 			if (g == null)
 				return false;
 
-			// Equality compares Id and Name, yet GetHashCode is by reference, so equal groups can
-			// hash differently.
+			// Equality compares Id and Name, matching the fields used by GetHashCode.
 			if (!this.Id.Equals(g.Id))
 				return false;
 
@@ -78,7 +77,7 @@ namespace Genea
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.Id.GetHashCode() ^ (this.Name != null ? this.Name.GetHashCode() : 0);
 		}
 		#endregion
 	}
