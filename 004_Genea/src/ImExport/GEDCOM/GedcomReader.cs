@@ -891,9 +891,9 @@ namespace Genea.ImExport.GEDCOM
 
 			if (IEvent.AdoptionFamily != null)
 			{
-				// Looked up without removeXRefTags, unlike the birth and child-to-family lookups,
-				// so the key must match the form stored in the first pass exactly.
-				Int64[] couple = this.xRefToCouple[IEvent.AdoptionFamily.FamilyXRef];
+				// Looked up with removeXRefTags, like the birth and child-to-family lookups, so the
+				// key matches the form stored in the first pass.
+				Int64[] couple = this.xRefToCouple[removeXRefTags(IEvent.AdoptionFamily.FamilyXRef)];
 				AdoptedByWhichParent adoptedFrom = IEvent.AdoptionFamily.AdoptedByWhichParent;
 				Individual husb = imExporterSet.Individuals.Importer.LoadObject(couple[0]);
 				husb.Id = couple[0];
