@@ -432,7 +432,7 @@ public class Marriage : IndividualEvent,
 				list.Add(e.Date, e);
 			} else if (e.EventType == EventTypes.Divorce) {
 				Divorce e2 = e as Divorce;
-				if (e2.Husband == Husband)
+				if ((e2.Husband == Husband) && !list.ContainsValue(e2))
 					list.Add(e2.Date, e2);
 			}
 		}
