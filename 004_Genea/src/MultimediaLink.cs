@@ -106,9 +106,8 @@ namespace Genea
 		public void CopyTo(MultimediaLink Object)
 		{
 			Object.LinkTo = this.LinkTo;
-			// Reading RecordId throws when this link is Unknown, so CopyTo and Clone throw for a
-			// default-constructed link.
-			Object.RecordId = this.RecordId;
+			// Reading RecordId throws when this link is Unknown, so it is only copied when LinkTo is known.
+			if(LinkTo != MultimediaLinkType.Unknown) Object.RecordId = this.RecordId;
 			Object.MultimediaId = MultimediaId;
 			Object.Description = Description;
 		}
@@ -119,7 +118,7 @@ namespace Genea
 		    // can equal stored ones. Without it, the ids must be identical.
 		    if((Id != 0 && ml.id != 0 && Id != ml.id) && FuzzyIdMatching) return false;
 		    if(Id != ml.id && !FuzzyIdMatching) return false;
-		    return LinkTo.Equals(ml.LinkTo) && RecordId.Equals(ml.RecordId) && MultimediaId.Equals(ml.MultimediaId);
+		    return LinkTo.Equals(ml.LinkTo) && (LinkTo == MultimediaLinkType.Unknown || RecordId.Equals(ml.RecordId)) && MultimediaId.Equals(ml.MultimediaId);
 		}
 
 		public override bool Equals(object obj)
@@ -131,7 +130,7 @@ namespace Genea
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return LinkTo.GetHashCode() ^ (LinkTo == MultimediaLinkType.Unknown ? 0L : RecordId).GetHashCode() ^ MultimediaId.GetHashCode();
 		}
 
 		public object Clone()
