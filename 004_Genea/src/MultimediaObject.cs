@@ -301,7 +301,7 @@ namespace Genea
         && SourceOrigin.Equals(multiObj.SourceOrigin))
         if (SourceNumber.Equals(multiObj.SourceNumber))
           if (SourceIndex.Equals(multiObj.SourceIndex))
-            if (BinaryData.Equals(multiObj.BinaryData))
+            if (SameBytes(BinaryData, multiObj.BinaryData))
               return true;
       return false;
     }
@@ -310,6 +310,18 @@ namespace Genea
     {
       // The hash ignores the compared fields, so equal objects need not share a hash code.
       return base.GetHashCode();
+    }
+
+    private static bool SameBytes(byte[] a, byte[] b)
+    {
+      if (a == null || b == null)
+        return a == b;
+      if (a.Length != b.Length)
+        return false;
+      for (int i = 0; i < a.Length; i++)
+        if (a[i] != b[i])
+          return false;
+      return true;
     }
 
     #endregion
@@ -321,8 +333,9 @@ namespace Genea
       Object.SourceOrigin = SourceOrigin;
       Object.SourceNumber = SourceNumber;
       Object.SourceIndex = SourceIndex;
-      Object.BinaryData = new byte[BinaryData.Length];
-      BinaryData.CopyTo(Object.BinaryData, 0);
+      Object.BinaryData = BinaryData == null ? null : new byte[BinaryData.Length];
+      if (BinaryData != null)
+        BinaryData.CopyTo(Object.BinaryData, 0);
     }
 
     /// <summary>
@@ -334,8 +347,9 @@ namespace Genea
       MultimediaObject target = new MultimediaObject();
       if (IncludeBinaryData)
       {
-        target.BinaryData = new byte[BinaryData.Length];
-        BinaryData.CopyTo(target.BinaryData, 0);
+        target.BinaryData = BinaryData == null ? null : new byte[BinaryData.Length];
+        if (BinaryData != null)
+          BinaryData.CopyTo(target.BinaryData, 0);
       }
       target.Description = Description;
       target.SourceIndex = SourceIndex;
