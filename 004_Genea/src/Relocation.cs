@@ -235,7 +235,7 @@ namespace Genea
     public override bool Equals(object obj)
     {
       if (obj == null)
-        throw new ArgumentNullException("obj mustn't be null");
+        return false;
       Relocation B = obj as Relocation;
       if (B == null)
         return false;
