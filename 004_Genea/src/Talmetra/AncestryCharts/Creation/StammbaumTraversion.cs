@@ -112,11 +112,14 @@ namespace Genea.AncestryCharts.Creation
 				TraceCategories.Traversion);
 
 			// A running traversal gets threadKillTimeout (500 ms) to finish; after that it is
-			// interrupted, which only takes effect once it blocks or waits.
+			// aborted and awaited until it has really ended.
 			if (workerThread.IsAlive)
 			{
 				if (!workerThread.Join(threadKillTimeout))
-					workerThread.Interrupt();
+				{
+					workerThread.Abort();
+					workerThread.Join();
+				}
 			}
 
 			// A new thread is needed every time because a thread can be started only once; this
