@@ -83,8 +83,10 @@ namespace Genea.Tools.Collections
 			}
 			set
 			{
-				// Overwriting an existing mapping leaves the old forward entry of the replaced key
-				// in place, so both maps can disagree afterwards.
+				// Overwriting an existing mapping first removes the old forward entry of the replaced key.
+				K1 oldKey;
+				if (k2ToK1.TryGetValue(val, out oldKey))
+					k1ToK2.Remove(oldKey);
 				k2ToK1[val] = value;
 				k1ToK2[value] = val;
 			}
@@ -98,8 +100,11 @@ namespace Genea.Tools.Collections
 			}
 			set
 			{
-				// As with the reverse indexer, the old value's reverse entry is not removed when a
+				// As with the reverse indexer, the old value's reverse entry is removed when a
 				// key is reassigned.
+				K2 oldValue;
+				if (k1ToK2.TryGetValue(key, out oldValue))
+					k2ToK1.Remove(oldValue);
 				k1ToK2[key] = value;
 				k2ToK1[value] = key;
 			}
