@@ -37,9 +37,8 @@ namespace Genea.Tools.Collections
 		public int IndexOf(T item)
 		{
 			removeDeadReferences();
-			// Looks up a new wrapper, so the match depends on how WeakReference equality behaves
-			// rather than on the item itself.
-			return containedList.IndexOf(new WeakReference(item));
+			// Compares the stored targets with the item, not the wrapper objects.
+			return indexOfTarget(item);
 		}
 
 		public void Insert(int index, T item)
@@ -89,7 +88,7 @@ namespace Genea.Tools.Collections
 		public bool Contains(T item)
 		{
 			removeDeadReferences();
-			return containedList.Contains(new WeakReference(item));
+			return indexOfTarget(item) >= 0;
 		}
 
 		public void CopyTo(T[] array, int arrayIndex)
@@ -123,8 +122,14 @@ namespace Genea.Tools.Collections
 
 		public bool Remove(T item)
 		{
-			// Does not prune, and, like IndexOf, relies on equality of a fresh wrapper.
-			return containedList.Remove(new WeakReference(item));
+			// Does not prune, and, like IndexOf, compares the stored targets with the item.
+			int index = indexOfTarget(item);
+			if (index < 0)
+			{
+				return false;
+			}
+			containedList.RemoveAt(index);
+			return true;
 		}
 
 		#endregion
@@ -150,6 +155,18 @@ namespace Genea.Tools.Collections
 		#endregion
 
 		#region helper
+		private int indexOfTarget(T item)
+		{
+			for (int i = 0; i < containedList.Count; i++)
+			{
+				if (EqualityComparer<T>.Default.Equals(containedList[i].Target as T, item))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
 		/// <summary>
 		/// wenn Index gezielt angepsrochen wird, können null-werte oder tote WeakReferences entstehen
 		/// </summary>
