@@ -86,16 +86,15 @@ namespace Genea.Tools.Collections {
 		
 		public bool Contains(KeyValuePair<K, T> item) {
 			removeDeadReferences();
-			// A new WeakReference is built here, and WeakReference compares by reference, so this
-			// lookup matches no stored pair.
-			KeyValuePair<K, WeakReference> kvp = new KeyValuePair<K, WeakReference>(item.Key, new WeakReference(item.Value));
-			return containedDictionary.Contains(kvp);
+			// The stored weak reference for the key is looked up and its target compared with the
+			// given value.
+			return pairIsStored(item);
 		}
 		
 		public void CopyTo(KeyValuePair<K, T>[] array, int arrayIndex) {
 			removeDeadReferences();
-			KeyValuePair<K, WeakReference>[] wArray = new KeyValuePair<K, WeakReference>[array.Length];
-			containedDictionary.CopyTo(wArray, arrayIndex);
+			KeyValuePair<K, WeakReference>[] wArray = new KeyValuePair<K, WeakReference>[containedDictionary.Count];
+			containedDictionary.CopyTo(wArray, 0);
 			int i = 0;
 			foreach (KeyValuePair<K, WeakReference> item in wArray) {
 				array[arrayIndex + (i++)] = new KeyValuePair<K, T>(item.Key, item.Value.Target as T);
@@ -114,9 +113,21 @@ namespace Genea.Tools.Collections {
 			get { return containedDictionary.IsReadOnly; }
 		}
 		
+		bool pairIsStored(KeyValuePair<K, T> item) {
+			WeakReference wr;
+			if (!containedDictionary.TryGetValue(item.Key, out wr)) {
+				return false;
+			}
+			T target = wr.Target as T;
+			return target != null && EqualityComparer<T>.Default.Equals(target, item.Value);
+		}
+		
 		public bool Remove(KeyValuePair<K, T> item) {
 			removeDeadReferences();
-			return containedDictionary.Remove(new KeyValuePair<K, WeakReference>(item.Key, new WeakReference(item.Value)));
+			if (pairIsStored(item)) {
+				return containedDictionary.Remove(item.Key);
+			}
+			return false;
 		}
 		
 		public IEnumerator<KeyValuePair<K, T>> GetEnumerator() {
