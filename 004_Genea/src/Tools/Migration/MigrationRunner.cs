@@ -147,11 +147,15 @@ namespace Genea.Tools.Migration
 					oldAndNewIdsIndividualEvents.Add(oldId, newId);
 			} else { // individual_event was added by an indivdual that was stored before					
 				// The event is already stored under a new id, so it is saved again as an update.
-				// Participants here are mapped directly, without the negative step.
+				// Participants here are mapped with the same negative step as above.
 				e.Object.Id = oldAndNewIdsIndividualEvents[e.Object.Id];
 				foreach(long id in e.Object.ParticipantIds) {
 					if(id == 0) continue;
-					e.Object.ReplaceIndividualId (id, oldAndNewIdsIndividuals[id]);
+					e.Object.ReplaceIndividualId (id, -oldAndNewIdsIndividuals[id]);
+				}
+				foreach(long id in e.Object.ParticipantIds) {
+					if(id >= 0) continue;
+					e.Object.ReplaceIndividualId(id, -id);
 				}
 				if(!Simulation) {
 					ImExport.ImExportManager.Manager.SaveIndividualEvent(e.Object, importImExportId);
