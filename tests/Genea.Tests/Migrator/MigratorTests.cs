@@ -36,7 +36,7 @@ CREATE TABLE verweise (id BIGINT, typ VARCHAR(20), datensatz_id BIGINT, gescannt
             const string person = "INSERT INTO personen VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
             ScratchDatabase.Execute(old, person, 1, 0, 0, "Johann", "Meier", "maennlich", "18900703", "00000000", 0, "", "00000000", 1, "Hauptstr. 1", "Bauer");
             ScratchDatabase.Execute(old, person, 2, 0, 0, "Anna", "Schulz", "weiblich", "18920000", "00000000", 0, "", "19600201", 0, "", "");
-            ScratchDatabase.Execute(old, person, 3, 1, 2, "Karl", "Meier", "maennlich", "19200805", "19200810", 1, "", "00000000", 0, "", "");
+            ScratchDatabase.Execute(old, person, 3, 1, 2, "Karl", "Meier", "maennlich", "19200805", "19200810", 1, "Kirchweg 2", "00000000", 0, "", "");
             ScratchDatabase.Execute(old, "INSERT INTO heiraten VALUES (?, ?, ?, ?, ?, ?)", 7, 2, 1, "19150501", "Meier", "Meier");
             ScratchDatabase.Execute(old, "INSERT INTO orte VALUES (?, ?, ?)", 1, 12345, "Musterstadt");
             ScratchDatabase.Execute(old, "INSERT INTO gescannte_seiten VALUES (?, ?, ?, ?, ?)", 4, "KB", "3", "12", new byte[] { 1, 2, 3 });
@@ -66,7 +66,7 @@ CREATE TABLE verweise (id BIGINT, typ VARCHAR(20), datensatz_id BIGINT, gescannt
                 "Baptism, 19200810, , , , |Karl|||Meier||, , ",
                 "Birth, 18900703, , , , |Johann|||Meier||, , ",
                 "Birth, 18920000, , , , |Anna|||Schulz||, , ",
-                "Birth, 19200805, , 12345 Musterstadt, , |Karl|||Meier||, |Johann|||Meier||, |Anna|||Schulz||",
+                "Birth, 19200805, , Kirchweg 2, 12345 Musterstadt, , |Karl|||Meier||, |Johann|||Meier||, |Anna|||Schulz||",
                 "ChangeOccupation, , , , Bauer, |Johann|||Meier||, , ",
                 "Death, 19600201, , , , |Anna|||Schulz||, , ",
                 "Marriage, 19150501, , , , , |Johann|||Meier||, |Anna|||Schulz||",

@@ -415,9 +415,8 @@ namespace Genea.Tools.Migration.Version0
 					}
 					else if (birth != null)
 					{
-						// Reads Address but writes AddressOfBirth.
-						if (birth.Address != "")
-							birth.AddressOfBirth = birth.Address + ", " + Ort.PLZ + " " + Ort.Name;
+						if (birth.AddressOfBirth != "")
+							birth.AddressOfBirth = birth.AddressOfBirth + ", " + Ort.PLZ + " " + Ort.Name;
 						else
 							birth.AddressOfBirth = Ort.PLZ + " " + Ort.Name;
 						fireReadIndividualEventEvent(birth);
