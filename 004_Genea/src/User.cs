@@ -63,7 +63,7 @@ namespace Genea
 		public override bool Equals(object obj)
 		{
 			if (obj == null)
-				throw new ArgumentNullException("obj mustn't be null");
+				return false;
 
 			User g = obj as User;
 			if (g == null)
@@ -81,7 +81,7 @@ namespace Genea
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return Id.GetHashCode() ^ (Name == null ? 0 : Name.GetHashCode());
 		}
 		#endregion
 	}
