@@ -3,7 +3,6 @@ namespace Genea.AncestryCharts.Creation
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using New = System.Collections.Generic;
     using Creation = Genea.AncestryCharts;
 
 	/// <summary>
@@ -164,7 +163,7 @@ namespace Genea.AncestryCharts.Creation
 
                 // Die Familie, in der diese Person das erste mal in diesem Durchlauf vorkommt (hauptsächlich
                 // zum Ermitteln der anderen Person in dieser Familie)
-                Familie Familie1 = new Familie(StammbaumPerson.Father, StammbaumPerson.Mother, new New.List<Creation.Person>(new Creation.Person[] { StammbaumPerson }));
+                Familie Familie1 = new Familie(StammbaumPerson.Father, StammbaumPerson.Mother, new List<Creation.Person>(new Creation.Person[] { StammbaumPerson }));
 
                 // analysieren...
                 if (StammbaumPerson.ElementOptions.TraceFather && StammbaumPerson.Father != null &&
@@ -182,7 +181,7 @@ namespace Genea.AncestryCharts.Creation
 
             // Partner
             Creation.Person partnerInOriginatingFamily = getPartnerInOriginatingFamily(StammbaumPerson, Ausgangsfamilie);
-            New.List<Creation.Person> spousesInTree = new List<Creation.Person>();
+            List<Creation.Person> spousesInTree = new List<Creation.Person>();
 
             if (searchSpouses)
             {
@@ -224,7 +223,7 @@ namespace Genea.AncestryCharts.Creation
 
                     if (StammbaumPerson.ElementOptions.TraceSpouses)
                     {
-                        Familie Familie1 = new Familie(spousesInTreeElement.Father, spousesInTreeElement.Mother, new New.List<Creation.Person>(new Creation.Person[] { spousesInTreeElement }));
+                        Familie Familie1 = new Familie(spousesInTreeElement.Father, spousesInTreeElement.Mother, new List<Creation.Person>(new Creation.Person[] { spousesInTreeElement }));
                         AnalysierePerson(spousesInTreeElement, false, Familie1);
                     }
                 }
@@ -235,7 +234,7 @@ namespace Genea.AncestryCharts.Creation
                 // zum Ermitteln der anderen Person in dieser Familie), braucht hier nicht gebildet werden. aber
                 // über die Familien wird iteriert, um weniger rechenintensive Vergleiche mit
                 // Ausgangfamilien = Familie1 zu machen und sogar diese wegzulassen, wo dies nicht nötig ist.
-                New.List<Creation.Person> childrenInTree = new List<Creation.Person>();
+                List<Creation.Person> childrenInTree = new List<Creation.Person>();
                 // The other parent decides whether a child belongs to the main family, a placed
                 // spouse's family, or neither.
                 foreach (Individual child in StammbaumPerson.Individual.Children)
@@ -308,7 +307,7 @@ namespace Genea.AncestryCharts.Creation
 
                 foreach (Creation.Person children in childrenInTree)
                 {
-                    Familie Familie1 = new Familie(children.Father, children.Mother, new New.List<Creation.Person>(new Creation.Person[] { children }));
+                    Familie Familie1 = new Familie(children.Father, children.Mother, new List<Creation.Person>(new Creation.Person[] { children }));
                     AnalysierePerson(children, false, Familie1);
                 }
             }
