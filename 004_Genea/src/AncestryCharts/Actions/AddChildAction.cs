@@ -1,7 +1,6 @@
 namespace Genea.AncestryCharts.Actions
 {
     using System;
-    using Creation = Genea.AncestryCharts;
 
     /// <summary>
     /// Puts this action's person on the child's birth (a new one for a child without), saves both,
@@ -9,12 +8,12 @@ namespace Genea.AncestryCharts.Actions
     /// </summary>
     public class AddChildAction : Action
     {
-        private Creation.Person child;
-        private Creation.Person oldParent;
+        private AncestryCharts.Person child;
+        private AncestryCharts.Person oldParent;
         private Birth birth;
         private bool birthCreated;
 
-        public AddChildAction(Creation.Person Person, Individual Child, Creation.FamilyTree FamilyTree)
+        public AddChildAction(AncestryCharts.Person Person, Individual Child, AncestryCharts.FamilyTree FamilyTree)
             : base(Person, FamilyTree)          
         {
             // The child's tree person is created at construction, so Execute and Undo both work on
@@ -104,7 +103,7 @@ namespace Genea.AncestryCharts.Actions
             fireAfterUndoEvent();
         }
 
-        public Creation.Person Child
+        public AncestryCharts.Person Child
         {
             get { return child; }
         }

@@ -3,7 +3,6 @@ namespace Genea.AncestryCharts.Creation
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using Creation = Genea.AncestryCharts;
 
 	/// <summary>
 	/// Walks the family tree from one start person, adding parents, spouses and children per each
@@ -33,7 +32,7 @@ namespace Genea.AncestryCharts.Creation
                 throw new ArgumentNullException("Person mustn't be null");
             }
 
-            Creation.Person p = Person as Creation.Person;
+            AncestryCharts.Person p = Person as AncestryCharts.Person;
 
             if (p == null)
             {
@@ -62,7 +61,7 @@ namespace Genea.AncestryCharts.Creation
         /// u.U. nicht mehr erkannt, da schon eine neuere Stammbaumpersonen-Instanz in der Liste vorhanden ist und von dieser dann durch den
         /// Algorithmus nciht mehr gefunden wird. Wenn also eine erneut aktualisierte Person im Zuge der Umorganisation wieder gefunden wird,
         /// so kann der korrekte verweis auf die neue StammbaumPerson udptaetd werden.</param>
-        public void AnalysierePerson(Creation.Person StammbaumPerson, bool ErneutAnalysieren, Familie Ausgangsfamilie)
+        public void AnalysierePerson(AncestryCharts.Person StammbaumPerson, bool ErneutAnalysieren, Familie Ausgangsfamilie)
         {
             Trace.WriteLine(string.Format(LogMessages.TraversionAnalyzePerson, this,
                 this.FamilyTree, StammbaumPerson), TraceCategories.Traversion);
@@ -139,11 +138,11 @@ namespace Genea.AncestryCharts.Creation
             {
                 // Both parents are created whenever either search flag is set, even if only one of
                 // them was asked for.
-                Creation.Person fatherInTree = this.FamilyTree.StammbaumPersonErstellen(
+                AncestryCharts.Person fatherInTree = this.FamilyTree.StammbaumPersonErstellen(
                     StammbaumPerson.Individual.Father, StammbaumPerson,
                     RelationTypes.Father,
                     StammbaumPerson.ElementOptions.RestrictSearch);
-                Creation.Person motherInTree = this.FamilyTree.StammbaumPersonErstellen(
+                AncestryCharts.Person motherInTree = this.FamilyTree.StammbaumPersonErstellen(
                     StammbaumPerson.Individual.Mother, StammbaumPerson,
                     RelationTypes.Mother,
                     StammbaumPerson.ElementOptions.RestrictSearch);
@@ -163,7 +162,7 @@ namespace Genea.AncestryCharts.Creation
 
                 // Die Familie, in der diese Person das erste mal in diesem Durchlauf vorkommt (hauptsächlich
                 // zum Ermitteln der anderen Person in dieser Familie)
-                Familie Familie1 = new Familie(StammbaumPerson.Father, StammbaumPerson.Mother, new List<Creation.Person>(new Creation.Person[] { StammbaumPerson }));
+                Familie Familie1 = new Familie(StammbaumPerson.Father, StammbaumPerson.Mother, new List<AncestryCharts.Person>(new AncestryCharts.Person[] { StammbaumPerson }));
 
                 // analysieren...
                 if (StammbaumPerson.ElementOptions.TraceFather && StammbaumPerson.Father != null &&
@@ -180,8 +179,8 @@ namespace Genea.AncestryCharts.Creation
             }
 
             // Partner
-            Creation.Person partnerInOriginatingFamily = getPartnerInOriginatingFamily(StammbaumPerson, Ausgangsfamilie);
-            List<Creation.Person> spousesInTree = new List<Creation.Person>();
+            AncestryCharts.Person partnerInOriginatingFamily = getPartnerInOriginatingFamily(StammbaumPerson, Ausgangsfamilie);
+            List<AncestryCharts.Person> spousesInTree = new List<AncestryCharts.Person>();
 
             if (searchSpouses)
             {
@@ -197,7 +196,7 @@ namespace Genea.AncestryCharts.Creation
                         if (partnerInOriginatingFamily == null ||
                             !spouse.Equals(partnerInOriginatingFamily.Individual))
                         {
-                            Creation.Person spouseInTree = this.FamilyTree.StammbaumPersonErstellen(
+                            AncestryCharts.Person spouseInTree = this.FamilyTree.StammbaumPersonErstellen(
                                 spouse, StammbaumPerson, RelationTypes.Spouse,
                                 StammbaumPerson.ElementOptions.RestrictSearch);
                             this.FamilyTree.PersonFinden(spouseInTree, new RelatedPerson(StammbaumPerson, RelationTypes.Spouse));
@@ -217,13 +216,13 @@ namespace Genea.AncestryCharts.Creation
                     this.FamilyTree.PersonFinden(partnerInOriginatingFamily, new RelatedPerson(StammbaumPerson, RelationTypes.Spouse));
                 }
 
-                foreach (Creation.Person spousesInTreeElement in spousesInTree)
+                foreach (AncestryCharts.Person spousesInTreeElement in spousesInTree)
                 {
                     this.FamilyTree.PersonFinden(spousesInTreeElement, new RelatedPerson(StammbaumPerson, RelationTypes.Spouse));
 
                     if (StammbaumPerson.ElementOptions.TraceSpouses)
                     {
-                        Familie Familie1 = new Familie(spousesInTreeElement.Father, spousesInTreeElement.Mother, new List<Creation.Person>(new Creation.Person[] { spousesInTreeElement }));
+                        Familie Familie1 = new Familie(spousesInTreeElement.Father, spousesInTreeElement.Mother, new List<AncestryCharts.Person>(new AncestryCharts.Person[] { spousesInTreeElement }));
                         AnalysierePerson(spousesInTreeElement, false, Familie1);
                     }
                 }
@@ -234,7 +233,7 @@ namespace Genea.AncestryCharts.Creation
                 // zum Ermitteln der anderen Person in dieser Familie), braucht hier nicht gebildet werden. aber
                 // über die Familien wird iteriert, um weniger rechenintensive Vergleiche mit
                 // Ausgangfamilien = Familie1 zu machen und sogar diese wegzulassen, wo dies nicht nötig ist.
-                List<Creation.Person> childrenInTree = new List<Creation.Person>();
+                List<AncestryCharts.Person> childrenInTree = new List<AncestryCharts.Person>();
                 // The other parent decides whether a child belongs to the main family, a placed
                 // spouse's family, or neither.
                 foreach (Individual child in StammbaumPerson.Individual.Children)
@@ -250,7 +249,7 @@ namespace Genea.AncestryCharts.Creation
                         otherSpouse = child.Father;
                     }
 
-                    Creation.Person childInTree = this.FamilyTree.StammbaumPersonErstellen(child, StammbaumPerson,
+                    AncestryCharts.Person childInTree = this.FamilyTree.StammbaumPersonErstellen(child, StammbaumPerson,
                         RelationTypes.Child, StammbaumPerson.ElementOptions.RestrictSearch);
 
                     /*
@@ -305,9 +304,9 @@ namespace Genea.AncestryCharts.Creation
                 }
 
 
-                foreach (Creation.Person children in childrenInTree)
+                foreach (AncestryCharts.Person children in childrenInTree)
                 {
-                    Familie Familie1 = new Familie(children.Father, children.Mother, new List<Creation.Person>(new Creation.Person[] { children }));
+                    Familie Familie1 = new Familie(children.Father, children.Mother, new List<AncestryCharts.Person>(new AncestryCharts.Person[] { children }));
                     AnalysierePerson(children, false, Familie1);
                 }
             }
@@ -319,7 +318,7 @@ namespace Genea.AncestryCharts.Creation
         /// <param name="StammbaumPerson">Die Zu untersuchende Person</param>
         /// <param name="Ausgangsfamilie">Die Ausgangsfamilie</param>
         /// <returns>null, wenn die Person nicht in der Ausgangsfamilie ist; der andere Ehepartner, sonst</returns>
-        private Creation.Person getPartnerInOriginatingFamily(Creation.Person StammbaumPerson, Familie Ausgangsfamilie)
+        private AncestryCharts.Person getPartnerInOriginatingFamily(AncestryCharts.Person StammbaumPerson, Familie Ausgangsfamilie)
         {
             // Gender wins over the position in the family: a male is always given the mother, even
             // if he was stored as the family's Vater.
@@ -328,14 +327,14 @@ namespace Genea.AncestryCharts.Creation
                 //bestimmen in welchem Teil der Ausgangsfamilie diese Person steht
                 if (StammbaumPerson.Individual.Gender == Gender.Male ||
                     (Ausgangsfamilie.Vater != null && StammbaumPerson.Equals(Ausgangsfamilie.Vater) && 
-                    Ausgangsfamilie.Vater != Creation.Person.UnknownPerson))
+                    Ausgangsfamilie.Vater != AncestryCharts.Person.UnknownPerson))
                 {
                     //Andere Ehepartnerin heraussuchen und zurückgeben
                     return Ausgangsfamilie.Mutter;
                 }
                 else if (StammbaumPerson.Individual.Gender == Gender.Female ||
                     (Ausgangsfamilie.Mutter != null && StammbaumPerson.Equals(Ausgangsfamilie.Mutter) && 
-                    Ausgangsfamilie.Mutter != Creation.Person.UnknownPerson))
+                    Ausgangsfamilie.Mutter != AncestryCharts.Person.UnknownPerson))
                 {
                     //Anderen Ehemann heraussuchen und zurückgeben
                     return Ausgangsfamilie.Vater;
