@@ -23,16 +23,16 @@ namespace Genea.ImExport.Database.Switch
     /// </summary>
     public override string GetConnectionString()
     {
-      int TemporaryInt = -1;
+      int colonIndex = -1;
       // Hostname must contain a colon; with a port set, "/port" is inserted before the first
       // colon, e.g. "srv:C:\db.fdb" with port 3050 becomes "srv/3050:C:\db.fdb".
-      TemporaryInt = connectionSettings.Hostname.IndexOf(':');
-      if (TemporaryInt == -1)
+      colonIndex = connectionSettings.Hostname.IndexOf(':');
+      if (colonIndex == -1)
         throw new InvalidOperationException("Fehlerhafte Eingabe im Einstellungen-Dialog");
 
       string hostname;
       if (connectionSettings.Port != 0)
-        hostname = connectionSettings.Hostname.Insert(TemporaryInt, "/" + connectionSettings.Port.ToString());
+        hostname = connectionSettings.Hostname.Insert(colonIndex, "/" + connectionSettings.Port.ToString());
       else
         hostname = connectionSettings.Hostname;
 
