@@ -875,7 +875,7 @@ namespace Genea.InputAssistance
 
         private void numericUpDown_Leave(object sender, EventArgs e)
         {
-            //Eliminate the maximum of the up/down if the textbox field would again be given the focus, #7081
+            //Eliminate the maximum of the up/down if the textbox field would again be given the focus
             NumericUpDown control = sender as NumericUpDown;
             // Reading Value commits text typed by hand and clamps it to 1..999, raising
             // ValueChanged when the value differs.
