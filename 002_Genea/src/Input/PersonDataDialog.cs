@@ -63,7 +63,7 @@ namespace Genea.Input
 			
 			individualEventListViewItems = new Dictionary<IndividualEvent, ListViewItem>();
 			
-			// The setter fills the controls and the list view, so the dictionary at line 54 must
+			// The setter fills the controls and the list view, so individualEventListViewItems must
 			// already exist when it runs.
 			this.IndividualData = IndividualData;
 			// This links the working copy to the object it stands for, so both can be told apart
