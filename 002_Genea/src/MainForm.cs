@@ -1037,8 +1037,8 @@ namespace Genea
                             Trace.WriteLine(LogMessages.FamilyTreeLoadGedcomCanceled, ClientTraceCategories.Gedcom);
                             // Selecting no person undoes the registration made in loadFamilyTree,
                             // but only when the manager reports that the set can be unregistered.
-                            if (((ImExportManagerCore)ImExportManager.Manager).CanUnregisterImExporterSet(parameters.ImExporterId))
-                                ((ImExportManagerCore)ImExportManager.Manager).UnregisterImExporterSet(parameters.ImExporterId);
+                            if (ImExportManager.Manager.CanUnregisterImExporterSet(parameters.ImExporterId))
+                                ImExportManager.Manager.UnregisterImExporterSet(parameters.ImExporterId);
                         }
                     }
                 }
@@ -1066,7 +1066,7 @@ namespace Genea
             // The index identifies this GEDCOM source in the manager. The UI thread uses it for
             // the traversion and, when person selection is cancelled, to unregister the source
             // again.
-            int index = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(set);
+            int index = ImExportManager.Manager.RegisterImExporterSet(set);
             parameters.ImExporterId = index;
             parameters.Individuals = ImExportManager.Manager.LoadAllIndividuals(index);
             parameters.FireFinishedEvent();
@@ -1206,7 +1206,7 @@ namespace Genea
             string name = Path.GetFileNameWithoutExtension(filename);
             Stream filestream = File.OpenRead(filename);
             GedcomImExporterSet set = new GedcomImExporterSet(filestream, Path.GetFileNameWithoutExtension(filename));
-            int index = ((ImExportManagerCore)ImExportManager.Manager).RegisterImExporterSet(set);
+            int index = ImExportManager.Manager.RegisterImExporterSet(set);
             Trace.WriteLine(string.Format(LogMessages.DataSourceOpenIndex, index), ClientTraceCategories.Gedcom);
 
             // The menu entry is built on the worker thread but added to the menu through Invoke on
@@ -1229,7 +1229,7 @@ namespace Genea
             Trace.WriteLine(string.Format(LogMessages.DataSourceClose, index), ClientTraceCategories.Gedcom);
             try
             {
-                ((ImExportManagerCore)ImExportManager.Manager).UnregisterImExporterSet(index);
+                ImExportManager.Manager.UnregisterImExporterSet(index);
                 menuItemDataSourceClose.MenuItems.Remove(item);
                 Trace.WriteLine(LogMessages.DataSourceCloseSuccess, ClientTraceCategories.Gedcom);
             }
@@ -1956,7 +1956,7 @@ namespace Genea
             if (stammbaumDarstellungsControl.FamilyTree != null)
                 stammbaumDarstellungsControl.FamilyTree.PersonBoxDisplayOptions = stammbaumDarstellungOptionenAuswahlControl.DarstellungsOptionen;
 
-            EntryPoint.Settings.PutSetting(SettingsPaths.DefaultDisplayOptions, (object)stammbaumDarstellungOptionenAuswahlControl.DarstellungsOptionen);
+            EntryPoint.Settings.PutSetting(SettingsPaths.DefaultDisplayOptions, stammbaumDarstellungOptionenAuswahlControl.DarstellungsOptionen);
         }
 
         private void menuItemHilfeNewsletter_Click(object sender, EventArgs e)

@@ -88,7 +88,7 @@ namespace Genea
 				// Loads on first access, then caches; later reads do not go back to
 				// ImExportManager until the id setter clears the cache.
 				if(individual == null)
-					individual = (Individual)ImExportManager.Manager.LoadIndividual(individualId);
+					individual = ImExportManager.Manager.LoadIndividual(individualId);
 				return individual;
 			}
 
@@ -146,7 +146,7 @@ namespace Genea
 			get
 			{
 				if(mother == null)
-					mother = ((Individual)ImExportManager.Manager.LoadIndividual(motherId));
+					mother = ImExportManager.Manager.LoadIndividual(motherId);
 				return mother;
 			}
 
@@ -200,7 +200,7 @@ namespace Genea
 			get
 			{
 				if(father == null)
-					father = (Individual)ImExportManager.Manager.LoadIndividual(fatherId);
+					father = ImExportManager.Manager.LoadIndividual(fatherId);
 				return father;
 			}
 

@@ -255,8 +255,8 @@ namespace Genea.InputAssistance
                 EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceOrigin, SourceOrigin);
                 EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceNumber, SourceNumber);
                 EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSourceIndex, SourceIndex);
-                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSize, (object)this.Size);
-                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceLocation, (object)this.Location);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceSize, this.Size);
+                EntryPoint.Settings.PutSetting(Genea.Tools.Settings.SettingsPaths.InputAssistanceLocation, this.Location);
             }
         }
 

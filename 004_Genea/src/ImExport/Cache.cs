@@ -218,7 +218,7 @@ namespace Genea.ImExport
             if (this.Enabled)
             {
                 removeDeadReferences();
-                System.Collections.ICollection col = objects as System.Collections.ICollection;
+                System.Collections.ICollection col = objects;
                 // The non-generic enumerator yields the raw WeakReference pairs, not the T values.
                 return col.GetEnumerator();
             }

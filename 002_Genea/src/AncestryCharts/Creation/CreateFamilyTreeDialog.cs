@@ -27,7 +27,7 @@ namespace Genea.AncestryCharts.Creation
 
 			// The fallback, with every search and trace flag on, applies only when no defaults
 			// have been stored yet.
-			this.ElementOptions = (ElementOptions)
+			this.ElementOptions =
 				EntryPoint.Settings.GetSetting(Tools.Settings.SettingsPaths.DefaultElementOptions, new ElementOptions() {
 						SearchChildrenInOtherFamilies = true,
 						SearchSpouses = true,

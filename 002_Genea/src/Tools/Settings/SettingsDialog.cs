@@ -108,16 +108,16 @@ namespace Genea.Tools.Settings
 			seitenEinstellungen = cSeitenEinstellungen;
 
 			// The property setter also updates the preview text.
-			hilfslinienAnzeigen = (bool)EntryPoint.Settings.GetSetting(SettingsPaths.PrintingShowAlignmentLines, true);
-			AlignmentLinesColor = EntryPoint.Settings.GetSetting(SettingsPaths.PrintingAlignmentLinesColor, (SerializableColor)(Color.Red)) as SerializableColor;
-			AlignmentLinesFont = EntryPoint.Settings.GetSetting(SettingsPaths.PrintingAlignmentLinesFont, new SerializableFont("Times New Roman", 12, FontStyle.Regular)) as SerializableFont;
+			hilfslinienAnzeigen = EntryPoint.Settings.GetSetting(SettingsPaths.PrintingShowAlignmentLines, true);
+			AlignmentLinesColor = EntryPoint.Settings.GetSetting(SettingsPaths.PrintingAlignmentLinesColor, (SerializableColor)(Color.Red));
+			AlignmentLinesFont = EntryPoint.Settings.GetSetting(SettingsPaths.PrintingAlignmentLinesFont, new SerializableFont("Times New Roman", 12, FontStyle.Regular));
 
 			// configure language settings
 			initLanguageComboBox();
-			Culture = (string)EntryPoint.Settings.GetSetting(SettingsPaths.Culture, "Default");
+			Culture = EntryPoint.Settings.GetSetting(SettingsPaths.Culture, "Default");
 
 			// configure input settings
-			CombinedInputUseDuplicateNumbers = (bool)EntryPoint.Settings.GetSetting(SettingsPaths.CombinedInputDuplicateNumbers, false);
+			CombinedInputUseDuplicateNumbers = EntryPoint.Settings.GetSetting(SettingsPaths.CombinedInputDuplicateNumbers, false);
 
             // logging settings
             LogFileCount = EntryPoint.Settings.GetSetting(SettingsPaths.LogfileCount, defaultLogFileCount);

@@ -65,7 +65,7 @@ namespace Genea.Tools.Migration
 
 		protected virtual void fireReadMultimediaObjectEvent(MultimediaObject MO)
 		{
-			MultimediaObject mo = ((MO as MultimediaObject).Clone() as MultimediaObject);
+			MultimediaObject mo = MO.Clone() as MultimediaObject;
 			mo.Id = MO.Id;
 
 			if (this.ReadMultimediaObject != null)
@@ -76,7 +76,7 @@ namespace Genea.Tools.Migration
 
 		protected virtual void fireReadMultimediaLinksEvent(MultimediaLink ML)
 		{
-			MultimediaLink ml = ((ML as MultimediaLink).Clone() as MultimediaLink);
+			MultimediaLink ml = ML.Clone() as MultimediaLink;
 			ml.Id = ML.Id;
 
 			if (this.ReadMultimediaLink != null)
