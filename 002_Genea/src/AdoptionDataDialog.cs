@@ -96,7 +96,7 @@ namespace Genea
 			{
 				// Returns a fresh object built from the current control values on every read;
 				// changing it does not touch the dialog or the stored adoption.
-				Adoption data = new Adoption
+				return new Adoption
 				                	{
 				                		Date = Date,
 				                		Father = Father,
@@ -108,7 +108,6 @@ namespace Genea
 				                		Description = Description,
 				                		Number = Number
 				                	};
-				return data;
 			}
 			set
 			{

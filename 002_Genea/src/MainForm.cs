@@ -1598,14 +1598,13 @@ namespace Genea
         {
             System.Reflection.Assembly asm = System.Reflection.Assembly.GetAssembly(GetType());
             Version ver = asm.GetName().Version;
-            GedcomHeaderInformation gedcomHeaderInformation = new GedcomHeaderInformation
+            return new GedcomHeaderInformation
             {
                 ApplicationName = Application.ProductName,
                 ApplicationVendor = Application.CompanyName,
                 ApplicationVersionNumber = string.Format("{0}.{1}.{2}", ver.Major, ver.Minor, ver.Build),
                 ApprovedSystemId = ""
             };
-            return gedcomHeaderInformation;
         }
 
         /// <summary>

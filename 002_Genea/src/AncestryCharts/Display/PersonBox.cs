@@ -211,8 +211,7 @@ namespace Genea.AncestryCharts.Display
 				else { c = this.PersonBoxDisplayOptions.NormalBackgroundColor; }
 			}
 
-			Brush result = new SolidBrush(c);
-			return result;
+			return new SolidBrush(c);
 		}
 		private Brush getTextBrush(bool IsSelected)
 		{
@@ -228,8 +227,7 @@ namespace Genea.AncestryCharts.Display
 				else { c = this.PersonBoxDisplayOptions.NormalTextColor; }
 			}
 
-			Brush result = new SolidBrush(c);
-			return result;
+			return new SolidBrush(c);
 		}
 		private Pen getLinesPen(bool IsSelected)
 		{
@@ -245,8 +243,7 @@ namespace Genea.AncestryCharts.Display
 				else { c = this.PersonBoxDisplayOptions.NormalLinesColor; }
 			}
 
-			Pen result = new Pen(c);
-			return result;
+			return new Pen(c);
 		}
 
 		public override void Paint(Graphics g)

@@ -52,7 +52,7 @@ namespace Genea.ImExport.FuzzySearch
 				// Percentage of the reachable score, e.g. Metric 3 of MetricPossible 4 gives 75.
 				// MetricPossible 0 gives infinity or NaN, not an exception.
 				float result = Metric*100 / MetricPossible;
-				return result = (float) Math.Round(result, 2);
+				return (float) Math.Round(result, 2);
 			}
 		}
 

@@ -523,8 +523,7 @@ namespace Genea.ImExport.GEDCOM {
         }
 
         private Family convertToFamilyEvent(Birth Birth) {
-            Family fam = new Family(Birth.FatherId, Birth.MotherId, Birth.ChildId);
-            return fam;
+            return new Family(Birth.FatherId, Birth.MotherId, Birth.ChildId);
         }
 
         private Family convertToFamilyEvent(Adoption Adoption) {

@@ -370,8 +370,7 @@ public abstract class Database
     public virtual string CreateSelectCountCommand(string TableName, IList<FieldDescriptor> Conditions)
     {
         Conditions = (Conditions == null) ? new List<FieldDescriptor>() : Conditions;
-        string cmdStr = string.Format("SELECT COUNT(id) FROM {0} {1}", escapeTableName(TableName), createConditions(Conditions));
-        return cmdStr;
+        return string.Format("SELECT COUNT(id) FROM {0} {1}", escapeTableName(TableName), createConditions(Conditions));
     }
 
     /// <summary>

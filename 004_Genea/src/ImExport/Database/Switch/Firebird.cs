@@ -52,8 +52,7 @@ namespace Genea.ImExport.Database.Switch
       DatabaseConnectionSettings AdminConnectionSettings = this.connectionSettings;
       AdminConnectionSettings.Username = "sysdba";
       AdminConnectionSettings.Password = "masterkey";
-      Firebird AdminConnection = new Firebird(AdminConnectionSettings);
-      return AdminConnection;
+      return new Firebird(AdminConnectionSettings);
     }
 
     /// <summary>
