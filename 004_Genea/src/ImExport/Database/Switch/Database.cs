@@ -350,7 +350,6 @@ public abstract class Database
         for (int i = 0; i < Desc.Count; i++)
         {
             var desc = Desc[i];
-            var val = desc.Value;
             tmp[i] = escapeColumnName(desc.ColumnName) + " = " + escapeValue(desc);
         }
         return string.Join(", ", tmp);
