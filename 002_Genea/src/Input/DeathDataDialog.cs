@@ -281,11 +281,6 @@ namespace Genea.Input
             }
         }
 
-        private void buttonAbbrechen_Click(object sender, EventArgs e)
-        {
-            this.Close();
-        }
-
         private void SterbedatenBearbeitenDialog_KeyDown(object sender, KeyEventArgs e)
         {
             // KeyData includes modifier keys, so only the exact configured shortcut matches.
