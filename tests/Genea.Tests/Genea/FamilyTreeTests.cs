@@ -302,6 +302,19 @@ namespace Genea.Tests.Charts
 
             control.LetzteAktionRueckgaengig();
             Assert.Equal(1, events("Birth", rita, "mother_id"));
+
+            // A parent of unknown gender whose child names it as father is put on the father's
+            // side; undo takes it off there and keeps the mother.
+            Individual kim = make("Kim", Gender.Unknown, 1940, null, null);
+            make("Ute", Gender.Female, 1962, kim, null);
+            Individual tina = make("Tina", Gender.Female, 1970, null, berta);
+            g = create(kim, defaults(true));
+            control.FamilyTree = g;
+            run(control, new AddChildAction(g.GetPersonBox(kim.Id).Person, tina, g.FamilyTree));
+            Assert.Equal(1, events("Birth", tina, "father_id", kim));
+            control.LetzteAktionRueckgaengig();
+            Assert.Equal(1, events("Birth", tina, "mother_id", berta));
+            Assert.Equal(0, events("Birth", tina, "father_id", kim));
         }
 
         /// <summary>Each undo of an edit takes the added occupation back out of person and database; each redo adds it once.</summary>

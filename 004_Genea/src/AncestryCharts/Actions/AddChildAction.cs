@@ -88,9 +88,9 @@ namespace Genea.AncestryCharts.Actions
                 child.Individual.Events.Remove(birth.Id);
                 ImExport.ImExportManager.Manager.DeleteIndividualEvent(birth.Id);
             }
-            // Anything not male, including an unknown gender, is reset on the mother side;
+            // The side Execute put the person on is reset, also when guessGender chose it;
             // oldParent is never set here, so the parent becomes UnknownIndividual.
-            if (this.Individual.Gender == Gender.Male)
+            if (birth.Father.Equals(Individual))
             {
                 child.Individual.Father = oldParent == null ? Individual.UnknownIndividual : oldParent.Individual;
                 
