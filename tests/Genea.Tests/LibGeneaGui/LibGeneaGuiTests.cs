@@ -35,6 +35,9 @@ namespace Genea.Tests.LibGeneaGui
             settings.PutSetting("LastBackup", date);
             settings.PutSetting(SettingsPaths.InputAssistanceLocation, (object)new Point(3, 4));
             settings.PutSetting(SettingsPaths.InputAssistanceLocation, (object)new Point(5, 6));
+            // a node that holds a text first takes the type of the object stored there afterwards
+            settings.PutSetting("Window", "");
+            settings.PutSetting("Window", (object)new Size(7, 8));
 
             settings = new Settings(file);
             Assert.Equal(7, settings.GetSetting(SettingsPaths.LogfileCount, 10));
@@ -45,6 +48,7 @@ namespace Genea.Tests.LibGeneaGui
             Assert.Equal(new Point(5, 6), settings.GetSetting(SettingsPaths.InputAssistanceLocation, Point.Empty));
             Assert.Equal(".png", settings.GetSetting<string>(SettingsPaths.FamilyTreeImageFormat, ".png"));
             Assert.Equal(Size.Empty, (Size)settings.GetSetting(SettingsPaths.InputAssistanceSize, (object)Size.Empty));
+            Assert.Equal(new Size(7, 8), (Size)settings.GetSetting("Window", (object)Size.Empty));
         }
 
         [Fact]

@@ -116,10 +116,12 @@ namespace Genea.Tools.Settings
 			if( xmlNode == null )
 			{
 				xmlNode = createMissingNode( "settings/" + xPath );
-				XmlNode attribute = xmlDocument.CreateNode( XmlNodeType.Attribute, "type", "" );
-				attribute.Value = type.AssemblyQualifiedName;
-				xmlNode.Attributes.SetNamedItem( attribute );
 			}
+			// The type is written each time, so a node that held another type or none reads back
+			// as the value stored now.
+			XmlNode attribute = xmlDocument.CreateNode( XmlNodeType.Attribute, "type", "" );
+			attribute.Value = type.AssemblyQualifiedName;
+			xmlNode.Attributes.SetNamedItem( attribute );
 			
 			XmlSerializer xmlSerializer = new XmlSerializer( type );
 			StringWriter stringWriter = new StringWriter();
