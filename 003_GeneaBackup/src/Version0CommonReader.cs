@@ -252,13 +252,16 @@ namespace Genea_Backup
                 int offset = 0;
                 long length = 0;
                 byte[] buffer = new byte[1024];
-                // At most 10485760 bytes (10 × 1024 × 1024), trimmed to the decoded size after the
-                // loop. offset counts the bytes decoded so far.
+                // Starts at 10485760 bytes (10 × 1024 × 1024) and doubles when a larger image
+                // needs it, trimmed to the decoded size after the loop. offset counts the bytes
+                // decoded so far.
                 seite.Bilddaten = new byte[10485760];
                 // Returns 0 once the element's content is exhausted and moves past its end tag.
                 // The ReadEndElement after the loop then closes the image element.
                 while((length = reader.ReadElementContentAsBase64(buffer, 0, 1024)) > 0)
                     {
+                    if (offset + buffer.Length > seite.Bilddaten.Length)
+                        Array.Resize(ref seite.Bilddaten, 2 * seite.Bilddaten.Length);
                     buffer.CopyTo(seite.Bilddaten, offset);
                     offset += (int)length;
                 }
@@ -269,9 +272,9 @@ namespace Genea_Backup
 
             catch (Exception)
             {
-                // Any failure yields a page with default values instead of an exception. The
-                // caller logs and fires it like any other page.
-                return new GescannteSeite();
+                // An image that can't be decoded stops the read: a blank page in its place would be
+                // stored as data, and the reader would be left inside the element.
+                throw;
             }
         }
 

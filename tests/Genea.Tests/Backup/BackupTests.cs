@@ -189,6 +189,33 @@ namespace Genea.Tests
             Assert.Equal("KB, 3, 12, 5289df737df57326fcdd22597afb1fac, , |Karl|||Meier||, ", rows[11]);
         }
 
+        /// <summary>An image of an old backup is read whole, also past 10 MB; one that can't be decoded stops the restore and stores no blank page.</summary>
+        [Fact]
+        public void ImageOfAnOldBackupIsReadWholeOrStopsTheRestore()
+        {
+            byte[] large = new byte[11 * 1024 * 1024 + 5];
+            new Random(1).NextBytes(large);
+            foreach (string blob in new[] { Convert.ToBase64String(large), "AQ!D" })
+            {
+                FileInfo file = new FileInfo(Path.GetTempFileName());
+                File.WriteAllText(file.FullName, backup08.Replace("<blob>AQID</blob>", "<blob>" + blob + "</blob>"));
+                deleteAll();
+                try
+                {
+                    MigrationRunner runner = new MigrationRunner(new Version0Migrator(new Version08Reader(file)), set);
+                    if (blob == "AQ!D")
+                        Assert.Throws<System.Xml.XmlException>(() => runner.Run());
+                    else
+                        runner.Run();
+                }
+                finally
+                {
+                    file.Delete();
+                }
+                Assert.Equal(blob == "AQ!D" ? new string[0] : new[] { large.Length.ToString() }, ScratchDatabase.Rows(db, "SELECT LENGTH(data) FROM multimedia_objects"));
+            }
+        }
+
         [Fact]
         public void RestoreIsOfferedOnlyForAnExistingFile()
         {
