@@ -64,9 +64,11 @@ namespace Genea.AncestryCharts.Actions
 		
 			this.traversion.Weiterverfolgen(this.person);
 
-			// Subscribed only after Weiterverfolgen returns; if the traversion signals Finished
-			// during that call, the found-person handler stays attached.
+			// Subscribed only after Weiterverfolgen returns, so a running earlier trace that ends in
+			// that call does not detach this one; a trace that has already ended detaches here.
 			this.traversion.Finished += this.traversionFinishedHandler;
+			if (!this.traversion.IsRunning)
+				this.traversion_TraversionBeendet(this.traversion, EventArgs.Empty);
 		
 			this.fireAfterExecutedEvent();
 		}
