@@ -709,14 +709,14 @@ namespace Genea.AncestryCharts
                             // MovingTrace records each box's direction of movement, so a box
                             // already moving right is not pushed left; this stops boxes from
                             // bouncing back and forth without end.
-                            if (!e.MovingTrace.ContainsKey(person.Individual.Id) || e.MovingTrace[person.Individual.Id] > 0)
+                            if (!e.MovingTrace.ContainsKey(person.Individual.Id) || e.MovingTrace[person.Individual.Id] < 0)
                             {
                                 boxInSameGeneration.Move(-(compliance - Math.Abs(distance)), e.MovingTrace);
                             }
                         }
                         else
                         {
-                            if (!e.MovingTrace.ContainsKey(person.Individual.Id) || e.MovingTrace[person.Individual.Id] < 0)
+                            if (!e.MovingTrace.ContainsKey(person.Individual.Id) || e.MovingTrace[person.Individual.Id] > 0)
                             {
                                 boxInSameGeneration.Move(compliance - Math.Abs(distance), e.MovingTrace);
                             }
