@@ -422,10 +422,8 @@ namespace Genea.InputAssistance
 
         private void menuItemBildNeuScannen_Click(object sender, EventArgs e)
         {
-            if (ScannenMoeglich)
-            {
-                scannerSchnittstelle.UebertragungBeginnen();
-            }
+            // The menu item scans as the button does: into an empty place, with the form disabled.
+            buttonNeuLaden_Click(sender, e);
         }
 
         private void buttonHineinzoomen_Click(object sender, EventArgs e)
