@@ -82,9 +82,9 @@ namespace Genea.Tools.Collections
         public T this[K key]
         {
             get { return this.containedDictionary[key]; }
-            // Assigning through the indexer raises no event, whether it adds a new key or replaces
-            // an existing value.
-            set { this.containedDictionary[key] = value; }
+            // Assigning through the indexer removes an existing value and adds the new one, so
+            // both raise their events.
+            set { this.Remove(key); this.Add(key, value); }
         }
 
         #endregion
