@@ -684,8 +684,8 @@ namespace Genea.ImExport{
                     tmpML.IndividualEventId = getLocalIndividualEventId(ML.IndividualEventId, ImExporterId);
                     break;
             }
-            // This is called even when MultimediaId is 0. Unlike loading, there is no guard here.
-            tmpML.MultimediaId = getLocalMultimediaObjectId(ML.MultimediaId, ImExporterId);
+            // A link without a multimedia object (id 0) keeps 0, as when loading.
+            tmpML.MultimediaId = ML.MultimediaId == 0 ? 0 : getLocalMultimediaObjectId(ML.MultimediaId, ImExporterId);
             tmpML.Id = getImExporterSet(ImExporterId).MultimediaLinks.Exporter.SaveObject(tmpML);
             long gId = addMultimediaLink(ImExporterId, tmpML.Id);
             // The caller's link, which holds global ids, is cached rather than the clone with
