@@ -931,6 +931,8 @@ namespace Genea {
 		public IEnumerable<MultimediaObject> MultimediaObjects {
 			get {
 				foreach (MultimediaLink ml in MultimediaLinks) {
+					// A link without a multimedia object (id 0) has none to give.
+					if (ml.MultimediaId == 0) { continue; }
 					yield return ImExportManager.Manager.LoadMultimediaObject(ml.MultimediaId);
 				}
 			}

@@ -31,7 +31,7 @@ namespace Genea.Tests.Editor
                 "0 HEAD", "1 GEDC", "2 VERS 5.5", "1 CHAR UTF-8",
                 "0 @I1@ INDI", "1 NAME " + Father + " /" + surname + "/", "1 SEX M", "1 BIRT", "2 DATE 12 MAR 1850", "1 FAMS @F1@",
                 "0 @I2@ INDI", "1 NAME Anna /" + surname + "/", "1 SEX F", "1 FAMS @F1@",
-                "0 @I3@ INDI", "1 NAME " + Child + " /" + surname + "/", "1 SEX M", "1 BIRT", "2 DATE 5 MAY 1880", "1 FAMC @F1@",
+                "0 @I3@ INDI", "1 NAME " + Child + " /" + surname + "/", "1 SEX M", "1 BIRT", "2 DATE 5 MAY 1880", "1 FAMC @F1@", "1 OBJE", "2 FILE photo.jpg",
                 "0 @F1@ FAM", "1 HUSB @I1@", "1 WIFE @I2@", "1 MARR", "2 DATE 1 JUN 1875", "1 CHIL @I3@", "0 TRLR", ""));
             return path;
         }

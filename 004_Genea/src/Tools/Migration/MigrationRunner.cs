@@ -92,7 +92,10 @@ namespace Genea.Tools.Migration
 			e.Object.Id = 0;
 			// The object and the person or event must be read before the link, otherwise the
 			// lookup throws KeyNotFoundException.
-			e.Object.MultimediaId = oldAndNewIdsMultimediaObjects[e.Object.MultimediaId];
+			// A link without a multimedia object (id 0), as GEDCOM reads an OBJE without a record,
+			// keeps 0.
+			if(e.Object.MultimediaId != 0)
+				e.Object.MultimediaId = oldAndNewIdsMultimediaObjects[e.Object.MultimediaId];
 			switch(e.Object.LinkTo) {
 				case MultimediaLinkType.Individual :
 					e.Object.IndividualId = oldAndNewIdsIndividuals[e.Object.IndividualId];
